@@ -22,6 +22,42 @@ public class CharacterManager : Manager
     private List<Character> m_charactersInCafeCurrSideB;
 
     /// <summary>
+    /// Character indexes, in the order of m_characterIdleAnimation. NONE marks an empty seat.
+    /// </summary>
+    public enum CharacterID
+    {
+        NONE = -1,
+        NERD,
+        YOUNG,
+        LAZY,
+        ART,
+        MATSURI,
+        SCIENCE,
+        GAMER,
+        GOURMET,
+        DELINQUENT,
+        BASKETBALL,
+        DRAMA,
+        GOAT,
+        CALLIGRAPHY,
+        BUTLER,
+        COUNCIL,
+        CRAMMER,
+        IDOL,
+        ROCKER,
+        SENSEI,
+        CHILDHOOD,
+        INFIRMARY,
+        PLAYBOY,
+        CUPID,
+        IVY,
+        PEYTON,
+        NINJA,
+        PARTTIME,
+        SWIMMER
+    }
+
+    /// <summary>
     /// Indexed in parallel with m_characterSpecialAnimation. Both arrays have 28 entries, and
     /// several characters share an idle animation. Keep the two arrays the same length and in the
     /// same order when adding characters.

@@ -910,7 +910,7 @@ public class InteractionsScene
 
         // Update current scene
         // If previous scene was the HOME SCENE, we add a fade
-        if (TransitionAnimationManager.PreviousAnimation == TransitionAnimationManager.AnimStatus.BLACK_FADE_IN)
+        if (TransitionAnimationManager.PreviousAnimation == TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN)
         {
             TransitionAnimationManager.StartTransition(TransitionAnimationManager.TransitionTypes.BLACK_FADE_OUT);
         }
@@ -1078,7 +1078,7 @@ public class InteractionsScene
             b_isTutorialEnd = false;
 
             // Enter Transition if needed
-            if (TransitionAnimationManager.PreviousAnimation == TransitionAnimationManager.AnimStatus.BLACK_FADE_IN)
+            if (TransitionAnimationManager.PreviousAnimation == TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN)
             {
                 TransitionAnimationManager.StartTransition(TransitionAnimationManager.TransitionTypes.BLACK_FADE_OUT);
             }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public partial class LocalizationText
 {
-	public static Dictionary<string, string[]> s_main = new Dictionary<string, string[]> ()
+	public readonly static Dictionary<string, string[]> s_main = new Dictionary<string, string[]> ()
 	{
 			/* DAILY_GIFT SCREEN */
 			{"THEME1", new string[]{"Expanded Cafe", "擴展的咖啡廳"}},
@@ -138,10 +138,10 @@ public partial class LocalizationText
 			{"SHOP9", new string[] {"Coffee Beans Page", "咖啡豆頁"}},
 
 			//CAFE_THEME_SCREEN
-			{"THEME1", new string[] {"Expand Cafe Area to unlock Cafe Theme Select!", "擴展咖啡廳空間以解開咖啡廳主題選項！"}},
-			{"THEME2", new string[] {"Unlock for", "爲此解開"}},
-			{"THEME3", new string[] {"Buy this theme?", "購買主題？"}},
-			{"THEME4", new string[] {"You don't have enough to buy this theme", "不足以購買主題"}},
+			{"THEMESCREEN1", new string[] {"Expand Cafe Area to unlock Cafe Theme Select!", "擴展咖啡廳空間以解開咖啡廳主題選項！"}},
+			{"THEMESCREEN2", new string[] {"Unlock for", "爲此解開"}},
+			{"THEMESCREEN3", new string[] {"Buy this theme?", "購買主題？"}},
+			{"THEMESCREEN4", new string[] {"You don't have enough to buy this theme", "不足以購買主題"}},
 
 			//COLLECTION_SCREEN
 			{"COLLECTION1", new string[] {"Locked", "鎖定"}},
@@ -268,54 +268,6 @@ public partial class LocalizationText
 			{"FAQ8-3", new string[] {"Catch senpai when he visits your cafe on the day of his birthday! Tap on him to greet him a happy birthday!", "在學長生日當天，按一下他祝他個生日快樂！"}},
 			{"FAQ8-4", new string[] {"Greeting them on their birthdays will trigger a special birthday CG. This will only be seen on the day of his birthday.", "在他們生日祝福他們能觸發一個特別的生日回憶。這只能在他生日當天看見。"}},
 			{"FAQ8-5", new string[] {"You can view it again once you reach 5 red hearts with Senpai via the Heart Tab in Senpai list.", "你可以在達到五顆愛心時，在學長名單裡搓揉愛心，再次看見特別回憶。"}},
-
-			{"COLLECTION2", new string[] {"rating", "評分"}},
-			{"INTERACTION1", new string[] {"Rub the heart!", "擦的心臟！"}},
-			{"INTERACTION2", new string[] {"You made Senpai blush!", "你讓先輩臉紅！"}},
-			{"INTERACTION3", new string[] {"You can continue the remaining parts of the bar by catching senpai on his next visit to your cafe.", "您可以通過他對你的網吧下次訪問醒目學長繼續桿的其餘部分。"}},
-			{"INTERACTION4", new string[] {"You can fill up the whole bar once per day!", "你可以每天一次填滿了整個吧！"}},
-			{"INTERACTION5", new string[] {"Try to reach Level 8 Interaction to get a surprise from senpai!", "力爭達到8級的互動，從學長得到一個驚喜！"}},
-			{"INTERACTION6", new string[] {"You can also buy Cafe Specials for Senpai to instantly move to the next level!", "您也可以購買咖啡特價商品先輩瞬間移動到一個新的水平！"}},
-			{"INTERACTION7", new string[] {"Feed", "飼料"}},
-			{"INTERACTION8", new string[] {"Feed Cafe Special to senpai? This instantly gives +1 interaction level!", "飼料咖啡廳特向學長？這瞬間為+1互動水平！"}},
-			{"INTERACTION9", new string[] {"Cafe Special", "特種咖啡"}},
-			{"INTERACTION10", new string[] {"Tutorial Complete!", "教程完成！"}},
-			{"INTERACTION11", new string[] {"Good job! You were able to increase Senpai's Love Meter!", "做得好！你是能夠增加先輩的愛米！"}},
-			{"INTERACTION12", new string[] {"You can also check out Senpai's current love mood in the Senpai list screen.", "您還可以看看先輩當前的花樣年華在先輩列表畫面。"}},
-			{"INTERACTION13", new string[] {"Check Out Now!", "立即結賬！"}},
-			{"INTERACTION14", new string[] {"Love Meter", "愛米"}},
-			{"INTERACTION15", new string[] {"New CG Coming soon!", "新CG即將推出！"}},
-			{"INTERACTION16", new string[] {"Senpai Interactions", "先輩互動 "}},
-			{"INTERACTION17", new string[] {"Catch your Senpais during their cafe visits to interact with them! You can increase their heart level once per visit, maximum of three times each day.", "在他們的咖啡館參觀抓住你的Senpais與他們進行互動！你可以每次訪問增加他們的心臟水平一次，最多每天三次。"}},
-			{"INTERACTION18", new string[] {"Reach super love mode when you reach Level 8! To maintain super love mode state, talk to Senpai at least once each day!", "到達超級愛情模式，當你達到8級！為了保持超愛模式狀態，每天跟先輩至少一次！"}},
-			{"BIRTHDAY1", new string[] {"Birthday Even in 3 Days!", "生日在3天！"}},
-			{"BIRTHDAY2", new string[] {"Be sure to greet him on his birthday!", "一定要招呼他在他的生日！"}},
-			{"BIRTHDAY3", new string[] {"Happy Birthday!", "生日快樂！"}},
-			{"BIRTHDAY4", new string[] {"You gave senpai his birthday cake!", "你給他的先輩的生日蛋糕！"}},
-			{"REFERRAL1", new string[] {"Refer & Redeem", "請參閱與兌換"}},
-			{"REFERRAL2", new string[] {"Your Player ID", "您的玩家ID"}},
-			{"REFERRAL3", new string[] {"Refer Friends", "請參閱朋友"}},
-			{"REFERRAL4", new string[] {"Accept Friend Rewards", "接受好友獎勵"}},
-			{"REFERRAL5", new string[] {"Redeem Gift Code", "禮品兌換碼"}},
-			{"REFERRAL6", new string[] {"Enter your Player ID and tap send email to get reward codes for the both of you!", "輸入您的玩家ID，然後點擊發送電子郵件獲得獎勵代碼你們倆！"}},
-			{"REFERRAL7", new string[] {"Enter Friend's Player ID Here", "輸入朋友的玩家ID這裡"}},
-			{"REFERRAL8", new string[] {"Add More", "添加更多"}},
-			{"REFERRAL9", new string[] {"Send Email", "發電子郵件"}},
-			{"REFERRAL10", new string[] {"About Friend Referrals", "關於朋友引薦"}},
-			{"REFERRAL11", new string[] {"Send us your Friend's Player ID to get Friend Reward Codes for Free Gems!", "向我們提供您朋友的玩家ID來獲得朋友報酬代碼免費寶石！"}},
-			{"REFERRAL12", new string[] {"The Friend Reward Codes will be sent to you via email as soon as we have validated it on our end.", "該好友懸賞代碼將通過電子郵件，當我們已經證實它在我們這邊發送給您。"}},
-			{"REFERRAL13", new string[] {"(please allow 5 working days)", "（請允許5個工作日內）"}},
-			{"REFERRAL14", new string[] {"5 to next reward", "5下一獎勵"}},
-			{"REFERRAL15", new string[] {"Enter the Reward Code sent to your email. (Or sent to your friend's email if they added you.)", "輸入發送到您的電子郵件獎勵代碼。 （或發送給您的朋友的電子郵件，如果他們加入你。）"}},
-			{"REFERRAL16", new string[] {"Enter Code Here", "在此處輸入代碼"}},
-			{"REFERRAL17", new string[] {"Redeem Code", "兌換代碼"}},
-			{"REFERRAL18", new string[] {"After sending us your Friend's ID, we will be sending back a confirmation email with the Friend Reward Code.", "向我們發送您的朋友的ID後，我們將發回與好友獎勵代碼的確認郵件。"}},
-			{"REFERRAL19", new string[] {"Both you and your friend will get friend rewards to get gems!", "你和你的朋友將獲得獎勵的朋友獲得的寶石！"}},
-			{"REFERRAL20", new string[] {"Gem rewards depend on the number of Friend Referral Codes you use,", "寶石獎勵取決於你使用的朋友推薦碼數，"}},
-			{"REFERRAL21", new string[] {"GIft codes are given away during special events", "禮品碼特殊活動期間送人"}},
-			{"OPTIONS17", new string[] {"remove account", "刪除帳戶"}},
-			{"OPTIONS18", new string[] {"If you receive an error, please try again! Saving requires stable internet connection!", "如果您收到錯誤，請重試！節能需要穩定的互聯網連接！"}},
-			{"SHOP10", new string[] {"Decor", "裝飾"}},
 	};
 
 	/// <summary>
@@ -330,7 +282,7 @@ public partial class LocalizationText
 	/// removed. As with the other tables, a repeated key makes Add throw during static
 	/// initialization.
 	/// </summary>
-	public static Dictionary<string, string[]> s_cgTexts = new Dictionary<string, string[]> 
+	public readonly static Dictionary<string, string[]> s_cgTexts = new Dictionary<string, string[]> 
 	() {
 			//CG TEXTS
 			{"1CGTEXT1", new string[]{"Someone left you a beautiful handwritten letter. The letter contains a love poem and request to meet you on the school rooftop.", "有人留了美麗手寫的紙條給你。信裡寫著情詩，還要求與你在學校屋頂上見面。"}},
@@ -1077,7 +1029,7 @@ public partial class LocalizationText
 	/// Traditional Chinese at index 1. Two nicknames in one block may share the same text, but
 	/// their keys must still differ, or Add throws during static initialization.
 	/// </summary>
-	public static Dictionary<string, string[]> s_charInfo = new Dictionary<string, string[]>
+	public readonly static Dictionary<string, string[]> s_charInfo = new Dictionary<string, string[]>
 	() {
 			//CHARINFO SCREEN
 			{"1CHARACTERTITLE", new string[]{"Nerd Senpai", "御宅學長"}},
@@ -1290,7 +1242,7 @@ public partial class LocalizationText
 	};
 
 	/* ITEM INFORMATION */
-	public static Dictionary<string, string[]> s_items = new Dictionary<string, string[]>
+	public readonly static Dictionary<string, string[]> s_items = new Dictionary<string, string[]>
 	() {
 			{"COFFEE1", new string[]{"Basic Beans", "普通咖啡豆"}},
 			{"COFFEE2", new string[]{"Premium Beans", "高級咖啡豆"}},
@@ -1376,7 +1328,7 @@ public partial class LocalizationText
 	};
 
 	/* DRESS UP ITEMS */
-	public static Dictionary<string, string[]> s_outfit = new Dictionary<string, string[]>
+	public readonly static Dictionary<string, string[]> s_outfit = new Dictionary<string, string[]>
 	() {
 			{"OUTFIT1", new string[]{"Default", "標準"}},
 			{"OUTFIT2", new string[]{"Casual", "休閑"}},
@@ -1442,7 +1394,7 @@ public partial class LocalizationText
 	};
 
 	/* CHARACTER MOOD INFORMATION */
-	public static Dictionary<string ,string[]> s_interaction = new Dictionary<string, string[]>
+	public readonly static Dictionary<string ,string[]> s_interaction = new Dictionary<string, string[]>
 	() {
 
 			{"NERDS1", new string[]{"Wah! That tickles! Haha!", "呀！好癢啊！哈哈！"}},

@@ -340,7 +340,7 @@ public class ReferralScene : Scene {
 		
 		_ChangePage(0);
 		
-		if(TransitionAnimationManager.PreviousAnimation == TransitionAnimationManager.TransitionTypes.TO_BLACK_FADE_IN) {
+		if(TransitionAnimationManager.PreviousAnimation == TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN) {
 			TransitionAnimationManager.StartTransition(TransitionAnimationManager.TransitionTypes.BLACK_FADE_OUT, null);
 		}
 	}

@@ -1,0 +1,30 @@
+namespace PRIRORA.Security
+{
+	/// <summary>
+	/// The int the save keeps coins and gems in
+	/// </summary>
+	public struct SecureInt
+	{
+		private int m_value;
+
+		public SecureInt( int value )
+		{
+			m_value = value;
+		}
+
+		public static implicit operator int( SecureInt s )
+		{
+			return s.m_value;
+		}
+
+		public static implicit operator SecureInt( int value )
+		{
+			return new SecureInt( value );
+		}
+
+		public override string ToString()
+		{
+			return m_value.ToString();
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using PRIRORA.UI;
+using Xunit;
+
+/// Buttons, driven through the host's tap as a player's finger.
+[Collection( "Player" )]
+public class UiTests
+{
+	[Fact]
+	public void ButtonFiresOnlyWhileUIManagerIsActive()
+	{
+		string dir = Path.Combine( Path.GetTempPath(), "uitests-" + Guid.NewGuid().ToString( "N" ) );
+		int presses = 0;
+
+		// SceneManager passes each frame's input to UIManager, as in the game.
+		Player.Boot( dir, 1, () =>
+		{
+			new GameObject( "SceneManager" ).AddComponent<SceneManager>();
+			GameObject buttonObj = new GameObject( "test button" );
+			UILib.AddDefaultButton( buttonObj.transform, () => presses++ );
+		} );
+		Player.Step( 2 );
+
+		UIManager.IsActive = false;
+		Assert.True( Player.Tap( "test button" ) );
+		Assert.Equal( 0, presses );
+
+		UIManager.IsActive = true;
+		Assert.True( Player.Tap( "test button" ) );
+		Assert.Equal( 1, presses );
+
+		Assert.Empty( Player.Errors );
+	}
+}

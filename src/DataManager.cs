@@ -231,9 +231,7 @@ public class DataManager : MonoBehaviour
 	/// Makes the player ID from this device and keeps it.
 	public string CreateNewPlayerID()
 	{
-#if REFERRAL_SCENE
 		m_data.PlayerID = ReferralScene.GetLengthFiveIdentifier( SystemInfo.deviceUniqueIdentifier );
-#endif
 		SaveToDevice();
 		return m_data.PlayerID;
 	}

@@ -1191,10 +1191,10 @@ public class GameScene : Scene
 					} ) );
 			}			
 
-			Transform backButtonTrans = menuTrans.FindChild( "UPPER_LEFT/back button" );
-			if( backButtonTrans != null )
+			Transform menuBackButtonTrans = menuTrans.FindChild( "UPPER_LEFT/back button" );
+			if( menuBackButtonTrans != null )
 			{
-				UIButton backButton = UILib.AddDefaultButton( backButtonTrans,
+				UIButton backButton = UILib.AddDefaultButton( menuBackButtonTrans,
 					new UIButton.ButtonDelegate( () =>
 					{
 						if( SoundManager.Instance != null )

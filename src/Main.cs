@@ -66,9 +66,7 @@ public class Main : MonoBehaviour
 
 		StartCoroutine( CheckIfInternetAvailable() );
 
-#if GAME_SCENE
 		SceneManager.Instance.SetCurrentSceneChild<GameScene>();
-#endif
 	}
 
 	void OnDestroy()

@@ -1,0 +1,61 @@
+using UnityEngine;
+using PRIRORA.UI;
+
+/// <summary>
+/// A screen opened over another one: builds its root from its own prefab, and the back button or the
+/// device back button fades to black and closes it. The screens that the first commit opens but does
+/// not hold derive from it.
+/// </summary>
+public abstract class ChildScene : Scene
+{
+	protected GameObject m_rootObj;
+
+	/// <summary>
+	/// The prefab this screen is built from.
+	/// </summary>
+	protected abstract PrefabID RootPrefab { get; }
+
+	protected override void _InitializeScene( params object[] param )
+	{
+		m_rootObj = ResourceLoader.GetResource( RootPrefab, true );
+		UILib.AutoPositionOnScreen( m_rootObj );
+		UILib.AddDefaultButton( m_rootObj.transform.FindChild( "UPPER_LEFT/back button" ), OnDeviceBackButtonPress );
+	}
+
+	protected override bool _HasInitializeScene()
+	{
+		return !UtilityLib.CheckIfOneIsNull( m_rootObj );
+	}
+
+	public override void OnDeviceBackButtonPress()
+	{
+		if( SoundManager.Instance != null )
+		{
+			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Cancel );
+		}
+		_ExitScene();
+	}
+
+	/// <summary>
+	/// Closes the screen behind a fade to black; the screen under it fades back in.
+	/// </summary>
+	protected void _ExitScene()
+	{
+		UIManager.IsActive = false;
+		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
+		{
+			if( SceneManager.Instance != null )
+			{
+				SceneManager.Instance.ExitCurrentScene();
+			}
+		} );
+	}
+
+	/// <summary>
+	/// The int at param[index], or the fallback when the caller passed fewer parameters.
+	/// </summary>
+	protected static int _IntParam( object[] param, int index, int fallback )
+	{
+		return param != null && param.Length > index ? ( int )param[index] : fallback;
+	}
+}

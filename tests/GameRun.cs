@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// Starts the game as the host does, for the tests: the engine is one per process, so every test
+/// class that uses it is in the "Player" collection.
+public static class GameRun
+{
+	public static string NewDataDir()
+	{
+		return Path.Combine( Path.GetTempPath(), "cafetests-" + Guid.NewGuid().ToString( "N" ) );
+	}
+
+	/// <summary>
+	/// Boots the engine on the data folder with Main, as the host does, and runs the start.
+	/// </summary>
+	public static void Start( string dataDir, string checkUrl = null, string newsUrl = null )
+	{
+		Player.Boot( dataDir, 1, () =>
+		{
+			Main main = new GameObject( "Main" ).AddComponent<Main>();
+			main.InternetCheckURL = checkUrl ?? main.InternetCheckURL;
+			main.NewsURL = newsUrl ?? main.NewsURL;
+		} );
+		Player.Wait( 2f );
+	}
+
+	/// <summary>
+	/// Starts on a save whose tutorial is done (setup, if given, changes the save first) and
+	/// waits in the cafe.
+	/// </summary>
+	public static string StartInCafe( Action setup = null, string dataDir = null )
+	{
+		dataDir = dataDir ?? NewDataDir();
+		Start( dataDir );
+		DataManager.Instance.Save( DataManager.DataID.HasDoneTutorial, true );
+		DataManager.Instance.Save( DataManager.DataID.PlayerName, "Tester" );
+		DataManager.Instance.Save( DataManager.DataID.CafeName, "Corner" );
+		if( setup != null )
+		{
+			setup();
+		}
+		DataManager.Instance.SaveToDevice();
+		Start( dataDir );
+		return dataDir;
+	}
+
+	public static void Tap( string path )
+	{
+		Assert.True( Player.Tap( path ), "no object " + path );
+		Player.Wait( 1f );
+	}
+}

@@ -7,7 +7,7 @@ using UnityEngine;
 
 static class Program
 {
-	const string USAGE = "commands: screen | tap PATH | back | type TEXT | wait SECONDS | quit";
+	const string USAGE = "commands: screen | tap PATH | drag PATH [to PATH] SECONDS | back | type TEXT | wait SECONDS | quit";
 	const float FRAMES_AFTER_COMMAND = 0.5f;
 
 	static int Main(string[] args)
@@ -66,6 +66,17 @@ static class Program
 					break;
 				case "back":
 					Player.Back();
+					break;
+				case "drag":
+					int cut = arg.LastIndexOf(' ');
+					float dragSeconds;
+					if (cut < 0 || !float.TryParse(arg.Substring(cut + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out dragSeconds))
+					{
+						Console.WriteLine(USAGE);
+						continue;
+					}
+					string[] paths = arg.Substring(0, cut).Split(new[] { " to " }, 2, StringSplitOptions.None);
+					if (!Player.Drag(paths[0], dragSeconds, paths.Length > 1 ? paths[1] : null)) Console.WriteLine("no object " + arg.Substring(0, cut));
 					break;
 				case "type":
 					if (!Player.Type(arg)) Console.WriteLine("no keyboard open");

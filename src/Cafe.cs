@@ -45,6 +45,7 @@ public class Cafe
 		public int[] MachineCoffees;
 		public float[] MachineVolumes;
 		public List<int> Sales;
+		public List<int> OwnedThemes;
 	}
 
 	private List<Item> m_itemList = new List<Item>();
@@ -52,6 +53,7 @@ public class Cafe
 	private Coffee[] m_coffeeSet = new Coffee[2];
 	private Area[] m_areas = new Area[AREA_COUNT];
 	private List<int> m_salesListArea = new List<int>();
+	private List<int> m_ownedThemes = new List<int> { 0 };
 
 	public Cafe( GameDatabase database )
 	{
@@ -92,6 +94,22 @@ public class Cafe
 	/// Coins left by each visit, until SalesScene collects them.
 	/// </summary>
 	public List<int> SalesListArea { get { return m_salesListArea; } }
+
+	/// <summary>
+	/// Theme 0 is the cafe's own; the others are bought in ThemeScene.
+	/// </summary>
+	public bool IsThemeOwned( int theme )
+	{
+		return m_ownedThemes.Contains( theme );
+	}
+
+	public void UnlockTheme( int theme )
+	{
+		if( !m_ownedThemes.Contains( theme ) )
+		{
+			m_ownedThemes.Add( theme );
+		}
+	}
 
 	/// <summary>
 	/// The cafe has been upgraded: all areas and the second machine are open.
@@ -168,8 +186,9 @@ public class Cafe
 	/// - Each visitor drinks a cup from a machine (machine 0 first) and leaves its price in coins in
 	///   SalesListArea; when the machines are dry, nobody more sits.
 	/// - Each visit raises VisitCount and the interest level by one, up to 4. Level 2 gives the note,
-	///   level 3 CG 1, level 4 CG 2; a visit at level 4 gives the second-visit CG of the characters
-	///   that have one (LocalizationText SENPAILIST8-10, shown as levels 1-5).
+	///   level 3 CG 1, level 4 CG 2; a visit at level 4, once CG 2 has been seen, gives the
+	///   second-visit CG of the characters that have one (LocalizationText SENPAILIST8-10, shown as
+	///   levels 1-5).
 	/// </summary>
 	public void ChooseVisitors()
 	{
@@ -275,7 +294,8 @@ public class Cafe
 				guest.IsCGNew2 = true;
 			}
 		}
-		else if( GameDatabase.SECOND_CG_CHARACTERS.Contains( guest.CharacterIndex ) && !guest.IsSecondCGUnlocked( 0 ) )
+		else if( GameDatabase.SECOND_CG_SPRITES.ContainsKey( guest.CharacterIndex ) && !guest.IsSecondCGUnlocked( 0 )
+			&& !guest.IsCGNew2 )
 		{
 			guest.UnlockSecondCG();
 			guest.IsCGNew2 = true;
@@ -304,6 +324,7 @@ public class Cafe
 			state.MachineVolumes[i] = ( m_coffeeSet[i] != null ) ? m_coffeeSet[i].GetVolume( i ) : 0f;
 		}
 		state.Sales = new List<int>( m_salesListArea );
+		state.OwnedThemes = new List<int>( m_ownedThemes );
 		return state;
 	}
 
@@ -348,6 +369,10 @@ public class Cafe
 		if( state.Sales != null )
 		{
 			m_salesListArea.AddRange( state.Sales );
+		}
+		if( state.OwnedThemes != null )
+		{
+			m_ownedThemes = new List<int>( state.OwnedThemes );
 		}
 	}
 

@@ -194,7 +194,7 @@ public class Character
 	/// <summary>
 	/// Number of CGs (1 or 2; 0 for the beach characters).
 	/// </summary>
-	public int CGNum { get { return GameDatabase.CG_NUM[m_id]; } }
+	public int CGNum { get { return GameDatabase.CG_SPRITES[m_id].Length; } }
 
 	public bool IsCGUnlocked( int cgIndex )
 	{

@@ -165,13 +165,14 @@ public class CollectionScene : Scene
             float unlockedCount = 0;
             foreach(Character character in CharacterManager.Instance.CharacterList)
             {
-                if(character != null && character.VisitCount > 0)
+                if(character != null && character.CharacterIndex < 26 && character.VisitCount > 0)
                 {
                     ++unlockedCount;
                 }
             }
 
-            // 26 is the fixed character total. For example, 13 visited gives 0.5, and the clip
+            // 26 is the fixed character total (the part-timer and the swimmer, 26 and 27, have no
+            // note or CG to collect and are not counted). For example, 13 visited gives 0.5, and the clip
             // sits at (324 - 38) * 0.5 + 38 = 181.
             float percent = unlockedCount / 26f;
 
@@ -240,20 +241,18 @@ public class CollectionScene : Scene
                         maxCount += 2;
                     }
 
-                    // Characters at index 3, 9, 19 and above 22 also add their unlocked second
-                    // illustration to the unlocked count.
+                    // Characters at index 3, 9, 19 and above 22 also have a second-visit
+                    // illustration, counted in the maximum and, once unlocked, in the unlocked count.
                     if(i > 22 || i == 3 || i == 9 || i == 19)
                     {
                         if(character.IsSecondCGUnlocked(0))
                         {
                             ++unlockedCount;
                         }
+                        ++maxCount;
                     }
                 }
             }
-            // Six tutorial illustrations are always part of the maximum. Because of them maxCount
-            // is never zero, so the division below is safe from divide by zero.
-            maxCount += 6; //add the tutorial cgs
 
             float percent = unlockedCount  / maxCount;
             UtilityLib.ChangeText(cgContainerTrans.FindChild("count") , ((int)unlockedCount).ToString() + "/" + Mathf.RoundToInt(maxCount).ToString());
@@ -290,7 +289,7 @@ public class CollectionScene : Scene
             foreach(Character character in CharacterManager.Instance.CharacterList)
             {
                 // A note counts as collected once the character's interest level is above 1.
-                if(character != null && character.InterestLevel > 1)
+                if(character != null && character.CharacterIndex < 26 && character.InterestLevel > 1)
                 {
                     ++unlockedCount;
                 }

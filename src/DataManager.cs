@@ -70,6 +70,7 @@ public class DataManager : MonoBehaviour
 	}
 
 	private SaveData m_data = new SaveData();
+	private bool m_isSaveFileReplaced = false;
 
 	/// The save file (GoogleDriveManager uploads and restores it).
 	public string SaveFilePath
@@ -139,6 +140,10 @@ public class DataManager : MonoBehaviour
 	/// Writes the save file, keeping the previous one as the backup.
 	public void SaveToDevice()
 	{
+		if( m_isSaveFileReplaced )
+		{
+			return;
+		}
 		if( OnSaving != null )
 		{
 			OnSaving();
@@ -149,6 +154,15 @@ public class DataManager : MonoBehaviour
 			File.Copy( SaveFilePath, _BackupFilePath, true );
 		}
 		File.WriteAllText( SaveFilePath, JsonSerializer.Serialize( m_data, s_jsonOptions ) );
+	}
+
+	/// Puts a restored save (GoogleDriveManager) in place of the file; nothing is saved over it
+	/// until the game restarts and reads it.
+	public void ReplaceSaveFile( byte[] data )
+	{
+		Directory.CreateDirectory( Application.persistentDataPath );
+		File.WriteAllBytes( SaveFilePath, data );
+		m_isSaveFileReplaced = true;
 	}
 
 	/// Puts the backup copy back in place of the save and reads it.

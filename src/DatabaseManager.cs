@@ -10,6 +10,7 @@ public class DatabaseManager : MonoBehaviour
 		IS_ADS_ON,
 		HAS_RECEIVED_DAILY,
 		HAS_DONE_CLOSET_TUTORIAL,
+		HAS_DONE_INTERACTION_TUTORIAL,
 		WILL_HIDE_POPUP
 	}
 

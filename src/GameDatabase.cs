@@ -192,19 +192,66 @@ public class GameDatabase
 	};
 
 	/// <summary>
-	/// Number of CG illustrations per character (the CG and CG2 SpriteIDs of CharacterResourceManager).
+	/// Each character's CG sprites, CG 1 then CG 2 (CG_NUM of them). Their texts are the s_cgTexts
+	/// CGTEXT1..33 in this order (see GetCGTextTag).
 	/// </summary>
-	public static readonly int[] CG_NUM =
+	public static readonly SpriteID[][] CG_SPRITES =
 	{
-		1, 1, 1, 1, 1, 1, 1, 1, 1, 1,
-		1, 1, 1, 1, 1, 2, 2, 2, 2, 2,
-		2, 2, 1, 1, 1, 1, 0, 0
+		new SpriteID[] { SpriteID.Nerd_Senpai_CG },
+		new SpriteID[] { SpriteID.Young_Senpai_CG },
+		new SpriteID[] { SpriteID.Lazy_Senpai_CG },
+		new SpriteID[] { SpriteID.Art_Club_Senpai_CG },
+		new SpriteID[] { SpriteID.Matsuri_Senpai_CG },
+		new SpriteID[] { SpriteID.Science_Lab_Senpai_CG },
+		new SpriteID[] { SpriteID.Gamer_Senpai_CG },
+		new SpriteID[] { SpriteID.Gourmet_Club_Senpai_CG },
+		new SpriteID[] { SpriteID.Delinquent_Senpai_CG },
+		new SpriteID[] { SpriteID.Basketball_Captain_Senpai_CG },
+		new SpriteID[] { SpriteID.Drama_Club_Senpai_CG },
+		new SpriteID[] { SpriteID.Goat_Senpai_CG },
+		new SpriteID[] { SpriteID.Calligraphy_Club_Senpai_CG },
+		new SpriteID[] { SpriteID.Butler_Senpai_CG },
+		new SpriteID[] { SpriteID.Student_Council_President_Senpai_CG },
+		new SpriteID[] { SpriteID.Crammer_Senpai_CG, SpriteID.Crammer_Senpai_CG2 },
+		new SpriteID[] { SpriteID.Idol_Senpai_CG, SpriteID.Idol_Senpai_CG2 },
+		new SpriteID[] { SpriteID.Rocker_Senpai_CG, SpriteID.Rocker_Senpai_CG2 },
+		new SpriteID[] { SpriteID.Sensei_Senpai_CG, SpriteID.Sensei_Senpai_CG2 },
+		new SpriteID[] { SpriteID.Childhood_Friend_Senpai_CG, SpriteID.Childhood_Friend_Senpai_CG2 },
+		new SpriteID[] { SpriteID.Sensei_CG, SpriteID.Sensei_CG2 },
+		new SpriteID[] { SpriteID.Playboy_CG, SpriteID.Playboy_CG2 },
+		new SpriteID[] { SpriteID.Cupid_CG },
+		new SpriteID[] { SpriteID.TeaCeremony_CG },
+		new SpriteID[] { SpriteID.Archery_CG },
+		new SpriteID[] { SpriteID.Ninja_CG },
+		new SpriteID[] { },
+		new SpriteID[] { },
 	};
 
 	/// <summary>
-	/// Characters with a second-visit CG (the *_CG2Visit SpriteIDs, SVISITCG texts).
+	/// The second-visit CG of the characters that have one (texts SVISITCG_n).
 	/// </summary>
-	public static readonly List<int> SECOND_CG_CHARACTERS = new List<int> { 3, 9, 19, 23, 24, 25 };
+	public static readonly Dictionary<int, SpriteID> SECOND_CG_SPRITES = new Dictionary<int, SpriteID>
+	{
+		{ 3, SpriteID.Art_CG2Visit }, { 9, SpriteID.Basketball_CG2Visit }, { 19, SpriteID.Childhood_CG2Visit },
+		{ 23, SpriteID.TeaCeremony_CG2Visit }, { 24, SpriteID.Archery_CG2Visit }, { 25, SpriteID.Ninja_CG2Visit },
+	};
+
+	/// <summary>
+	/// The birthday CG of the characters that have one (texts GameParam.s_cgBirthdayText).
+	/// </summary>
+	public static readonly Dictionary<int, SpriteID> BIRTHDAY_CG_SPRITES = new Dictionary<int, SpriteID>
+	{
+		{ 2, SpriteID.Lazy_Senpai_CG_Birthday }, { 7, SpriteID.Gourmet_Senpai_CG_Birthday },
+		{ 15, SpriteID.Crammer_Senpai_CG_Birthday }, { 18, SpriteID.Sensei_Senpai_CG_Birthday },
+	};
+
+	/// <summary>
+	/// Theme prices in coins (THEME1-12); theme 0 is the expansion of the cafe.
+	/// </summary>
+	public static readonly int[] THEME_PRICES =
+	{
+		3000, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000, 5000
+	};
 
 	/// <summary>
 	/// Each character's birthday as { month, day }. No text gives the dates, so every one is the
@@ -560,6 +607,33 @@ public class GameDatabase
 	public static bool IsThemeReversed( int theme )
 	{
 		return s_reversedThemes.Contains( theme );
+	}
+
+	/// <summary>
+	/// The s_cgTexts tag of a character's CG 1 (cgIndex 0) or CG 2: CGTEXT1..33 follow CG_SPRITES.
+	/// </summary>
+	public static string GetCGTextTag( int charIndex, int cgIndex )
+	{
+		int number = cgIndex + 1;
+		for( int i = 0; i < charIndex; ++i )
+		{
+			number += CG_SPRITES[i].Length;
+		}
+		return "CGTEXT" + number;
+	}
+
+	/// <summary>
+	/// A character's LocalizationText.s_charInfo text ("" for the characters without one): 7 texts per
+	/// character, field 1 CHARACTERTITLE, 2 CHARACTERDESC, 3-6 CHARACTERNAME1-4, 7 CHARACTERNOTE.
+	/// </summary>
+	public static string GetCharInfo( int charIndex, int field, string key )
+	{
+		string[] text;
+		if( LocalizationText.s_charInfo.TryGetValue( ( charIndex * 7 + field ) + key, out text ) )
+		{
+			return text[1];
+		}
+		return string.Empty;
 	}
 
 	/// <summary>

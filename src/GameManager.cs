@@ -58,10 +58,15 @@ public class GameManager : Manager
 	}
 
 	/// <summary>
-	/// The cafe chooses its visitors (Cafe.ChooseVisitors) and the save is written.
+	/// The cafe chooses its visitors (Cafe.ChooseVisitors) and the save is written. While the clock
+	/// is behind the last play date the game does not update: the visitors stay as saved.
 	/// </summary>
 	private void _ChooseVisitors()
 	{
+		if( DataManager.Instance != null && DataManager.Instance.IsTimeNegative() )
+		{
+			return;
+		}
 		m_cafe.ChooseVisitors();
 		if( DataManager.Instance != null )
 		{

@@ -4042,6 +4042,11 @@ public class GameScene : Scene
 			if( GameParam.CurrentTutorialState == GameParam.TutorialState.WAIT_EQUIP_COFFEE )
             {
 				GameParam.CurrentTutorialState = GameParam.TutorialState.PART_ANIMATION2;
+				// This step skips the return below, so it shows again what equip mode hid.
+				foreach( var obj in m_equipModeObjs )
+				{
+					UtilityLib.SafeSetActive( obj, true );
+				}
 				SceneManager.Instance.SetCurrentSceneChild<TutorialScene>( m_tutorialObj );
 				return;
 			}

@@ -780,7 +780,7 @@ public class GenericScene : Scene
 			case 1:	// revert back to name input state
 				m_nameIconOneObj.SetActive( false );
 				m_inputMesh.text = m_playerName;
-				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/title" ), "角色名稱" );
+				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "角色名稱" );
 				m_labelTextTMP.text = "請輸入你的名字:";
 				m_labelText.SetText( "請輸入你的名字:" );
 				m_nameStateIndex = 0;
@@ -791,7 +791,7 @@ public class GenericScene : Scene
 				m_nameIconOneObj.SetActive( true );
 				m_nameIconTwoObj.SetActive( false );
 				m_inputMesh.text = m_cafeName;
-				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/title" ), "咖啡廳名稱" );
+				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "咖啡廳名稱" );
 				m_labelTextTMP.text = "請輸入你咖啡廳的名字:";
 				m_labelText.SetText( "請輸入你咖啡廳的名字:" );
 				m_nameStateIndex = 1;
@@ -958,6 +958,15 @@ public class GenericScene : Scene
 			break;
 		}
 		case SetupType.NAME_CHANGE:
+			// an empty name is refused: the step stays
+			if ( m_nameStateIndex < 2 && m_inputMesh.text.Trim().Length == 0 )
+			{
+				if ( SoundManager.Instance != null )
+				{
+					SoundManager.Instance.PlaySFX( SoundManager.SfxID.Error );
+				}
+				break;
+			}
 			switch ( m_nameStateIndex )
 			{
 			case 0:	// go to next state
@@ -970,7 +979,7 @@ public class GenericScene : Scene
 				{
 					m_inputMesh.text = DataManager.Instance.Get( DataManager.DataID.CafeName ).ToString() ;
 				}
-				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/title" ), "咖啡廳名稱" );
+				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "咖啡廳名稱" );
 				m_labelTextTMP.text = "請輸入你咖啡廳的名字:";
 				m_labelText.SetText( "請輸入你咖啡廳的名字:" );
 				m_nameStateIndex = 1;
@@ -981,7 +990,7 @@ public class GenericScene : Scene
 				m_nameIconOneObj.SetActive( false );
 				m_nameIconTwoObj.SetActive( true );
 				m_cafeName = m_inputMesh.text;
-				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/title" ), "個人檔案概要" );
+				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "個人檔案概要" );
 				m_labelTextTMP.text = "\n\n角色名稱:\n" + m_playerName + "\n\n咖啡廳名稱:\n" + m_cafeName + " 咖啡廳";
 				m_labelText.SetText( "\n\n角色名稱:\n" + m_playerName + "\n\n咖啡廳名稱:\n" + m_cafeName + " 咖啡廳");
 				m_nameStateIndex = 2;

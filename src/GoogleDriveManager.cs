@@ -133,7 +133,7 @@ public class GoogleDriveManager : MonoBehaviour
 			yield break;
 		}
 
-		File.WriteAllBytes(path, data);
+		DataManager.Instance.ReplaceSaveFile(data);
 		callback(true, string.Empty);
 	}
 }

@@ -2059,7 +2059,7 @@ public class InteractionsScene
 
                                 // One cake is worth a whole level. For example, 2 bar segments
                                 // with 4 levels saves 2 + 12 = 14 segments.
-                                DataManager.Instance.SetSenpaiHeartSegments(m_senpaiIndex, m_heartBarFilled + (m_filledHearts * 3));
+                                DataManager.Instance.SetSenpaiHeartSegments(m_senpaiIndex, (m_heartBarFilled % 3) + (m_filledHearts * 3));
 
                                 UtilityLib.SafeSetActive(m_cakeRoot, false);
                                 UtilityLib.SafeSetActive(m_heartsSparkles, true);
@@ -2636,9 +2636,7 @@ public class InteractionsScene
                             // Range(3, 6) returns 3, 4 or 5, so the love-mode message uses offsets
                             // 3–5 of the key lookup. The tapping-mode message uses offsets 0–2.
                             int lineIndex = UnityEngine.Random.Range(3, 6);
-                            string interactionKey = s_interactionKeys[m_senpaiIndex * 5 + lineIndex];
-                            Debug.Log(interactionKey);
-                            textHint.SetText(s_interaction[interactionKey][1]);
+                            textHint.SetText(_GetLine(lineIndex));
                         }
                         break;
                 }
@@ -3176,19 +3174,17 @@ public class InteractionsScene
                     // Setting Text
                     UIText textHint = null;
                     textHint = new UIText(m_textSpace.FindChild("text"), UIText.AnimType.NONE);
-                    // Range(0, 3) returns 0, 1 or 2. For m_senpaiIndex 2, the lookup index is 10,
-                    // 11 or 12.
+                    // Range(0, 3) returns 0, 1 or 2. For m_senpaiIndex 2, the lookup index is 12,
+                    // 13 or 14.
                     int lineIndex = UnityEngine.Random.Range(0, 3);
-                    string interactionKey = s_interactionKeys[m_senpaiIndex * 5 + lineIndex];
-                    Debug.Log(interactionKey);
-                    textHint.SetText(s_interaction[interactionKey][1]);
+                    textHint.SetText(_GetLine(lineIndex));
                 }
             }
 
             // Replaying the tutorial never writes segments or the visit number.
             if (!b_isReplayTutorial)
             {
-                DataManager.Instance.SetSenpaiHeartSegments(m_senpaiIndex, m_heartBarFilled + (m_filledHearts * 3));
+                DataManager.Instance.SetSenpaiHeartSegments(m_senpaiIndex, (m_heartBarFilled % 3) + (m_filledHearts * 3));
                 DataManager.Instance.SetSenpaiLastVisitNum(m_senpaiIndex, m_newVisitNum);
             }
 
@@ -3512,8 +3508,23 @@ public class InteractionsScene
     }
 
     /// <summary>
+    /// The character's line: short lines 0-2, long lines 3-5. Part-timer and Swimmer have no keys;
+    /// their lines are only in the English tables.
+    /// </summary>
+    private string _GetLine(int lineIndex)
+    {
+        int keyIndex = m_senpaiIndex * 6 + lineIndex;
+        if (keyIndex >= s_interactionKeys.Length)
+        {
+            string[][] texts = { m_smallText1, m_smallText2, m_smallText3, m_bigText1, m_bigText2, m_bigText3 };
+            return texts[lineIndex][m_senpaiIndex];
+        }
+        return s_interaction[s_interactionKeys[keyIndex]][1];
+    }
+
+    /// <summary>
     /// Keys for s_interaction, grouped per character as three short lines (S1–S3) followed by three
-    /// long lines (B1–B3). The lookup index is m_senpaiIndex * 5 + lineIndex.
+    /// long lines (B1–B3). The lookup index is m_senpaiIndex * 6 + lineIndex.
     /// </summary>
     static readonly string[] s_interactionKeys =
     {

@@ -212,8 +212,9 @@ public class SaveDataScene : Scene
     public override void OnDeviceBackButtonPress()
     {
 		// After a successful restore the scene must not be left through the normal exit, since the
-		// reload in _OnSuccessButtonPress has to run.
-		if (m_willRestart)
+		// reload in _OnSuccessButtonPress has to run; nor while the back button is hidden (a request
+		// is running or its result shows), as the button cannot be pressed then either.
+		if (m_willRestart || (m_backTrans != null && !m_backTrans.gameObject.activeSelf))
 		{
 			return;
 		}

@@ -14,16 +14,12 @@ public class CafeTests
 		return Path.Combine( Path.GetTempPath(), "cafetests-" + Guid.NewGuid().ToString( "N" ) );
 	}
 
-	/// Starts the game from Main, then makes the GameManager under a scene the way GameScene does.
+	/// Starts the game from Main, which opens GameScene, which makes the GameManager.
 	private static Cafe _Start( string dataDir )
 	{
 		Player.Boot( dataDir, 1, () => { new GameObject( "Main" ).AddComponent<Main>(); } );
 		Player.Step( 5 );
 		Assert.NotNull( DataManager.Instance );
-
-		Scene scene = new GameObject( "GameScene" ).AddComponent<Scene>();
-		UtilityLib.CreateManager<GameManager>( scene );
-		Player.Step( 1 );
 		Assert.NotNull( GameManager.Instance );
 		Assert.NotNull( CharacterManager.Instance );
 		return GameManager.Instance.GetCafe;

@@ -2,7 +2,7 @@ using UnityEngine;
 using PRIRORA.UI;
 
 /// <summary>
-/// The options screen.
+/// The options screen: its FAQ button opens the questions and answers over it.
 /// </summary>
 public class OptionsScene : ChildScene
 {
@@ -11,14 +11,52 @@ public class OptionsScene : ChildScene
 		get { return PrefabID.OptionsRoot; }
 	}
 
+	protected override void _InitializeScene( params object[] param )
+	{
+		base._InitializeScene( param );
+
+		Transform middleTrans = m_rootObj.transform.FindChild( "MIDDLE_CENTER" );
+		UtilityLib.ChangeText( middleTrans.FindChild( "title" ), LocalizationText.s_main["MENU7"][1] );
+		Transform faqTrans = middleTrans.FindChild( "faq button" );
+		UtilityLib.ChangeText( faqTrans.FindChild( "text" ), LocalizationText.s_main["OPTIONS5"][1] );
+		UILib.AddDefaultButton( faqTrans, _OnFAQButtonPress );
+	}
+
+	private void _OnFAQButtonPress()
+	{
+		if( SoundManager.Instance != null )
+		{
+			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
+		}
+		UIManager.IsActive = false;
+		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
+		{
+			SceneManager.Instance.SetCurrentSceneChild<FAQScene>();
+		} );
+	}
+
 	/// <summary>
-	/// The questions and answers.
+	/// The questions and answers (LocalizationText's FAQ texts).
 	/// </summary>
 	public class FAQScene : ChildScene
 	{
+		private static readonly string[] FAQ_KEYS = { "FAQ8", "FAQ8-1", "FAQ8-2", "FAQ8-3", "FAQ8-4", "FAQ8-5" };
+
 		protected override PrefabID RootPrefab
 		{
 			get { return PrefabID.FAQRoot; }
+		}
+
+		protected override void _InitializeScene( params object[] param )
+		{
+			base._InitializeScene( param );
+
+			Transform middleTrans = m_rootObj.transform.FindChild( "MIDDLE_CENTER" );
+			UtilityLib.ChangeText( middleTrans.FindChild( "title" ), LocalizationText.s_main["OPTIONS16"][1] );
+			for( int i = 0; i < FAQ_KEYS.Length; ++i )
+			{
+				UtilityLib.ChangeText( middleTrans.FindChild( "list/" + i ), LocalizationText.s_main[FAQ_KEYS[i]][1] );
+			}
 		}
 	}
 }

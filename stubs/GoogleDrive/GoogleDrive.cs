@@ -1,7 +1,8 @@
 // Stands in for the Google Drive client plug-in for Unity (class GoogleDrive: coroutine calls to sign in,
 // sign out, upload and download). No network: the drive is a folder, GoogleDrive.DriveFolder (by default
 // "drive" beside Application.persistentDataPath); signing in always succeeds once asked and is kept in
-// PlayerPrefs, as the plug-in keeps its token. Each call finishes on a later frame, as from the service.
+// PlayerPrefs, as the plug-in keeps its token, and printed ("google drive: signed in") through Player.Output.
+// Each call takes REPLY_SECONDS of game time, as from the service.
 using System.Collections;
 using System.IO;
 using UnityEngine;
@@ -9,6 +10,7 @@ using UnityEngine;
 public class GoogleDrive
 {
 	private const string PREFS_AUTHORIZED_KEY = "GoogleDrive.Authorized";
+	private const float REPLY_SECONDS = 1f;
 
 	private static string m_driveFolder = null;
 
@@ -35,16 +37,17 @@ public class GoogleDrive
 	/// <summary>Signs the player in (they always agree).</summary>
 	public IEnumerator Authorize()
 	{
-		yield return null;
+		yield return new WaitForSeconds(REPLY_SECONDS);
 
 		PlayerPrefs.SetInt(PREFS_AUTHORIZED_KEY, 1);
 		PlayerPrefs.Save();
+		Player.Output("google drive: signed in");
 	}
 
 	/// <summary>Signs out: the next call needs Authorize again.</summary>
 	public IEnumerator Unauthorize()
 	{
-		yield return null;
+		yield return new WaitForSeconds(REPLY_SECONDS);
 
 		PlayerPrefs.SetInt(PREFS_AUTHORIZED_KEY, 0);
 		PlayerPrefs.Save();
@@ -53,7 +56,7 @@ public class GoogleDrive
 	/// <summary>Stores the data under this title, replacing a file of the same title.</summary>
 	public IEnumerator UploadFile(string title, byte[] data, UploadCallback callback)
 	{
-		yield return null;
+		yield return new WaitForSeconds(REPLY_SECONDS);
 
 		string error = null;
 		if (!IsAuthorized)
@@ -82,7 +85,7 @@ public class GoogleDrive
 
 	public IEnumerator DownloadFile(string title, DownloadCallback callback)
 	{
-		yield return null;
+		yield return new WaitForSeconds(REPLY_SECONDS);
 
 		if (!IsAuthorized)
 		{

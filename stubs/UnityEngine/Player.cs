@@ -88,22 +88,26 @@ namespace UnityEngine
 		}
 
 		/// <summary>Presses on an object and rubs back and forth over it (Moved each frame) for some seconds,
-		/// then lifts. Physics queries answer with the object meanwhile. False when no such active object.</summary>
-		public static bool Drag(string path, float seconds)
+		/// then lifts. With toPath, the rubbing finger slides to that object in the first half and stays
+		/// over it. Physics queries answer with the pressed object meanwhile. False when no such active object.</summary>
+		public static bool Drag(string path, float seconds, string toPath = null)
 		{
 			var go = _Resolve(path);
-			if (go == null) return false;
+			var to = toPath == null ? go : _Resolve(toPath);
+			if (go == null || to == null) return false;
 			var target = _ColliderOwner(go);
 			Vector3 s = Camera.main.WorldToScreenPoint(go.transform.position);
+			Vector3 e = Camera.main.WorldToScreenPoint(to.transform.position);
 			int frames = Math.Max(1, (int)Math.Ceiling(seconds * 30f - 1e-3f));
 			s_InputQueue.Clear();
 			s_InputQueue.Add(() => _SetTouch(target, new Vector2(s.x, s.y), TouchPhase.Began, 1));
 			for (int i = 1; i <= frames; i++)
 			{
-				var pos = new Vector2(s.x + 40f * (float)Math.Sin(i * Math.PI / 5.0), s.y);
+				Vector3 c = Vector3.Lerp(s, e, 2f * i / frames);
+				var pos = new Vector2(c.x + 40f * (float)Math.Sin(i * Math.PI / 5.0), c.y);
 				s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Moved, 1));
 			}
-			s_InputQueue.Add(() => _SetTouch(target, new Vector2(s.x, s.y), TouchPhase.Ended, 1));
+			s_InputQueue.Add(() => _SetTouch(target, new Vector2(e.x, e.y), TouchPhase.Ended, 1));
 			s_InputQueue.Add(() => _ClearPointer());
 			Step(frames + 6);
 			return true;

@@ -5,7 +5,8 @@ namespace PRIRORA.Animation
 	/// <summary>
 	/// One running animation (made by AnimationLib), on the object it moves. Each frame it moves
 	/// its target by the time gone; at the end it runs onEnd and removes itself. Looping ones run
-	/// until Finish or Delete.
+	/// until Finish or Delete. Animations run even while their object is hidden (GameScene times
+	/// its return from equip mode with one on the hidden coin counter), so one runner steps them all.
 	/// </summary>
 	public class AnimationBehavior : MonoBehaviour
 	{
@@ -34,9 +35,42 @@ namespace PRIRORA.Animation
 			m_duration = duration;
 			m_onStep = onStep;
 			m_onStop = onStop;
+			Runner.Add( this );
 		}
 
-		void Update()
+		/// <summary>
+		/// Steps every running animation once a frame, whether its object is shown or not.
+		/// </summary>
+		private class Runner : MonoBehaviour
+		{
+			private static Runner s_instance;
+			private readonly System.Collections.Generic.List<AnimationBehavior> m_anims = new System.Collections.Generic.List<AnimationBehavior>();
+
+			public static void Add( AnimationBehavior anim )
+			{
+				if( s_instance == null )
+				{
+					GameObject obj = new GameObject( "AnimationRunner" );
+					DontDestroyOnLoad( obj );
+					s_instance = obj.AddComponent<Runner>();
+				}
+				s_instance.m_anims.Add( anim );
+			}
+
+			void Update()
+			{
+				m_anims.RemoveAll( anim => anim == null || anim.m_isDone );
+				foreach( AnimationBehavior anim in m_anims.ToArray() )
+				{
+					if( anim != null )
+					{
+						anim._Step();
+					}
+				}
+			}
+		}
+
+		private void _Step()
 		{
 			if( m_isPaused || m_isDone )
 			{

@@ -149,5 +149,47 @@ namespace PRIRORA.Resource
         {
             return s_svgAssetPathDictionary;
         }
+
+        /// <summary>
+        /// What the Interaction Root art starts hidden: the hints, popups and effects the scene shows
+        /// step by step.
+        /// </summary>
+        private static readonly string[] s_interactionHidden =
+        {
+            "cover", "whiteCover", "UPPER_CENTER/MakeDokiDokiTMP", "UPPER_CENTER/BlushTMP", "UPPER_CENTER/headerLoveMode",
+            "UPPER_CENTER/header/bar/tutorial_stuff/light_flash", "UPPER_CENTER/header/bar/tutorial_stuff/dark_flash",
+            "UPPER_CENTER/header/bar/tutorial_stuff/fuschia_flash", "UPPER_CENTER/header/bar/tutorial_stuff/fuschia_flash2",
+            "UPPER_CENTER/header/bar/tutorial_stuff/fuschia_fill", "UPPER_CENTER/header/bar/bubble/filled",
+            "UPPER_RIGHT/buttons/buy button", "MIDDLE_CENTER/text_root/ToContinueTMP", "MIDDLE_CENTER/text_root/OneADayTMP",
+            "MIDDLE_CENTER/text_root/7HeartsTMP", "MIDDLE_CENTER/text_root/CafeSpecialTMP", "MIDDLE_CENTER/text_root/SuperLoveModeTMP",
+            "MIDDLE_CENTER/fingerGuide", "MIDDLE_CENTER/buttons/ok", "MIDDLE_CENTER/buttons/ok_pressed", "MIDDLE_CENTER/heartsSparkles",
+            "MIDDLE_CENTER/Popup", "MIDDLE_CENTER/cake", "MIDDLE_CENTER/Complete", "MIDDLE_CENTER/Complete/StarRoot",
+            "MIDDLE_CENTER/explosion", "MIDDLE_CENTER/explosion2", "MIDDLE_CENTER/SuperLoveMode", "LOWER_CENTER/text_space",
+            "LOWER_CENTER/text_space/continue", "LOWER_CENTER/cg_spot/blush", "LOWER_CENTER/cg_spot/eyes_closed",
+            "LOWER_LEFT/gem", "LOWER_LEFT/coin", "STORAGE/Expressions/blush"
+        };
+
+        /// <summary>
+        /// The Interaction Root art holds 12 hearts to rub with their rays and 10 rub-effect hearts,
+        /// all hidden, starts its step-by-step parts hidden, and puts the cake away from the mouth.
+        /// </summary>
+        protected override void _ShapePrefab( PrefabID id, UnityEngine.GameObject prefab )
+        {
+            if( id != PrefabID.InteractionRoot )
+            {
+                return;
+            }
+            for( int i = 0; i < 12; ++i )
+            {
+                prefab.transform.FindChild( "MIDDLE_CENTER/hearts_root" ).GetChild( i ).gameObject.SetActive( false );
+                prefab.transform.FindChild( "MIDDLE_CENTER/heartray_root" ).GetChild( i ).gameObject.SetActive( false );
+                prefab.transform.FindChild( "STORAGE/Hearts" ).GetChild( i % 10 ).gameObject.SetActive( false );
+            }
+            foreach( string path in s_interactionHidden )
+            {
+                prefab.transform.FindChild( path ).gameObject.SetActive( false );
+            }
+            prefab.transform.FindChild( "MIDDLE_CENTER/cake" ).localPosition = new UnityEngine.Vector3( 200f, -300f, 0f );
+        }
     }
 }

@@ -51,7 +51,19 @@ namespace PRIRORA.Resource
         /// </summary>
         public GameObject GetPrefab( PrefabID id )
         {
-            return _Load( id, GetPrefabPathDictionary(), GetPrefabDictionary() );
+            GameObject prefab = _Load( id, GetPrefabPathDictionary(), GetPrefabDictionary() );
+            if( prefab != null )
+            {
+                _ShapePrefab( id, prefab );
+            }
+            return prefab;
+        }
+
+        /// <summary>
+        /// Lets a pack give a placeholder prefab the children that the art holds and the code counts.
+        /// </summary>
+        protected virtual void _ShapePrefab( PrefabID id, GameObject prefab )
+        {
         }
 
         public Sprite GetSprite( SpriteID id )

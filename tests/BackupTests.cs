@@ -1,0 +1,95 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+using PRIRORA.Security;
+
+/// The save backup screen (SaveDataScene, opened by the menu's save button) with the Drive stand-in,
+/// whose drive is a folder of each test's own.
+[Collection( "Player" )]
+public class BackupTests
+{
+	private static string _StartWithDrive( int coins )
+	{
+		string dir = GameRun.NewDataDir();
+		GoogleDrive.DriveFolder = dir + "-drive";
+		GameRun.StartInCafe( () =>
+		{
+			DataManager.Instance.IncreaseCoins( coins );
+			DataManager.Instance.IncreaseGems( 5 );
+		}, dir );
+		_OpenSaveScreen();
+		return dir;
+	}
+
+	private static void _OpenSaveScreen()
+	{
+		GameRun.Tap( "menu button" );
+		GameRun.Tap( "save button" );
+	}
+
+	private static int _Coins()
+	{
+		return ( int )( SecureInt )DataManager.Instance.Get( DataManager.DataID.Coins );
+	}
+
+	/// Device back while the request runs does not leave the scene (it would leave a restore half done).
+	private static void _Confirm( string button )
+	{
+		GameRun.Tap( button );
+		Assert.True( Player.Tap( "3/ok button" ) );
+		Player.Back();
+		Player.Wait( 2f );
+	}
+
+	[Fact]
+	public void RestoreAfterRestartGivesTheBackedUpSave()
+	{
+		string dir = _StartWithDrive( 234 );
+		GameManager.Instance.GetCafe.ItemList[6].AddCount( 1 );
+		int coins = _Coins();
+
+		_Confirm( "0/back up/buy button" );
+		Assert.Contains( "保存資料備份成功!", Player.Screen() );
+		Assert.True( File.Exists( Path.Combine( GoogleDrive.DriveFolder, Path.GetFileName( DataManager.Instance.SaveFilePath ) ) ) );
+		GameRun.Tap( "2/ok button" );
+
+		DataManager.Instance.Save( DataManager.DataID.PlayerName, "Other" );
+		DataManager.Instance.DecreaseCoins( 100 );
+		GameManager.Instance.GetCafe.ItemList[6].AddCount( 2 );
+		DataManager.Instance.SaveToDevice();
+		GameRun.Start( dir );
+		Assert.Equal( coins - 100, _Coins() );
+
+		_OpenSaveScreen();
+		_Confirm( "0/recover/buy button" );
+		Assert.Contains( "保存資料恢復成功!", Player.Screen() );
+		// Leaving the app while the panel waits for OK saves the old progress: not over the restored file.
+		Player.Pause( true );
+		Player.Pause( false );
+		GameRun.Tap( "2/ok button" );
+		Player.Wait( 2f );
+
+		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );
+		Assert.Equal( coins, _Coins() );
+		Assert.Equal( 5, ( int )( SecureInt )DataManager.Instance.Get( DataManager.DataID.Gems ) );
+		Assert.Equal( 1, GameManager.Instance.GetCafe.ItemList[6].Count );
+		Assert.Contains( "\"" + coins + "\"", Player.Screen() );
+		Assert.Empty( Player.Errors );
+	}
+
+	[Fact]
+	public void RestoreWithEmptyDriveFailsAndKeepsTheSave()
+	{
+		string dir = _StartWithDrive( 77 );
+		int coins = _Coins();
+
+		_Confirm( "0/recover/buy button" );
+		Assert.Contains( "找不到備份的保存資料。", Player.Screen() );
+		GameRun.Tap( "1/ok button" );
+		Assert.Contains( "remove button", Player.Screen() );
+
+		GameRun.Start( dir );
+		Assert.Equal( coins, _Coins() );
+		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );
+	}
+}

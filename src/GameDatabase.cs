@@ -192,7 +192,7 @@ public class GameDatabase
 	};
 
 	/// <summary>
-	/// Each character's CG sprites, CG 1 then CG 2 (CG_NUM of them). Their texts are the s_cgTexts
+	/// Each character's CG sprites, CG 1 then CG 2 (Character.CGNum). Their texts are the s_cgTexts
 	/// CGTEXT1..33 in this order (see GetCGTextTag).
 	/// </summary>
 	public static readonly SpriteID[][] CG_SPRITES =

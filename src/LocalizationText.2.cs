@@ -894,7 +894,7 @@ public partial class LocalizationText
 			{"567SVISITCG_25", new string[]{"@: \"I choose to protect you, _. In the dying light of the sun, I swear to you, no one will ever harm you as long as I breathe.\"", " @：『我選擇保護你，_。在逝去的陽光下，我向你發誓，只要我還有一口氣絕對沒有人能夠傷害你。』"}},
 			{"568SVISITCG_25", new string[]{"@: \"I am yours, _, yours until the end.\"", " @：『我屬於你，_，你的直到永遠。』"}},
 
-			{"569BDAYCG_2", new string[] {"Today, June 29, is @'s birthday!\",", "六月二十九，今天是@的生日！\","}},
+			{"569BDAYCG_2", new string[] {"Today, June 29, is @'s birthday!", "六月二十九，今天是@的生日！"}},
 			{"570BDAYCG_2", new string[] {"You knew he'd be too lazy to organize a party or go out to celebrate, so you planned a celebration for him on your own!", "你知道他一定懶得辦生日派對或出去慶祝，所以你自己為他計畫了個驚喜。"}},
 			{"571BDAYCG_2", new string[] {"You decide to hold it at the cafe and invite some of his friends over. Just a nice little gathering with not too many people.", "你決定在咖啡廳裡舉行，邀請他的朋友過來。沒太多人，是個小聚會。"}},
 			{"572BDAYCG_2", new string[] {"As you expected, @ is sleeping on the couch again. It's no surprise that even on his birthday, he would spend the whole day napping.\"", " @如你所料的又在沙發上睡著了。即使是他的生日，花一整天睡覺也不奇怪。"}},
@@ -904,7 +904,7 @@ public partial class LocalizationText
 			{"576BDAYCG_2", new string[] {"@: \"Is that dark chocolate cake?\"", " @:『這是黑巧力蛋糕嗎？』"}},
 			{"577BDAYCG_2", new string[] {"Everyone: \"Happy Birthday, Ren-senpai!\"", "大家：『生日快樂，蓮學長！』"}},
 			{"578BDAYCG_2", new string[] {"@: \"Guys. Not so loud. Please.\"", " @：『你們不要太大聲。拜託。』"}},
-			{"579BDAYCG_2", new string[] {"19: \"Happy Birthday, Ren! I know you'd rather sleep but we just wanted to greet you 'Happy Birthday'!\"\",", "19：『蓮，生日快樂！我知道你寧願睡覺但我們只想祝你「生日快樂」！』\","}},
+			{"579BDAYCG_2", new string[] {"19: \"Happy Birthday, Ren! I know you'd rather sleep but we just wanted to greet you 'Happy Birthday'!\"", "19：『蓮，生日快樂！我知道你寧願睡覺但我們只想祝你「生日快樂」！』"}},
 			{"580BDAYCG_2", new string[] {"19: \"I want you to know that I am grateful for your friendship and that I really enjoy your company.\"", "19：『我想讓你知道我為我們的友誼心存感激，我真的很享受你的陪伴。』"}},
 			{"581BDAYCG_2", new string[] {"19: \"Thanks for being patient and helping me with schoolwork all time! Never change, buddy!\"", "19：『謝謝你總是這麼有耐心，在課業上幫我。兄弟，不要改變！』"}},
 			{"582BDAYCG_2", new string[] {"05: \"Happy Birthday, my friend! I, too, am grateful for your companionship.\"", "05：『朋友，生日快樂！我也很感激你的陪伴。』"}},

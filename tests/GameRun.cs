@@ -17,6 +17,9 @@ public static class GameRun
 	/// </summary>
 	public static void Start( string dataDir, string checkUrl = null, string newsUrl = null )
 	{
+		// A new process starts with the game's statics as initialised; so does each start here.
+		typeof( GameParam ).TypeInitializer.Invoke( null, null );
+		typeof( PRIRORA.UI.UIManager ).TypeInitializer.Invoke( null, null );
 		Player.Boot( dataDir, 1, () =>
 		{
 			Main main = new GameObject( "Main" ).AddComponent<Main>();

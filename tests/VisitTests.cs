@@ -93,6 +93,7 @@ public class VisitTests
 		}
 		Assert.Equal( 4, _Char( CharacterManager.CharacterID.BASKETBALL ).InterestLevel );
 		Assert.NotNull( GameObject.Find( GAME + "UPPER_LEFT/interaction button" ) );
+		Assert.Empty( Player.Errors );
 	}
 
 	[Fact]
@@ -125,7 +126,6 @@ public class VisitTests
 		Assert.False( _Char( CharacterManager.CharacterID.NERD ).IsCGNew );
 
 		// The note follows.
-		// The note follows.
 		Assert.Contains( "謝謝你濃鬱的咖啡。", Player.Screen() );
 		GameRun.Tap( "NoteEventScene/Note Event Root(Clone)/MIDDLE_CENTER/ok button" );
 		Assert.Null( GameObject.Find( "NoteEventScene" ) );
@@ -136,6 +136,17 @@ public class VisitTests
 		Assert.Null( GameObject.Find( "CGEventScene" ) );
 		Assert.Null( GameObject.Find( "NoteEventScene" ) );
 		Assert.Empty( Player.Errors );
+	}
+
+	[Fact]
+	public void NewSecondCGOfATwoCGCharacterShowsItsOwnLines()
+	{
+		GameRun.StartInCafe( () => _Char( CharacterManager.CharacterID.CRAMMER ).IsCGNew2 = true );
+		Assert.Contains( "一個梳著油頭的帥氣的男孩走進了咖啡廳。", Player.Screen() );
+		Player.Back();
+		Player.Wait( 1f );
+		Assert.Null( GameObject.Find( "CGEventScene" ) );
+		Assert.False( _Char( CharacterManager.CharacterID.CRAMMER ).IsCGNew2 );
 	}
 
 	[Fact]
@@ -170,5 +181,6 @@ public class VisitTests
 		Assert.Equal( 0, _Cafe.CafeTheme );
 		Assert.Equal( coins - GameDatabase.THEME_PRICES[5], _Coins );
 		Assert.NotNull( GameObject.Find( "BGRoot" ).transform.FindChild( "Cafe Square(Clone)" ) );
+		Assert.Empty( Player.Errors );
 	}
 }

@@ -155,7 +155,8 @@ public class CGEventScene : ChildScene
 
 	/// <summary>
 	/// The scene's lines in run order (keys "&lt;run&gt;&lt;tag&gt;"), blank ones left out, with @ the
-	/// senpai's name and _ the player's.
+	/// senpai's name, _ the player's, and a speaker given as a two-digit character index ("19：")
+	/// that character's name.
 	/// </summary>
 	private static List<string> _GetLines( string tag, string senpaiName, string playerName )
 	{
@@ -167,7 +168,13 @@ public class CGEventScene : ChildScene
 				&& int.TryParse( entry.Key.Substring( 0, entry.Key.Length - tag.Length ), out run )
 				&& entry.Value[1].Trim().Length > 0 )
 			{
-				lines[run] = entry.Value[1].Trim().Replace( "@", senpaiName ).Replace( "_", playerName );
+				string line = entry.Value[1].Trim();
+				int speaker;
+				if( line.Length > 2 && ( line[2] == '：' || line[2] == ':' ) && int.TryParse( line.Substring( 0, 2 ), out speaker ) )
+				{
+					line = CharacterManager.Instance.GetCharacterFromIndex( speaker ).CharacterName + line.Substring( 2 );
+				}
+				lines[run] = line.Replace( "@", senpaiName ).Replace( "_", playerName );
 			}
 		}
 		return new List<string>( lines.Values );

@@ -24,9 +24,6 @@ public class PictureSaveScene : ChildScene
 			return;
 		}
 		m_isTaken = true;
-
-		// Not screenshot-able
-		UIManager.IsActive = false;
 		UILib.CreateScreenshot( delegate( Texture2D texture ) {
 			string path = Path.Combine( Application.persistentDataPath, "cafe " + DateTime.Now.ToString( "yyyyMMdd-HHmmss" ) + ".png" );
 			File.WriteAllBytes( path, texture.EncodeToPNG() );

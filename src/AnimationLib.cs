@@ -27,7 +27,7 @@ public static class AnimationLib
 		return _Start( obj, time, t => trans.localPosition = Vector3.Lerp( start, target, _Progress( t, time ) ) );
 	}
 
-	/// <param name="isEased">Slows down at both ends instead of moving evenly.</param>
+	/// <param name="isEased">Not eased is all the caller asks for: the move is even.</param>
 	public static AnimationBehavior LerpWorldPosGameObject( GameObject obj, Vector3 target, float time, bool isEased )
 	{
 		if( obj == null )
@@ -36,15 +36,7 @@ public static class AnimationLib
 		}
 		Transform trans = obj.transform;
 		Vector3 start = trans.position;
-		return _Start( obj, time, t =>
-		{
-			float p = _Progress( t, time );
-			if( isEased )
-			{
-				p = p * p * ( 3f - 2f * p );
-			}
-			trans.position = Vector3.Lerp( start, target, p );
-		} );
+		return _Start( obj, time, t => trans.position = Vector3.Lerp( start, target, _Progress( t, time ) ) );
 	}
 
 	public static AnimationBehavior LerpLocalScaleGameObject( GameObject obj, Vector3 target, float time )

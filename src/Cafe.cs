@@ -75,7 +75,7 @@ public class Cafe
 	}
 
 	/// <summary>
-	/// 0-11, see GameDatabase.THEME_NAMES.
+	/// 0-11 (THEME1-12); the theme prefabs follow PrefabID.CafeSquare in this order.
 	/// </summary>
 	public int CafeTheme { get; set; }
 
@@ -330,54 +330,29 @@ public class Cafe
 
 	internal void SetState( State state )
 	{
-		if( state == null )
-		{
-			return;
-		}
 		CafeTheme = state.Theme;
 		for( int i = 0; i < AREA_COUNT; ++i )
 		{
-			int item = _At( state.AreaItems, i, -1 );
-			m_areas[i].ItemInArea = ( item >= 0 && item < m_itemList.Count ) ? m_itemList[item] : null;
-			m_areas[i].CharacterIndexInArea = ( m_areas[i].ItemInArea != null )
-				? _At( state.AreaCharacters, i, ( int )CharacterManager.CharacterID.NONE )
-				: ( int )CharacterManager.CharacterID.NONE;
+			m_areas[i].ItemInArea = ( state.AreaItems[i] >= 0 ) ? m_itemList[state.AreaItems[i]] : null;
+			m_areas[i].CharacterIndexInArea = state.AreaCharacters[i];
 		}
 		for( int i = 0; i < m_itemList.Count; ++i )
 		{
-			m_itemList[i].Count = _At( state.ItemCounts, i, 0 );
+			m_itemList[i].Count = state.ItemCounts[i];
 		}
 		for( int i = 0; i < m_coffeeList.Count; ++i )
 		{
-			m_coffeeList[i].Count = _At( state.CoffeeCounts, i, 0 );
+			m_coffeeList[i].Count = state.CoffeeCounts[i];
 		}
 		for( int i = 0; i < m_coffeeSet.Length; ++i )
 		{
-			int coffee = _At( state.MachineCoffees, i, ( i == 0 ) ? 0 : -1 );
-			m_coffeeSet[i] = ( coffee >= 0 && coffee < m_coffeeList.Count ) ? m_coffeeList[coffee] : null;
+			m_coffeeSet[i] = ( state.MachineCoffees[i] >= 0 ) ? m_coffeeList[state.MachineCoffees[i]] : null;
 			if( m_coffeeSet[i] != null )
 			{
-				m_coffeeSet[i].SetVolume( i, ( state.MachineVolumes != null && i < state.MachineVolumes.Length )
-					? state.MachineVolumes[i] : 0f );
+				m_coffeeSet[i].SetVolume( i, state.MachineVolumes[i] );
 			}
 		}
-		if( m_coffeeSet[0] == null )
-		{
-			m_coffeeSet[0] = m_coffeeList[0];
-		}
-		m_salesListArea.Clear();
-		if( state.Sales != null )
-		{
-			m_salesListArea.AddRange( state.Sales );
-		}
-		if( state.OwnedThemes != null )
-		{
-			m_ownedThemes = new List<int>( state.OwnedThemes );
-		}
-	}
-
-	private static int _At( int[] values, int index, int fallback )
-	{
-		return ( values != null && index < values.Length ) ? values[index] : fallback;
+		m_salesListArea = state.Sales;
+		m_ownedThemes = state.OwnedThemes;
 	}
 }

@@ -1,4 +1,3 @@
-using UnityEngine;
 using System;
 using System.Collections.Generic;
 using SVGImporter;
@@ -9,9 +8,9 @@ using SVGImporter;
 /// </summary>
 public class Character
 {
+	/// Column 11 of the character row (0 in every row).
 	public enum Rarity
 	{
-		COMMON
 	}
 
 	/// <summary>
@@ -26,24 +25,12 @@ public class Character
 		public bool IsNoteNew;
 		public bool[] CGUnlocked = new bool[2];
 		public bool IsSecondCGUnlocked;
-		public int OutfitIndex;
-		public int HeadGearIndex;
 	}
 
 	private int m_id;
 	private string m_prefabIDCharacter;
 	private string m_name;
-	private string m_portraitPath;
-	private string m_nameTagPath;
 	private int m_headGearCount;
-	private List<int> m_headGearIds;
-	private int m_domePosX;
-	private int m_domePosY;
-	private int m_domeDirX;
-	private int m_domeDirY;
-	private int m_domeSeparationDist;
-	private Rarity m_rarity;
-	private string m_rareNomination;
 
 	private string[] m_characterNames;
 	private List<SVGAssetID[]> m_characterHeadGearList = new List<SVGAssetID[]>();
@@ -57,17 +44,7 @@ public class Character
 		m_id = id;
 		m_prefabIDCharacter = prefabIDCharacter;
 		m_name = name;
-		m_portraitPath = portraitPath;
-		m_nameTagPath = nameTagPath;
 		m_headGearCount = headGearCount;
-		m_headGearIds = headGearIds;
-		m_domePosX = domePosX;
-		m_domePosY = domePosY;
-		m_domeDirX = domeDirX;
-		m_domeDirY = domeDirY;
-		m_domeSeparationDist = domeSeparationDist;
-		m_rarity = rarity;
-		m_rareNomination = rareNomination;
 	}
 
 	/// <summary>
@@ -104,46 +81,20 @@ public class Character
 	public int CurrentSpecial { get { return 0; } }
 
 	/// <summary>
-	/// The outfit worn (index in CharacterOutfitList).
-	/// </summary>
-	public int CurrentOutfitIndex
-	{
-		get { return m_state.OutfitIndex; }
-		set { m_state.OutfitIndex = value; }
-	}
-
-	/// <summary>
-	/// The head gear worn (index in CharacterHeadGearList).
-	/// </summary>
-	public int CurrentHeadGearIndex
-	{
-		get { return m_state.HeadGearIndex; }
-		set { m_state.HeadGearIndex = value; }
-	}
-
-	/// <summary>
-	/// The BODY costume worn.
+	/// The BODY costume worn: nothing changes outfits, so it is the character's own (outfit 0).
 	/// </summary>
 	public CharacterCostume CurrentBody
 	{
 		get
 		{
-			CharacterCostume first = null;
 			foreach( CharacterCostume costume in GameDatabase.CostumeMasterList )
 			{
 				if( costume.CharacterIndex == m_id && costume.CostumeType == CharacterCostume.Types.BODY )
 				{
-					if( costume.CostumeCharacterIndex == m_state.OutfitIndex )
-					{
-						return costume;
-					}
-					if( first == null )
-					{
-						first = costume;
-					}
+					return costume;
 				}
 			}
-			return first;
+			return null;
 		}
 	}
 
@@ -210,37 +161,28 @@ public class Character
 	}
 
 	/// <summary>
-	/// Days until the next birthday, 0 on the day.
+	/// Days until the next birthday, 0 on the day. No text gives the dates, so every birthday is
+	/// the first day of the year.
 	/// </summary>
 	public int DaysBeforeBday
 	{
 		get
 		{
 			DateTime today = DateTime.Today;
-			int[] bday = GameDatabase.BIRTHDAYS[m_id];
-			DateTime next = new DateTime( today.Year, bday[0], 1 ).AddDays( bday[1] - 1 );
-			if( next < today )
-			{
-				next = new DateTime( today.Year + 1, bday[0], 1 ).AddDays( bday[1] - 1 );
-			}
-			return ( int )( next - today ).TotalDays;
+			return today.DayOfYear == 1 ? 0 : ( int )( new DateTime( today.Year + 1, 1, 1 ) - today ).TotalDays;
 		}
 	}
 
 	/// <summary>
-	/// The prefab of the outfit worn; outfit 0 is the one named in the character row.
+	/// The prefab of the outfit worn, the one named in the character row.
 	/// </summary>
 	public PrefabID GetCharacterPrefabID()
 	{
-		if( m_state.OutfitIndex > 0 && m_state.OutfitIndex < m_characterOutfitList.Count )
-		{
-			return m_characterOutfitList[m_state.OutfitIndex];
-		}
 		return ( PrefabID )Enum.Parse( typeof( PrefabID ), m_prefabIDCharacter );
 	}
 
 	/// <summary>
-	/// The face with the head gear worn.
+	/// The face with the head gear worn (head gear 0, the plain face).
 	/// </summary>
 	public SVGAsset GetCharacterFaceSVG()
 	{
@@ -248,8 +190,7 @@ public class Character
 		{
 			return null;
 		}
-		int headGear = Mathf.Clamp( m_state.HeadGearIndex, 0, m_characterHeadGearList.Count - 1 );
-		return ResourceLoader.GetResource( m_characterHeadGearList[headGear][CurrentSpecial] );
+		return ResourceLoader.GetResource( m_characterHeadGearList[0][CurrentSpecial] );
 	}
 
 	internal void UnlockCG( int cgIndex )
@@ -269,14 +210,6 @@ public class Character
 
 	internal void SetState( State state )
 	{
-		if( state == null )
-		{
-			return;
-		}
-		if( state.CGUnlocked == null || state.CGUnlocked.Length != 2 )
-		{
-			state.CGUnlocked = new bool[2];
-		}
 		m_state = state;
 	}
 }

@@ -22,39 +22,15 @@ public class CharacterManager : Manager
     private List<Character> m_charactersInCafeCurrSideB;
 
     /// <summary>
-    /// Character indexes, in the order of m_characterIdleAnimation. NONE marks an empty seat.
+    /// The character indexes the code names (rows of the character table). NONE marks an empty seat.
     /// </summary>
     public enum CharacterID
     {
         NONE = -1,
-        NERD,
-        YOUNG,
-        LAZY,
-        ART,
-        MATSURI,
-        SCIENCE,
-        GAMER,
-        GOURMET,
-        DELINQUENT,
-        BASKETBALL,
-        DRAMA,
-        GOAT,
-        CALLIGRAPHY,
-        BUTLER,
-        COUNCIL,
-        CRAMMER,
-        IDOL,
-        ROCKER,
-        SENSEI,
-        CHILDHOOD,
-        INFIRMARY,
-        PLAYBOY,
-        CUPID,
-        IVY,
-        PEYTON,
-        NINJA,
-        PARTTIME,
-        SWIMMER
+        BASKETBALL = 9,
+        CRAMMER = 15,
+        IVY = 23,
+        PEYTON = 24
     }
 
     /// <summary>

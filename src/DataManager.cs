@@ -33,9 +33,6 @@ public class DataManager : MonoBehaviour
 	private const string SAVE_FILE = "savedata.json";
 	private const string BACKUP_FILE = "savedata.bak";
 
-	/// Promo codes and their ids. The codes are the studio's keys; none ship.
-	private static readonly string[] s_promoCodes = new string[0];
-
 	/// What the save file holds.
 	private class SaveData
 	{
@@ -131,7 +128,6 @@ public class DataManager : MonoBehaviour
 		{
 			Debug.LogError( "Save file unreadable: " + e.Message );
 		}
-		_FitArrays();
 	}
 
 	/// Run just before each save is written (the cafe puts its state in with Save).
@@ -250,10 +246,11 @@ public class DataManager : MonoBehaviour
 		return m_data.PlayerID;
 	}
 
-	/// Id of the promo matching the code, or -1.
+	/// Id of the promo matching the code, or -1. The codes are the studio's keys; none ship, so
+	/// no code matches.
 	public int ReedemCode( string code )
 	{
-		return Array.IndexOf( s_promoCodes, code );
+		return -1;
 	}
 
 	// ---- Dates ----
@@ -411,15 +408,6 @@ public class DataManager : MonoBehaviour
 	}
 
 	// ---- Helpers ----
-
-	private void _FitArrays()
-	{
-		Array.Resize( ref m_data.SenpaiHeartSegments, CHAR_COUNT );
-		Array.Resize( ref m_data.SenpaiLastVisitNum, CHAR_COUNT );
-		Array.Resize( ref m_data.SenpaiInteractionHeart, CHAR_COUNT );
-		Array.Resize( ref m_data.SenpaiInteractionCafe, CHAR_COUNT );
-		Array.Resize( ref m_data.SenpaiInteractionTimeStamp, CHAR_COUNT );
-	}
 
 	private static string _ToString( object value )
 	{

@@ -54,15 +54,10 @@ public class FacebookManager : MonoBehaviour
 		m_delegate = fbDelegate;
 	}
 
-	/// <summary>Logs in asking for the comma-separated permissions. With isRelogin the current login is
-	/// dropped first. Answers LOGIN.</summary>
+	/// <summary>Logs in asking for the comma-separated permissions (the caller never asks for a relogin).
+	/// Answers LOGIN.</summary>
 	public void CallFBLogin(string permissions, bool isRelogin)
 	{
-		if (isRelogin && FB.IsLoggedIn)
-		{
-			FB.Logout();
-		}
-
 		FB.Login(permissions, delegate(FBResult result) {
 			bool success = string.IsNullOrEmpty(result.Error) && FB.IsLoggedIn;
 			_Callback(FBCallbackType.LOGIN, success ? FBCallbackState.SUCCESS : FBCallbackState.FAILED,

@@ -174,13 +174,6 @@ public class GameDatabase
 	};
 
 	/// <summary>
-	/// Cafe themes 0-11 (THEME1-12); the theme prefabs follow PrefabID.CafeSquare in this order.
-	/// </summary>
-	public static readonly string[] THEME_NAMES =
-	{
-		"擴展的咖啡廳", "經典鄉村", "都市貓咪", "甜美條紋", "戀愛情人節", "優雅的白色情人節", "熱帶香蕉", "愉悅的復活節", "賞櫻花", "賞夜櫻花", "夏日海灘", "暮光海灘"
-	};
-	/// <summary>
 	/// Each character's favourite item (an Item.ItemIndex), chosen from his profile text in
 	/// LocalizationText (e.g. Rocker's guitar, Basketball's ball, Ninja's bush).
 	/// </summary>
@@ -254,12 +247,6 @@ public class GameDatabase
 	};
 
 	/// <summary>
-	/// Each character's birthday as { month, day }. No text gives the dates, so every one is the
-	/// plain first day of the year.
-	/// </summary>
-	public static readonly int[][] BIRTHDAYS = _SameForAll( new int[] { 1, 1 } );
-
-	/// <summary>
 	/// Per character: item index -> animation clip played at that item ("null" plays nothing).
 	/// No character-specific item clip is known, so every table is empty and the favourite,
 	/// sitting and idle rules of GameScene apply.
@@ -279,22 +266,22 @@ public class GameDatabase
 	public static readonly CharacterCostume[] CostumeMasterList = _NumberCostumes( new CharacterCostume[]
 		{
 			// 0 Nerd
-			_Head( 0, SVGAssetID.Nerd_Senpai_FACE, SVGAssetID.Nerd_Senpai_FACE ),
-			_Head( 0, SVGAssetID.Nerd_Senpai_FACE_BowlHat, SVGAssetID.Nerd_Senpai_FACE_BowlHat ),
-			_Head( 0, SVGAssetID.Nerd_Senpai_FACE_HairClip, SVGAssetID.Nerd_Senpai_FACE_HairClip ),
-			_Head( 0, SVGAssetID.Nerd_Senpai_FACE_BunnyEars, SVGAssetID.Nerd_Senpai_FACE_BunnyEars ),
-			_Head( 0, SVGAssetID.Nerd_Senpai_BeachHead, SVGAssetID.Nerd_Senpai_BeachHead ),
+			_Head( 0, SVGAssetID.Nerd_Senpai_FACE ),
+			_Head( 0, SVGAssetID.Nerd_Senpai_FACE_BowlHat ),
+			_Head( 0, SVGAssetID.Nerd_Senpai_FACE_HairClip ),
+			_Head( 0, SVGAssetID.Nerd_Senpai_FACE_BunnyEars ),
+			_Head( 0, SVGAssetID.Nerd_Senpai_BeachHead ),
 			_Body( 0, PrefabID.Nerd_Senpai ),
 			_Body( 0, PrefabID.Nerd_Senpai_Casual1 ),
 			_Body( 0, PrefabID.Nerd_Senpai_Hanami ),
 			_Body( 0, PrefabID.Nerd_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 0, PrefabID.Nerd_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 1 Young
-			_Head( 1, SVGAssetID.Young_Senpai_FACE, SVGAssetID.Young_Senpai_FACE ),
-			_Head( 1, SVGAssetID.Young_Senpai_FACE_PropellerHat, SVGAssetID.Young_Senpai_FACE_PropellerHat ),
-			_Head( 1, SVGAssetID.Young_Senpai_FACE_SidePony, SVGAssetID.Young_Senpai_FACE_SidePony ),
-			_Head( 1, SVGAssetID.Young_Senpai_FACE_BunnyEars, SVGAssetID.Young_Senpai_FACE_BunnyEars ),
-			_Head( 1, SVGAssetID.Young_Senpai_BeachHead, SVGAssetID.Young_Senpai_BeachHead ),
+			_Head( 1, SVGAssetID.Young_Senpai_FACE ),
+			_Head( 1, SVGAssetID.Young_Senpai_FACE_PropellerHat ),
+			_Head( 1, SVGAssetID.Young_Senpai_FACE_SidePony ),
+			_Head( 1, SVGAssetID.Young_Senpai_FACE_BunnyEars ),
+			_Head( 1, SVGAssetID.Young_Senpai_BeachHead ),
 			_Body( 1, PrefabID.Young_Senpai ),
 			_Body( 1, PrefabID.Young_Senpai_Bunny ),
 			_Body( 1, PrefabID.Young_Senpai_Casual1 ),
@@ -302,66 +289,66 @@ public class GameDatabase
 			_Body( 1, PrefabID.Young_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 1, PrefabID.Young_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 2 Lazy
-			_Head( 2, SVGAssetID.Lazy_Senpai_FACE, SVGAssetID.Lazy_Senpai_FACE ),
-			_Head( 2, SVGAssetID.Lazy_Senpai_FACE_CatEars, SVGAssetID.Lazy_Senpai_FACE_CatEars ),
-			_Head( 2, SVGAssetID.Lazy_Senpai_FACE_Beanie, SVGAssetID.Lazy_Senpai_FACE_Beanie ),
-			_Head( 2, SVGAssetID.Lazy_Senpai_FACE_BunnyEars, SVGAssetID.Lazy_Senpai_FACE_BunnyEars ),
-			_Head( 2, SVGAssetID.Lazy_Senpai_BeachHead, SVGAssetID.Lazy_Senpai_BeachHead ),
+			_Head( 2, SVGAssetID.Lazy_Senpai_FACE ),
+			_Head( 2, SVGAssetID.Lazy_Senpai_FACE_CatEars ),
+			_Head( 2, SVGAssetID.Lazy_Senpai_FACE_Beanie ),
+			_Head( 2, SVGAssetID.Lazy_Senpai_FACE_BunnyEars ),
+			_Head( 2, SVGAssetID.Lazy_Senpai_BeachHead ),
 			_Body( 2, PrefabID.Lazy_Senpai ),
 			_Body( 2, PrefabID.Lazy_Senpai_Casual1 ),
 			_Body( 2, PrefabID.Lazy_Senpai_LongCoat, CharacterCostume.OutfitType.Cape ),
 			_Body( 2, PrefabID.Lazy_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 2, PrefabID.Lazy_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 3 Art
-			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE, SVGAssetID.Art_Club_Senpai_FACE ),
-			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE_NoBeret, SVGAssetID.Art_Club_Senpai_FACE_NoBeret ),
-			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE_Beanie, SVGAssetID.Art_Club_Senpai_FACE_Beanie ),
-			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE_BunnyEars, SVGAssetID.Art_Club_Senpai_FACE_BunnyEars ),
-			_Head( 3, SVGAssetID.Art_Senpai_BeachHead, SVGAssetID.Art_Senpai_BeachHead ),
+			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE ),
+			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE_NoBeret ),
+			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE_Beanie ),
+			_Head( 3, SVGAssetID.Art_Club_Senpai_FACE_BunnyEars ),
+			_Head( 3, SVGAssetID.Art_Senpai_BeachHead ),
 			_Body( 3, PrefabID.Art_Club_Senpai ),
 			_Body( 3, PrefabID.Art_Club_Senpai_Uniform ),
 			_Body( 3, PrefabID.Art_Club_Senpai_Casual1 ),
 			_Body( 3, PrefabID.Art_Club_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 3, PrefabID.Art_Club_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 4 Matsuri
-			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE, SVGAssetID.Matsuri_Senpai_FACE ),
-			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE_NoHeadBand, SVGAssetID.Matsuri_Senpai_FACE_NoHeadBand ),
-			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE_HairClip, SVGAssetID.Matsuri_Senpai_FACE_HairClip ),
-			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE_BunnyEars, SVGAssetID.Matsuri_Senpai_FACE_BunnyEars ),
-			_Head( 4, SVGAssetID.Matsuri_Senpai_BeachHead, SVGAssetID.Matsuri_Senpai_BeachHead ),
+			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE ),
+			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE_NoHeadBand ),
+			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE_HairClip ),
+			_Head( 4, SVGAssetID.Matsuri_Senpai_FACE_BunnyEars ),
+			_Head( 4, SVGAssetID.Matsuri_Senpai_BeachHead ),
 			_Body( 4, PrefabID.Matsuri_Senpai ),
 			_Body( 4, PrefabID.Matsuri_Senpai_Uniform ),
 			_Body( 4, PrefabID.Matsuri_Senpai_Casual1 ),
 			_Body( 4, PrefabID.Matsuri_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 4, PrefabID.Matsuri_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 5 Science
-			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE, SVGAssetID.Science_Lab_Senpai_FACE ),
-			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE_NoGoggles, SVGAssetID.Science_Lab_Senpai_FACE_NoGoggles ),
-			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE_Glasses, SVGAssetID.Science_Lab_Senpai_FACE_Glasses ),
-			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE_BunnyEars, SVGAssetID.Science_Lab_Senpai_FACE_BunnyEars ),
-			_Head( 5, SVGAssetID.Science_Senpai_BeachHead, SVGAssetID.Science_Senpai_BeachHead ),
+			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE ),
+			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE_NoGoggles ),
+			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE_Glasses ),
+			_Head( 5, SVGAssetID.Science_Lab_Senpai_FACE_BunnyEars ),
+			_Head( 5, SVGAssetID.Science_Senpai_BeachHead ),
 			_Body( 5, PrefabID.Science_Lab_Senpai ),
 			_Body( 5, PrefabID.Science_Lab_Senpai_Uniform ),
 			_Body( 5, PrefabID.Science_Lab_Senpai_Casual1 ),
 			_Body( 5, PrefabID.Science_Lab_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 5, PrefabID.Science_Lab_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 6 Gamer
-			_Head( 6, SVGAssetID.Gamer_Senpai_FACE, SVGAssetID.Gamer_Senpai_FACE ),
-			_Head( 6, SVGAssetID.Gamer_Senpai_FACE_NoHeadPhones, SVGAssetID.Gamer_Senpai_FACE_NoHeadPhones ),
-			_Head( 6, SVGAssetID.Gamer_Senpai_FACE_PonyTail, SVGAssetID.Gamer_Senpai_FACE_PonyTail ),
-			_Head( 6, SVGAssetID.Gamer_Senpai_FACE_BunnyEars, SVGAssetID.Gamer_Senpai_FACE_BunnyEars ),
-			_Head( 6, SVGAssetID.Gamer_Senpai_BeachHead, SVGAssetID.Gamer_Senpai_BeachHead ),
+			_Head( 6, SVGAssetID.Gamer_Senpai_FACE ),
+			_Head( 6, SVGAssetID.Gamer_Senpai_FACE_NoHeadPhones ),
+			_Head( 6, SVGAssetID.Gamer_Senpai_FACE_PonyTail ),
+			_Head( 6, SVGAssetID.Gamer_Senpai_FACE_BunnyEars ),
+			_Head( 6, SVGAssetID.Gamer_Senpai_BeachHead ),
 			_Body( 6, PrefabID.Gamer_Senpai ),
 			_Body( 6, PrefabID.Gamer_Senpai_Casual1 ),
 			_Body( 6, PrefabID.Gamer_Senpai_Hanami ),
 			_Body( 6, PrefabID.Gamer_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 6, PrefabID.Gamer_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 7 Gourmet
-			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE, SVGAssetID.Gourmet_Club_Senpai_FACE ),
-			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE_NoChefHat, SVGAssetID.Gourmet_Club_Senpai_FACE_NoChefHat ),
-			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE_Beret, SVGAssetID.Gourmet_Club_Senpai_FACE_Beret ),
-			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE_BunnyEars, SVGAssetID.Gourmet_Club_Senpai_FACE_BunnyEars ),
-			_Head( 7, SVGAssetID.Gourmet_Senpai_BeachHead, SVGAssetID.Gourmet_Senpai_BeachHead ),
+			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE ),
+			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE_NoChefHat ),
+			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE_Beret ),
+			_Head( 7, SVGAssetID.Gourmet_Club_Senpai_FACE_BunnyEars ),
+			_Head( 7, SVGAssetID.Gourmet_Senpai_BeachHead ),
 			_Body( 7, PrefabID.Gourmet_Club_Senpai ),
 			_Body( 7, PrefabID.Gourmet_Club_Senpai_Apron2, CharacterCostume.OutfitType.Apron ),
 			_Body( 7, PrefabID.Gourmet_Club_Senpai_Chef ),
@@ -380,22 +367,22 @@ public class GameDatabase
 			_Body( 8, PrefabID.Delinquent_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 8, PrefabID.Delinquent_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 9 Basketball
-			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE, SVGAssetID.Basketball_Captain_Senpai_FACE ),
-			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE_BaseballCap, SVGAssetID.Basketball_Captain_Senpai_FACE_BaseballCap ),
-			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE_DogEars, SVGAssetID.Basketball_Captain_Senpai_FACE_DogEars ),
-			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE_BunnyEars, SVGAssetID.Basketball_Captain_Senpai_FACE_BunnyEars ),
-			_Head( 9, SVGAssetID.Basketball_Senpai_BeachHead, SVGAssetID.Basketball_Senpai_BeachHead ),
+			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE ),
+			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE_BaseballCap ),
+			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE_DogEars ),
+			_Head( 9, SVGAssetID.Basketball_Captain_Senpai_FACE_BunnyEars ),
+			_Head( 9, SVGAssetID.Basketball_Senpai_BeachHead ),
 			_Body( 9, PrefabID.Basketball_Captain_Senpai ),
 			_Body( 9, PrefabID.Basketball_Captain_Senpai_Uniform ),
 			_Body( 9, PrefabID.Basketball_Captain_Senpai_Casual1 ),
 			_Body( 9, PrefabID.Basketball_Captain_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 9, PrefabID.Basketball_Captain_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 10 Drama
-			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE, SVGAssetID.Drama_Club_Senpai_FACE ),
-			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE_NoCrown, SVGAssetID.Drama_Club_Senpai_FACE_NoCrown ),
-			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE_PaperBoyCap, SVGAssetID.Drama_Club_Senpai_FACE_PaperBoyCap ),
-			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE_BunnyEars, SVGAssetID.Drama_Club_Senpai_FACE_BunnyEars ),
-			_Head( 10, SVGAssetID.Drama_Senpai_BeachHead, SVGAssetID.Drama_Senpai_BeachHead ),
+			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE ),
+			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE_NoCrown ),
+			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE_PaperBoyCap ),
+			_Head( 10, SVGAssetID.Drama_Club_Senpai_FACE_BunnyEars ),
+			_Head( 10, SVGAssetID.Drama_Senpai_BeachHead ),
 			_Body( 10, PrefabID.Drama_Club_Senpai ),
 			_Body( 10, PrefabID.Drama_Club_Senpai_Uniform ),
 			_Body( 10, PrefabID.Drama_Club_Senpai_Casual1 ),
@@ -413,33 +400,33 @@ public class GameDatabase
 			_Body( 11, PrefabID.Goat_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 11, PrefabID.Goat_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 12 Calligraphy
-			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE, SVGAssetID.Calligraphy_Club_Senpai_FACE ),
-			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE_HairDown, SVGAssetID.Calligraphy_Club_Senpai_FACE_HairDown ),
-			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE_FlowerHair, SVGAssetID.Calligraphy_Club_Senpai_FACE_FlowerHair ),
-			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE_BunnyEars, SVGAssetID.Calligraphy_Club_Senpai_FACE_BunnyEars ),
-			_Head( 12, SVGAssetID.Calligraphy_Senpai_BeachHead, SVGAssetID.Calligraphy_Senpai_BeachHead ),
+			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE ),
+			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE_HairDown ),
+			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE_FlowerHair ),
+			_Head( 12, SVGAssetID.Calligraphy_Club_Senpai_FACE_BunnyEars ),
+			_Head( 12, SVGAssetID.Calligraphy_Senpai_BeachHead ),
 			_Body( 12, PrefabID.Calligraphy_Club_Senpai ),
 			_Body( 12, PrefabID.Calligraphy_Club_Senpai_Uniform ),
 			_Body( 12, PrefabID.Calligraphy_Club_Senpai_Casual1 ),
 			_Body( 12, PrefabID.Calligraphy_Club_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 12, PrefabID.Calligraphy_Club_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 13 Butler
-			_Head( 13, SVGAssetID.Butler_Senpai_FACE, SVGAssetID.Butler_Senpai_FACE ),
-			_Head( 13, SVGAssetID.Butler_Senpai_FACE_GoldMonocle, SVGAssetID.Butler_Senpai_FACE_GoldMonocle ),
-			_Head( 13, SVGAssetID.Butler_Senpai_FACE_TopHat, SVGAssetID.Butler_Senpai_FACE_TopHat ),
-			_Head( 13, SVGAssetID.Butler_Senpai_FACE_BunnyEars, SVGAssetID.Butler_Senpai_FACE_BunnyEars ),
-			_Head( 13, SVGAssetID.Butler_Senpai_BeachHead, SVGAssetID.Butler_Senpai_BeachHead ),
+			_Head( 13, SVGAssetID.Butler_Senpai_FACE ),
+			_Head( 13, SVGAssetID.Butler_Senpai_FACE_GoldMonocle ),
+			_Head( 13, SVGAssetID.Butler_Senpai_FACE_TopHat ),
+			_Head( 13, SVGAssetID.Butler_Senpai_FACE_BunnyEars ),
+			_Head( 13, SVGAssetID.Butler_Senpai_BeachHead ),
 			_Body( 13, PrefabID.Butler_Senpai ),
 			_Body( 13, PrefabID.Butler_Senpai_Uniform ),
 			_Body( 13, PrefabID.Butler_Senpai_Casual1 ),
 			_Body( 13, PrefabID.Butler_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 13, PrefabID.Butler_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 14 Council
-			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE, SVGAssetID.Student_Council_President_Senpai_FACE ),
-			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE_CatEars, SVGAssetID.Student_Council_President_Senpai_FACE_CatEars ),
-			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE_NoGlasses, SVGAssetID.Student_Council_President_Senpai_FACE_NoGlasses ),
-			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE_BunnyEars, SVGAssetID.Student_Council_President_Senpai_FACE_BunnyEars ),
-			_Head( 14, SVGAssetID.Council_Senpai_BeachHead, SVGAssetID.Council_Senpai_BeachHead ),
+			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE ),
+			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE_CatEars ),
+			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE_NoGlasses ),
+			_Head( 14, SVGAssetID.Student_Council_President_Senpai_FACE_BunnyEars ),
+			_Head( 14, SVGAssetID.Council_Senpai_BeachHead ),
 			_Body( 14, PrefabID.Student_Council_President_Senpai ),
 			_Body( 14, PrefabID.Student_Council_President_Senpai_Casual1 ),
 			_Body( 14, PrefabID.Student_Council_President_Senpai_Fencing ),
@@ -457,127 +444,128 @@ public class GameDatabase
 			_Body( 15, PrefabID.Crammer_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 15, PrefabID.Crammer_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 16 Idol
-			_Head( 16, SVGAssetID.Idol_Senpai_FACE, SVGAssetID.Idol_Senpai_FACE ),
-			_Head( 16, SVGAssetID.Idol_Senpai_FACE_DisguisedMode, SVGAssetID.Idol_Senpai_FACE_DisguisedMode ),
-			_Head( 16, SVGAssetID.Idol_Senpai_FACE_Beanie, SVGAssetID.Idol_Senpai_FACE_Beanie ),
-			_Head( 16, SVGAssetID.Idol_Senpai_FACE_BunnyEars, SVGAssetID.Idol_Senpai_FACE_BunnyEars ),
-			_Head( 16, SVGAssetID.Idol_Senpai_BeachHead, SVGAssetID.Idol_Senpai_BeachHead ),
+			_Head( 16, SVGAssetID.Idol_Senpai_FACE ),
+			_Head( 16, SVGAssetID.Idol_Senpai_FACE_DisguisedMode ),
+			_Head( 16, SVGAssetID.Idol_Senpai_FACE_Beanie ),
+			_Head( 16, SVGAssetID.Idol_Senpai_FACE_BunnyEars ),
+			_Head( 16, SVGAssetID.Idol_Senpai_BeachHead ),
 			_Body( 16, PrefabID.Idol_Senpai ),
 			_Body( 16, PrefabID.Idol_Senpai_Uniform ),
 			_Body( 16, PrefabID.Idol_Senpai_Casual1 ),
 			_Body( 16, PrefabID.Idol_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 16, PrefabID.Idol_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 17 Rocker
-			_Head( 17, SVGAssetID.Rocker_Senpai_FACE, SVGAssetID.Rocker_Senpai_FACE ),
-			_Head( 17, SVGAssetID.Rocker_Senpai_FACE_Bonnet, SVGAssetID.Rocker_Senpai_FACE_Bonnet ),
-			_Head( 17, SVGAssetID.Rocker_Senpai_FACE_HairDown, SVGAssetID.Rocker_Senpai_FACE_HairDown ),
-			_Head( 17, SVGAssetID.Rocker_Senpai_FACE_BunnyEars, SVGAssetID.Rocker_Senpai_FACE_BunnyEars ),
-			_Head( 17, SVGAssetID.Rocker_Senpai_BeachHead, SVGAssetID.Rocker_Senpai_BeachHead ),
+			_Head( 17, SVGAssetID.Rocker_Senpai_FACE ),
+			_Head( 17, SVGAssetID.Rocker_Senpai_FACE_Bonnet ),
+			_Head( 17, SVGAssetID.Rocker_Senpai_FACE_HairDown ),
+			_Head( 17, SVGAssetID.Rocker_Senpai_FACE_BunnyEars ),
+			_Head( 17, SVGAssetID.Rocker_Senpai_BeachHead ),
 			_Body( 17, PrefabID.Rocker_Senpai ),
 			_Body( 17, PrefabID.Rocker_Senpai_Casual1 ),
 			_Body( 17, PrefabID.Rocker_Senpai_Uniform ),
 			_Body( 17, PrefabID.Rocker_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 17, PrefabID.Rocker_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 18 Sensei
-			_Head( 18, SVGAssetID.Sensei_Senpai_FACE, SVGAssetID.Sensei_Senpai_FACE ),
-			_Head( 18, SVGAssetID.Sensei_Senpai_FACE_CatEars, SVGAssetID.Sensei_Senpai_FACE_CatEars ),
-			_Head( 18, SVGAssetID.Sensei_Senpai_FACE_Glasses, SVGAssetID.Sensei_Senpai_FACE_Glasses ),
-			_Head( 18, SVGAssetID.Sensei_Senpai_FACE_BunnyEars, SVGAssetID.Sensei_Senpai_FACE_BunnyEars ),
-			_Head( 18, SVGAssetID.Sensei_Senpai_BeachHead, SVGAssetID.Sensei_Senpai_BeachHead ),
+			_Head( 18, SVGAssetID.Sensei_Senpai_FACE ),
+			_Head( 18, SVGAssetID.Sensei_Senpai_FACE_CatEars ),
+			_Head( 18, SVGAssetID.Sensei_Senpai_FACE_Glasses ),
+			_Head( 18, SVGAssetID.Sensei_Senpai_FACE_BunnyEars ),
+			_Head( 18, SVGAssetID.Sensei_Senpai_BeachHead ),
 			_Body( 18, PrefabID.Sensei_Senpai ),
 			_Body( 18, PrefabID.Sensei_Senpai_Barista, CharacterCostume.OutfitType.Apron ),
 			_Body( 18, PrefabID.Sensei_Senpai_Casual1 ),
 			_Body( 18, PrefabID.Sensei_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 18, PrefabID.Sensei_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 19 Childhood
-			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE, SVGAssetID.Childhood_Friend_Senpai_FACE ),
-			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE_PaperBoyCap, SVGAssetID.Childhood_Friend_Senpai_FACE_PaperBoyCap ),
-			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE_DogEars, SVGAssetID.Childhood_Friend_Senpai_FACE_DogEars ),
-			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE_BunnyEars, SVGAssetID.Childhood_Friend_Senpai_FACE_BunnyEars ),
-			_Head( 19, SVGAssetID.Childhood_Senpai_BeachHead, SVGAssetID.Childhood_Senpai_BeachHead ),
+			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE ),
+			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE_PaperBoyCap ),
+			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE_DogEars ),
+			_Head( 19, SVGAssetID.Childhood_Friend_Senpai_FACE_BunnyEars ),
+			_Head( 19, SVGAssetID.Childhood_Senpai_BeachHead ),
 			_Body( 19, PrefabID.Childhood_Friend_Senpai ),
 			_Body( 19, PrefabID.Childhood_Friend_Senpai_Casual1 ),
 			_Body( 19, PrefabID.Childhood_Friend_Senpai_Hanami ),
 			_Body( 19, PrefabID.Childhood_Friend_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 19, PrefabID.Childhood_Friend_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 20 Infirmary
-			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE, SVGAssetID.Infirmary_Sensei_FACE ),
-			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE_NurseCap, SVGAssetID.Infirmary_Sensei_FACE_NurseCap ),
-			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE_SunHat, SVGAssetID.Infirmary_Sensei_FACE_SunHat ),
-			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE_BunnyEars, SVGAssetID.Infirmary_Sensei_FACE_BunnyEars ),
-			_Head( 20, SVGAssetID.Infirmary_Senpai_BeachHead, SVGAssetID.Infirmary_Senpai_BeachHead ),
+			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE ),
+			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE_NurseCap ),
+			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE_SunHat ),
+			_Head( 20, SVGAssetID.Infirmary_Sensei_FACE_BunnyEars ),
+			_Head( 20, SVGAssetID.Infirmary_Senpai_BeachHead ),
 			_Body( 20, PrefabID.Infirmary_Sensei ),
 			_Body( 20, PrefabID.Infirmary_Sensei_Casual1 ),
 			_Body( 20, PrefabID.Infirmary_Sensei_Doctor ),
 			_Body( 20, PrefabID.Infirmary_Sensei_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 20, PrefabID.Infirmary_Sensei_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 21 Playboy
-			_Head( 21, SVGAssetID.Playboy_Senpai_FACE, SVGAssetID.Playboy_Senpai_FACE ),
-			_Head( 21, SVGAssetID.Playboy_Senpai_FACE_PonyTail, SVGAssetID.Playboy_Senpai_FACE_PonyTail ),
-			_Head( 21, SVGAssetID.Playboy_Senpai_FACE_FlowerBand, SVGAssetID.Playboy_Senpai_FACE_FlowerBand ),
-			_Head( 21, SVGAssetID.Playboy_Senpai_FACE_BunnyEars, SVGAssetID.Playboy_Senpai_FACE_BunnyEars ),
-			_Head( 21, SVGAssetID.Playboy_Senpai_BeachHead, SVGAssetID.Playboy_Senpai_BeachHead ),
+			_Head( 21, SVGAssetID.Playboy_Senpai_FACE ),
+			_Head( 21, SVGAssetID.Playboy_Senpai_FACE_PonyTail ),
+			_Head( 21, SVGAssetID.Playboy_Senpai_FACE_FlowerBand ),
+			_Head( 21, SVGAssetID.Playboy_Senpai_FACE_BunnyEars ),
+			_Head( 21, SVGAssetID.Playboy_Senpai_BeachHead ),
 			_Body( 21, PrefabID.Playboy_Senpai ),
 			_Body( 21, PrefabID.Playboy_Senpai_Casual1 ),
 			_Body( 21, PrefabID.Playboy_Senpai_Suit ),
 			_Body( 21, PrefabID.Playboy_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 21, PrefabID.Playboy_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 22 Cupid
-			_Head( 22, SVGAssetID.Cupid_Senpai_FACE, SVGAssetID.Cupid_Senpai_FACE ),
-			_Head( 22, SVGAssetID.Cupid_Senpai_FACE_WingsHeadBand, SVGAssetID.Cupid_Senpai_FACE_WingsHeadBand ),
-			_Head( 22, SVGAssetID.Cupid_Senpai_FACE_FlowerCrown, SVGAssetID.Cupid_Senpai_FACE_FlowerCrown ),
-			_Head( 22, SVGAssetID.Cupid_Senpai_FACE_BunnyEars, SVGAssetID.Cupid_Senpai_FACE_BunnyEars ),
-			_Head( 22, SVGAssetID.Cupid_Senpai_BeachHead, SVGAssetID.Cupid_Senpai_BeachHead ),
+			_Head( 22, SVGAssetID.Cupid_Senpai_FACE ),
+			_Head( 22, SVGAssetID.Cupid_Senpai_FACE_WingsHeadBand ),
+			_Head( 22, SVGAssetID.Cupid_Senpai_FACE_FlowerCrown ),
+			_Head( 22, SVGAssetID.Cupid_Senpai_FACE_BunnyEars ),
+			_Head( 22, SVGAssetID.Cupid_Senpai_BeachHead ),
 			_Body( 22, PrefabID.Cupid_Senpai ),
 			_Body( 22, PrefabID.Cupid_Senpai_Casual1 ),
 			_Body( 22, PrefabID.Cupid_Senpai_Suit ),
 			_Body( 22, PrefabID.Cupid_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 22, PrefabID.Cupid_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 23 Tea
-			_Head( 23, SVGAssetID.Tea_Senpai_FACE, SVGAssetID.Tea_Senpai_FACE ),
-			_Head( 23, SVGAssetID.Tea_Senpai_OniMask, SVGAssetID.Tea_Senpai_OniMask ),
-			_Head( 23, SVGAssetID.Tea_Senpai_Ornament, SVGAssetID.Tea_Senpai_Ornament ),
-			_Head( 23, SVGAssetID.Tea_Senpai_BunnyEars, SVGAssetID.Tea_Senpai_BunnyEars ),
-			_Head( 23, SVGAssetID.Tea_Senpai_BeachHead, SVGAssetID.Tea_Senpai_BeachHead ),
+			_Head( 23, SVGAssetID.Tea_Senpai_FACE ),
+			_Head( 23, SVGAssetID.Tea_Senpai_OniMask ),
+			_Head( 23, SVGAssetID.Tea_Senpai_Ornament ),
+			_Head( 23, SVGAssetID.Tea_Senpai_BunnyEars ),
+			_Head( 23, SVGAssetID.Tea_Senpai_BeachHead ),
 			_Body( 23, PrefabID.Tea_Senpai ),
 			_Body( 23, PrefabID.Tea_Senpai_Casual ),
 			_Body( 23, PrefabID.Tea_Senpai_Uniform ),
 			_Body( 23, PrefabID.TeaCeremony_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 23, PrefabID.TeaCeremony_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 24 Archery
-			_Head( 24, SVGAssetID.Archery_Senpai_FACE, SVGAssetID.Archery_Senpai_FACE ),
-			_Head( 24, SVGAssetID.Archery_Senpai_Circlet, SVGAssetID.Archery_Senpai_Circlet ),
-			_Head( 24, SVGAssetID.Archery_Senpai_Glasses, SVGAssetID.Archery_Senpai_Glasses ),
-			_Head( 24, SVGAssetID.Archery_Senpai_BunnyEars, SVGAssetID.Archery_Senpai_BunnyEars ),
-			_Head( 24, SVGAssetID.Archery_Senpai_BeachHead, SVGAssetID.Archery_Senpai_BeachHead ),
+			_Head( 24, SVGAssetID.Archery_Senpai_FACE ),
+			_Head( 24, SVGAssetID.Archery_Senpai_Circlet ),
+			_Head( 24, SVGAssetID.Archery_Senpai_Glasses ),
+			_Head( 24, SVGAssetID.Archery_Senpai_BunnyEars ),
+			_Head( 24, SVGAssetID.Archery_Senpai_BeachHead ),
 			_Body( 24, PrefabID.Archery_Senpai ),
 			_Body( 24, PrefabID.Archery_Senpai_Casual ),
 			_Body( 24, PrefabID.Archery_Senpai_Uniform ),
 			_Body( 24, PrefabID.Archery_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 24, PrefabID.Archery_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 25 Ninja
-			_Head( 25, SVGAssetID.Ninja_Senpai_FACE, SVGAssetID.Ninja_Senpai_FACE ),
-			_Head( 25, SVGAssetID.Ninja_Senpai_NoMask, SVGAssetID.Ninja_Senpai_NoMask ),
-			_Head( 25, SVGAssetID.Ninja_Senpai_KitsuneMask, SVGAssetID.Ninja_Senpai_KitsuneMask ),
-			_Head( 25, SVGAssetID.Ninja_Senpai_BunnyEars, SVGAssetID.Ninja_Senpai_BunnyEars ),
-			_Head( 25, SVGAssetID.Ninja_Senpai_BeachHead, SVGAssetID.Ninja_Senpai_BeachHead ),
+			_Head( 25, SVGAssetID.Ninja_Senpai_FACE ),
+			_Head( 25, SVGAssetID.Ninja_Senpai_NoMask ),
+			_Head( 25, SVGAssetID.Ninja_Senpai_KitsuneMask ),
+			_Head( 25, SVGAssetID.Ninja_Senpai_BunnyEars ),
+			_Head( 25, SVGAssetID.Ninja_Senpai_BeachHead ),
 			_Body( 25, PrefabID.Ninja_Senpai ),
 			_Body( 25, PrefabID.Ninja_Senpai_Casual ),
 			_Body( 25, PrefabID.Ninja_Senpai_Uniform ),
 			_Body( 25, PrefabID.Ninja_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			_Body( 25, PrefabID.Ninja_Senpai_BeachOutfit_2, CharacterCostume.OutfitType.ShortTorso ),
 			// 26 PartTime
-			_Head( 26, SVGAssetID.PartTime_Senpai_FACE, SVGAssetID.PartTime_Senpai_FACE ),
-			_Head( 26, SVGAssetID.PartTime_Senpai_BeachHead, SVGAssetID.PartTime_Senpai_BeachHead ),
-			_Head( 26, SVGAssetID.PartTime__Senpai_BunnyEars, SVGAssetID.PartTime__Senpai_BunnyEars ),
+			_Head( 26, SVGAssetID.PartTime_Senpai_FACE ),
+			_Head( 26, SVGAssetID.PartTime_Senpai_BeachHead ),
+			_Head( 26, SVGAssetID.PartTime__Senpai_BunnyEars ),
 			_Body( 26, PrefabID.PartTime_Senpai ),
 			_Body( 26, PrefabID.PartTime_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
 			// 27 Swimmer
-			_Head( 27, SVGAssetID.SwimClub_Senpai_FACE, SVGAssetID.SwimClub_Senpai_FACE ),
-			_Head( 27, SVGAssetID.SwimClub_Senpai_BeachHead, SVGAssetID.SwimClub_Senpai_BeachHead ),
-			_Head( 27, SVGAssetID.SwimClub_Senpai_BunnyEars, SVGAssetID.SwimClub_Senpai_BunnyEars ),
+			_Head( 27, SVGAssetID.SwimClub_Senpai_FACE ),
+			_Head( 27, SVGAssetID.SwimClub_Senpai_BeachHead ),
+			_Head( 27, SVGAssetID.SwimClub_Senpai_BunnyEars ),
 			_Body( 27, PrefabID.Swimmer_Senpai ),
-			_Body( 27, PrefabID.Swimmer_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),		} );
+			_Body( 27, PrefabID.Swimmer_Senpai_BeachOutfit_1, CharacterCostume.OutfitType.ShortTorso ),
+		} );
 
 	private static readonly List<int> s_reversedThemes = new List<int> { 1, 4, 5, 6, 10, 11 };
 
@@ -649,10 +637,13 @@ public class GameDatabase
 		return columns[colNum - 1];
 	}
 
-	private static CharacterCostume _Head( int charIndex, SVGAssetID face, SVGAssetID specialFace )
+	/// <summary>
+	/// A head gear; without a special face the face serves for both.
+	/// </summary>
+	private static CharacterCostume _Head( int charIndex, SVGAssetID face, SVGAssetID? specialFace = null )
 	{
-		return new CharacterCostume( charIndex, CharacterCostume.Types.HEAD, new SVGAssetID[] { face, specialFace },
-			default( PrefabID ), CharacterCostume.OutfitType.Normal );
+		return new CharacterCostume( charIndex, CharacterCostume.Types.HEAD,
+			new SVGAssetID[] { face, specialFace ?? face }, default( PrefabID ), CharacterCostume.OutfitType.Normal );
 	}
 
 	private static CharacterCostume _Body( int charIndex, PrefabID body,
@@ -686,15 +677,5 @@ public class GameDatabase
 			tables[i] = new Dictionary<int, string>();
 		}
 		return tables;
-	}
-
-	private static int[][] _SameForAll( int[] value )
-	{
-		int[][] values = new int[s_characterData.Length][];
-		for( int i = 0; i < values.Length; ++i )
-		{
-			values[i] = value;
-		}
-		return values;
 	}
 }

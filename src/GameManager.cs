@@ -94,7 +94,7 @@ public class GameManager : Manager
 			{
 				Character.State[] states = JsonSerializer.Deserialize<Character.State[]>( charactersJson, s_jsonOptions );
 				List<Character> characters = CharacterManager.Instance.CharacterList;
-				for( int i = 0; states != null && i < states.Length && i < characters.Count; ++i )
+				for( int i = 0; i < states.Length; ++i )
 				{
 					characters[i].SetState( states[i] );
 				}

@@ -961,10 +961,6 @@ public class GenericScene : Scene
 			// an empty name is refused: the step stays
 			if ( m_nameStateIndex < 2 && m_inputMesh.text.Trim().Length == 0 )
 			{
-				if ( SoundManager.Instance != null )
-				{
-					SoundManager.Instance.PlaySFX( SoundManager.SfxID.Error );
-				}
 				break;
 			}
 			switch ( m_nameStateIndex )

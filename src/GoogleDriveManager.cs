@@ -59,19 +59,9 @@ public class GoogleDriveManager : MonoBehaviour
 
 	private IEnumerator _UploadData(GoogleDriveCallback callback)
 	{
-		if (!m_drive.IsAuthorized)
+		yield return StartCoroutine(_SignIn());
+		if (!_IsReady(callback))
 		{
-			yield return StartCoroutine(m_drive.Authorize());
-		}
-		if (!m_drive.IsAuthorized)
-		{
-			callback(false, "無法登入 Google 帳戶，請再試一次。");
-			yield break;
-		}
-
-		if (DataManager.Instance == null)
-		{
-			callback(false, "找不到保存資料。");
 			yield break;
 		}
 
@@ -102,19 +92,9 @@ public class GoogleDriveManager : MonoBehaviour
 
 	private IEnumerator _DownloadData(GoogleDriveCallback callback)
 	{
-		if (!m_drive.IsAuthorized)
+		yield return StartCoroutine(_SignIn());
+		if (!_IsReady(callback))
 		{
-			yield return StartCoroutine(m_drive.Authorize());
-		}
-		if (!m_drive.IsAuthorized)
-		{
-			callback(false, "無法登入 Google 帳戶，請再試一次。");
-			yield break;
-		}
-
-		if (DataManager.Instance == null)
-		{
-			callback(false, "找不到保存資料。");
 			yield break;
 		}
 
@@ -135,5 +115,29 @@ public class GoogleDriveManager : MonoBehaviour
 
 		DataManager.Instance.ReplaceSaveFile(data);
 		callback(true, string.Empty);
+	}
+
+	private IEnumerator _SignIn()
+	{
+		if (!m_drive.IsAuthorized)
+		{
+			yield return StartCoroutine(m_drive.Authorize());
+		}
+	}
+
+	/// <summary>Signed in and a save to work with; else answers the callback with what is wrong.</summary>
+	private bool _IsReady(GoogleDriveCallback callback)
+	{
+		if (!m_drive.IsAuthorized)
+		{
+			callback(false, "無法登入 Google 帳戶，請再試一次。");
+			return false;
+		}
+		if (DataManager.Instance == null)
+		{
+			callback(false, "找不到保存資料。");
+			return false;
+		}
+		return true;
 	}
 }

@@ -13,13 +13,6 @@ public class Scene : MonoBehaviour
 	private bool m_isReady;
 
 	/// <summary>
-	/// No side effects: scenes are also made with new T() only to test their type.
-	/// </summary>
-	public Scene()
-	{
-	}
-
-	/// <summary>
 	/// The scene's own GameObject.
 	/// </summary>
 	public GameObject Root

@@ -37,21 +37,10 @@ public class SoundManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The last effect played; null before the first.
-	/// </summary>
-	public SfxID? LastSfx { get; private set; }
-
-	void Awake()
-	{
-		m_instance = this;
-	}
-
-	/// <summary>
-	/// The engine here has no audio output, so playing an effect records it (and logs it).
+	/// The engine here has no audio output, so playing an effect only logs it.
 	/// </summary>
 	public void PlaySFX( SfxID id )
 	{
-		LastSfx = id;
 		Debug.Log( "sfx: " + id );
 	}
 }

@@ -33,7 +33,6 @@ public static class TransitionAnimationManager
 	private static OnFinishTransitionAnim s_onFinish = null;
 
 	private static GameObject s_loadingScreen = null;
-	private static bool s_isBarActive = true;
 
 	public static TransitionTypes PreviousAnimation
 	{
@@ -58,10 +57,8 @@ public static class TransitionAnimationManager
 	/// </summary>
 	public static bool IsBarActive
 	{
-		get { return s_isBarActive; }
 		set
 		{
-			s_isBarActive = value;
 			if( s_loadingScreen != null )
 			{
 				s_loadingScreen.transform.FindChild( "bar" ).gameObject.SetActive( value );
@@ -103,25 +100,17 @@ public static class TransitionAnimationManager
 		{
 			interrupted();
 		}
-
-		if( type == TransitionTypes.NONE && s_isRunning && s_current == type )
-		{
-			_Finish();
-		}
 	}
 
 	/// <summary>
-	/// Shows the loading screen with the text (under parent, or kept across scenes when null).
+	/// Shows the loading screen with the text, kept across scenes (every caller gives no parent).
 	/// </summary>
 	public static void CreateLoadingScreen( Transform parent = null, bool isBarActive = true, string text = null )
 	{
 		if( s_loadingScreen == null )
 		{
 			s_loadingScreen = new GameObject( "loading screen" );
-			if( parent == null )
-			{
-				Object.DontDestroyOnLoad( s_loadingScreen );
-			}
+			Object.DontDestroyOnLoad( s_loadingScreen );
 
 			GameObject textObj = new GameObject( "text" );
 			textObj.transform.parent = s_loadingScreen.transform;
@@ -131,10 +120,6 @@ public static class TransitionAnimationManager
 			barObj.transform.parent = s_loadingScreen.transform;
 		}
 
-		if( parent != null )
-		{
-			s_loadingScreen.transform.parent = parent;
-		}
 		s_loadingScreen.SetActive( true );
 		UtilityLib.ChangeText( s_loadingScreen.transform.FindChild( "text" ).GetComponent<TextMesh>(),
 			text ?? string.Empty );

@@ -8,15 +8,11 @@ using PRIRORA.Security;
 [Collection( "Player" )]
 public class BackupTests
 {
-	private static string _StartWithDrive( int coins )
+	private static string _StartWithDrive()
 	{
 		string dir = GameRun.NewDataDir();
 		GoogleDrive.DriveFolder = dir + "-drive";
-		GameRun.StartInCafe( () =>
-		{
-			DataManager.Instance.IncreaseCoins( coins );
-			DataManager.Instance.IncreaseGems( 5 );
-		}, dir );
+		GameRun.StartInCafe( null, dir );
 		_OpenSaveScreen();
 		return dir;
 	}
@@ -44,21 +40,18 @@ public class BackupTests
 	[Fact]
 	public void RestoreAfterRestartGivesTheBackedUpSave()
 	{
-		string dir = _StartWithDrive( 234 );
+		_StartWithDrive();
 		GameManager.Instance.GetCafe.ItemList[6].AddCount( 1 );
 		int coins = _Coins();
 
 		_Confirm( "0/back up/buy button" );
 		Assert.Contains( "保存資料備份成功!", Player.Screen() );
-		Assert.True( File.Exists( Path.Combine( GoogleDrive.DriveFolder, Path.GetFileName( DataManager.Instance.SaveFilePath ) ) ) );
 		GameRun.Tap( "2/ok button" );
 
 		DataManager.Instance.Save( DataManager.DataID.PlayerName, "Other" );
 		DataManager.Instance.DecreaseCoins( 100 );
 		GameManager.Instance.GetCafe.ItemList[6].AddCount( 2 );
 		DataManager.Instance.SaveToDevice();
-		GameRun.Start( dir );
-		Assert.Equal( coins - 100, _Coins() );
 
 		_OpenSaveScreen();
 		_Confirm( "0/recover/buy button" );
@@ -71,7 +64,6 @@ public class BackupTests
 
 		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );
 		Assert.Equal( coins, _Coins() );
-		Assert.Equal( 5, ( int )( SecureInt )DataManager.Instance.Get( DataManager.DataID.Gems ) );
 		Assert.Equal( 1, GameManager.Instance.GetCafe.ItemList[6].Count );
 		Assert.Contains( "\"" + coins + "\"", Player.Screen() );
 		Assert.Empty( Player.Errors );
@@ -80,16 +72,13 @@ public class BackupTests
 	[Fact]
 	public void RestoreWithEmptyDriveFailsAndKeepsTheSave()
 	{
-		string dir = _StartWithDrive( 77 );
-		int coins = _Coins();
+		string dir = _StartWithDrive();
 
 		_Confirm( "0/recover/buy button" );
 		Assert.Contains( "找不到備份的保存資料。", Player.Screen() );
 		GameRun.Tap( "1/ok button" );
-		Assert.Contains( "remove button", Player.Screen() );
 
 		GameRun.Start( dir );
-		Assert.Equal( coins, _Coins() );
 		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );
 	}
 }

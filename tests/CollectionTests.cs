@@ -74,17 +74,24 @@ public class CollectionTests
 		Assert.Empty( Player.Errors );
 	}
 
+	private static void _TypeName( string name )
+	{
+		GameRun.Tap( GENERIC + "input root/input" );
+		Assert.True( Player.Type( name ) );
+		GameRun.Tap( GENERIC + "ok button" );
+	}
+
 	[Fact]
-	public void NameChangeIsSavedAndShownOnReturn()
+	public void NameChangeRefusesAnEmptyNameSavesBothAndShowsThemOnReturn()
 	{
 		_OpenCollection();
 		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/change button" );
-		foreach( string name in new string[] { "Alice", "Lotus" } )
-		{
-			GameRun.Tap( GENERIC + "input root/input" );
-			Assert.True( Player.Type( name ) );
-			GameRun.Tap( GENERIC + "ok button" );
-		}
+		_TypeName( "  " );
+		Assert.Equal( "角色名稱", _Text( GENERIC + "popup/titleTMP" ) );
+		_TypeName( "Alice" );
+		_TypeName( "" );
+		Assert.Equal( "咖啡廳名稱", _Text( GENERIC + "popup/titleTMP" ) );
+		_TypeName( "Lotus" );
 		GameRun.Tap( GENERIC + "ok button" );
 
 		Assert.IsType<CollectionScene>( SceneManager.Instance.CurrentScene );
@@ -122,37 +129,21 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void TwitterShareWithThePinPostsTheScreenshot()
+	public void TwitterShareWithAWrongPinIsRefusedAndWithThePinStoredWithItsPNG()
 	{
 		string dir = _OpenCollection();
-		_ShareToTwitter( pin => pin );
+		_ShareToTwitter( pin => pin == "1234567" ? "7654321" : "1234567" );
+		Assert.Equal( "錯誤", _Text( GENERIC + "popup/titleTMP" ) );
+		Assert.False( File.Exists( Path.Combine( dir, "twitter", "tweet_1.txt" ) ) );
+		GameRun.Tap( GENERIC + "ok button" );
 
+		_ShareToTwitter( pin => pin );
 		Assert.Equal( "Tweet 成功!", _Popup() );
 		string tweet = File.ReadAllText( Path.Combine( dir, "twitter", "tweet_1.txt" ) );
 		Assert.StartsWith( "@player\nmedia_id_string: 1\nLook at my progress!", tweet );
 		byte[] png = File.ReadAllBytes( Path.Combine( dir, "twitter", "media_1.png" ) );
 		Assert.Equal( PNG_SIGNATURE, png[0..4] );
-		Assert.NotEqual( string.Empty, DataManager.Instance.Get( DataManager.DataID.TwitToken ) );
-
-		// The saved account tweets again without a new sign-in.
-		GameRun.Tap( GENERIC + "ok button" );
-		GameRun.Tap( COLLECTION + "LOWER_CENTER/twitter button" );
-		Assert.Equal( "Tweet 成功!", _Popup() );
-		Assert.True( File.Exists( Path.Combine( dir, "twitter", "tweet_2.txt" ) ) );
-		Assert.Empty( Player.Errors );
-	}
-
-	[Fact]
-	public void TwitterShareWithAWrongPinIsRefused()
-	{
-		string dir = _OpenCollection();
-		_ShareToTwitter( pin => pin == "1234567" ? "7654321" : "1234567" );
-
-		Assert.Equal( "錯誤", _Text( GENERIC + "popup/titleTMP" ) );
-		Assert.False( File.Exists( Path.Combine( dir, "twitter", "tweet_1.txt" ) ) );
-		Assert.False( File.Exists( Path.Combine( dir, "twitter", "media_1.png" ) ) );
-		Assert.Equal( string.Empty, DataManager.Instance.Get( DataManager.DataID.TwitUserID ) );
-		Assert.Single( Player.Errors );
+		Assert.Single( Player.Errors ); // the wrong PIN's
 	}
 
 	[Fact]

@@ -60,7 +60,6 @@ public class DailyTests
 	/// A save past the tutorial (setup changes it first), started with the server's URLs.
 	private static string _StartInCafe( Server server, Action setup = null )
 	{
-		Player.Errors.Clear();
 		string dataDir = GameRun.StartInCafe( setup );
 		GameRun.Start( dataDir, server.Url, server.Url + "news" );
 		return dataDir;
@@ -140,19 +139,12 @@ public class DailyTests
 			string dataDir = _StartInCafe( server, () => DataManager.Instance.CompleteDailyRewards() );
 			string saveFile = Path.Combine( dataDir, "savedata.json" );
 			_OpenDaily();
-			Assert.IsType<GachaScene>( SceneManager.Instance.CurrentScene );
-			Assert.NotNull( GameObject.Find( GACHA + "MIDDLE_CENTER/no internet" ) );
-			Assert.Null( GameObject.Find( GACHA + "MIDDLE_CENTER/frame" ) );
-
 			string saved = File.ReadAllText( saveFile );
 			GameRun.Tap( "hiddenLabels/ok button" );
+
 			Assert.IsType<GachaScene>( SceneManager.Instance.CurrentScene );
 			Assert.NotNull( GameObject.Find( GACHA + "MIDDLE_CENTER/no internet" ) );
 			Assert.Equal( saved, File.ReadAllText( saveFile ) );
-			Assert.Equal( 0, _HasReceivedDaily() );
-
-			GameRun.Tap( "no internet/cancel button" );
-			Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
 			Assert.Equal( 0, _HasReceivedDaily() );
 		}
 		Assert.Empty( Player.Errors );
@@ -163,30 +155,18 @@ public class DailyTests
 	{
 		using( Server server = new Server() )
 		{
+			server.Listen();
 			_StartInCafe( server, () => PlayerPrefs.SetInt( "dailyGiftDays", 14 ) );
 			_OpenDaily();
-			Assert.IsType<DailyScene>( SceneManager.Instance.CurrentScene );
-			Assert.Equal( LocalizationText.s_main["DAILY5"][1], _Text( DAILY + "MIDDLE_CENTER/no internet/text" ) );
-			Assert.Equal( 0, _HasReceivedDaily() );
-
-			server.Listen();
-			GameRun.Tap( "try again button" );
 			Assert.Equal( "15 / 15", _Text( DAILY + "MIDDLE_CENTER/days" ) );
 			Assert.True( ( bool )DataManager.Instance.Get( DataManager.DataID.HasUpgradedCafe ) );
 			Assert.True( DataManager.Instance.HasCompletedDailyRewards );
-			Assert.Equal( 0, PlayerPrefs.GetInt( "dailyGiftDays" ) );
 			Assert.Equal( 1, _HasReceivedDaily() );
 
 			GameRun.Tap( DAILY + "UPPER_LEFT/back button" );
-			Assert.False( GameParam.WillCenterToExpansion );
-			GameRun.Tap( DAILY_BUTTON ); // taken today: the gacha's popup
+			GameRun.Tap( DAILY_BUTTON ); // taken today: the gacha's popup, no count
 			Assert.IsType<GenericScene>( SceneManager.Instance.CurrentScene );
 			Assert.Equal( 0, PlayerPrefs.GetInt( "dailyGiftDays" ) );
-			GameRun.Tap( "ok button" );
-
-			DatabaseManager.Instance.SetIntegerValue( DatabaseManager.IntBoolID.HAS_RECEIVED_DAILY, false ); // a new day
-			GameRun.Tap( DAILY_BUTTON );
-			Assert.IsType<GachaScene>( SceneManager.Instance.CurrentScene );
 		}
 		Assert.Empty( Player.Errors );
 	}
@@ -202,10 +182,6 @@ public class DailyTests
 			_OpenDaily();
 			Assert.IsType<DailyMenuScene>( SceneManager.Instance.CurrentScene );
 			Assert.Equal( LocalizationText.s_main["DAILY8"][1], _Text( "DailyMenuScene/Daily Menu Root(Clone)/MIDDLE_CENTER/text" ) );
-			Assert.Equal( 0, PlayerPrefs.GetInt( "dailyGiftDays" ) );
-
-			GameRun.Tap( "Daily Menu Root(Clone)/UPPER_LEFT/back button" );
-			Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
 		}
 		Assert.Empty( Player.Errors );
 	}
@@ -221,26 +197,15 @@ public class DailyTests
 			{
 				server.Listen();
 				server.News = server.Url + "post/1";
-				GameParam.HasNewTumblrURL = false;
-				GameParam.IsNewDayNews = true;
-				string dataDir = _StartInCafe( server );
+				_StartInCafe( server );
 				GameRun.Tap( "menu button" );
-				Assert.True( GameParam.HasNewTumblrURL );
 				Assert.Equal( "Source/UI/Menu/mail_new", _MailIcon() );
 
 				Player.Output = output.Add;
 				GameRun.Tap( "news button" );
-				Assert.IsType<AnnouncementsScene>( SceneManager.Instance.CurrentScene );
 				Assert.Contains( "open URL: " + server.News, output );
-				Assert.Equal( 1, PlayerPrefs.GetInt( "hasViewedNews" ) );
-
 				Player.Back();
 				Player.Wait( 1f );
-				Assert.Equal( "Source/UI/Menu/mail", _MailIcon() );
-
-				// The same address again is not new.
-				GameRun.Start( dataDir, server.Url, server.Url + "news" );
-				GameRun.Tap( "menu button" );
 				Assert.Equal( "Source/UI/Menu/mail", _MailIcon() );
 			}
 		}

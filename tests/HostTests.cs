@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -10,12 +8,10 @@ public class HostTests
 	[Fact]
 	public void HostApiStartsMainAndRunsFrames()
 	{
-		string dir = Path.Combine( Path.GetTempPath(), "hosttests-" + Guid.NewGuid().ToString( "N" ) );
-
-		Player.Boot( dir, 1, () => { new GameObject( "Main" ).AddComponent<Main>(); } );
-		Player.Step( 30 );
+		GameRun.Start( GameRun.NewDataDir() );
 
 		Assert.True( Main.Instance != null );
+		Assert.NotNull( GameScene.Instance ); // opened by Main's Start, frames on
 		Assert.Empty( Player.Errors );
 	}
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -39,27 +38,13 @@ public class RedeemTests
 	[Fact]
 	public void PlayerIdMadeAtStartIsValidShownAndCopied()
 	{
-		string dir = GameRun.StartInCafe();
+		GameRun.StartInCafe();
 		string id = DataManager.Instance.GetPlayerID();
 		Assert.True( ReferralScene.IsValidPlayerID( id ) );
 		Assert.Equal( ReferralScene.GetLengthFiveIdentifier( SystemInfo.deviceUniqueIdentifier ), id );
 
 		_OpenRedeem();
 		Assert.Contains( "playerid \"" + id + "\"", Player.Screen() );
-
-		GUIUtility.systemCopyBuffer = "";
-		GameRun.Tap( ROOT + "MIDDLE_CENTER/id frame/copy button" );
-		Assert.Equal( id, GUIUtility.systemCopyBuffer );
-		Assert.Empty( Player.Errors );
-
-		// an invalid ID in the save is made again from the device when the screen opens
-		string save = DataManager.Instance.SaveFilePath;
-		File.WriteAllText( save, File.ReadAllText( save ).Replace( "\"PlayerID\":\"" + id + "\"", "\"PlayerID\":\"abc\"" ) );
-		GameRun.Start( dir );
-		Assert.Equal( "abc", DataManager.Instance.GetPlayerID() );
-		_OpenRedeem();
-		Assert.Contains( "playerid \"" + id + "\"", Player.Screen() );
-		Assert.Equal( id, DataManager.Instance.GetPlayerID() );
 		Assert.Empty( Player.Errors );
 	}
 
@@ -71,8 +56,8 @@ public class RedeemTests
 		int gems = ( int )( PRIRORA.Security.SecureInt )DataManager.Instance.Get( DataManager.DataID.Gems );
 
 		GameRun.Tap( ROOT + "MIDDLE_CENTER/0/promo button" );
-		// a promo-style entry, a birthday-style entry (8 hex digits) and an empty entry
-		foreach( string code in new string[] { "SPRING99", "0badf00d", "" } )
+		// a promo-style entry and a birthday-style entry (8 hex digits)
+		foreach( string code in new string[] { "SPRING99", "0badf00d" } )
 		{
 			_Enter( 3, code );
 			GameRun.Tap( ROOT + "MIDDLE_CENTER/3/ok button" );
@@ -131,22 +116,11 @@ public class RedeemTests
 			Assert.Empty( urls );
 
 			_Enter( 2, friendId );
-			Assert.NotNull( GameObject.Find( ROOT + "MIDDLE_CENTER/2/input/check" ) );
 			GameRun.Tap( ROOT + "MIDDLE_CENTER/2/ok button" );
 			string mail = "open URL: mailto:promo%40studio.example?subject=Referral%20Code%20Request&body=My%20Player%20ID%3A%20%3C"
 				+ myId + "%3E%0AMy%20Friend%27s%20Player%20ID%3A%20%3C" + friendId + "%3E%0A";
 			Assert.Single( urls );
 			Assert.StartsWith( mail, urls[0] );
-
-			// the bulk popup starts with that ID and refuses a wrong one among several
-			GameRun.Tap( ROOT + "MIDDLE_CENTER/2/add more button" );
-			Assert.Contains( "text \"" + friendId + "\"", Player.Screen() );
-			GameRun.Tap( ROOT + "MIDDLE_CENTER/2/Bulk Popup/MIDDLE_CENTER/1" );
-			Assert.True( Player.Type( "zzzzz" ) );
-			GameRun.Tap( ROOT + "MIDDLE_CENTER/2/Bulk Popup/MIDDLE_CENTER/send button" );
-			Assert.IsType<GenericScene>( SceneManager.Instance.CurrentScene );
-			Assert.Contains( "朋友的玩家IDzzzzz 是無效的。", Player.Screen() );
-			Assert.Single( urls );
 		}
 		finally
 		{

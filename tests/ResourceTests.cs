@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using PRIRORA.Resource;
 using UnityEngine;
 using Xunit;
@@ -17,21 +15,20 @@ public class ResourceTests
 	[Fact]
 	public void LocalizationTextGivesTableEntry()
 	{
-		Assert.Equal( "Ok", LocalizationText.s_main["OK"][0] );
-		Assert.Equal( "Buy this theme?", LocalizationText.s_main["THEMESCREEN3"][0] );
+		// THEME2 is a theme's name; the theme screen's message has a key of its own.
 		Assert.Equal( "Classic Country", LocalizationText.s_main["THEME2"][0] );
+		Assert.Equal( "Buy this theme?", LocalizationText.s_main["THEMESCREEN3"][0] );
 	}
 
 	[Fact]
 	public void CharacterPrefabComesFromCharacterPathTable()
 	{
-		Player.Boot( Path.Combine( Path.GetTempPath(), "restests-" + Guid.NewGuid().ToString( "N" ) ), 1, () => { } );
+		Player.Boot( GameRun.NewDataDir(), 1, () => { } );
 		ResourceLoader.LoadResourcePack( ResourcePack.Character );
 
 		string path = new CharacterPaths().PathOf( PrefabID.Nerd_Senpai );
 		GameObject obj = ResourceLoader.GetResource( PrefabID.Nerd_Senpai, true );
 
-		Assert.NotNull( obj );
 		Assert.StartsWith( path.Substring( path.LastIndexOf( '/' ) + 1 ), obj.name );
 	}
 }

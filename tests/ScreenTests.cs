@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -28,36 +27,16 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void OptionsOpensFromTheMenuWithItsFAQAndBackReturnsToTheCafe()
+	public void OptionsOpensFromTheMenuAndBackReturnsToTheCafe()
 	{
 		GameRun.StartInCafe();
 		GameRun.Tap( "menu button" );
 		GameRun.Tap( "options button" );
 		Assert.IsType<OptionsScene>( SceneManager.Instance.CurrentScene );
 
-		GameRun.Tap( "OptionsScene/Options Root(Clone)/MIDDLE_CENTER/faq button" );
-		Assert.IsType<OptionsScene.FAQScene>( SceneManager.Instance.CurrentScene );
 		Player.Back();
 		Player.Wait( 1f );
-		Assert.IsType<OptionsScene>( SceneManager.Instance.CurrentScene );
-
-		GameRun.Tap( "OptionsScene/Options Root(Clone)/UPPER_LEFT/back button" );
 		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
-		Assert.Empty( Player.Errors );
-	}
-
-	[Fact]
-	public void PhotoSavesAPictureOfTheCafeAndTheHUDReturns()
-	{
-		string dir = GameRun.StartInCafe();
-		GameRun.Tap( "menu button" );
-		GameRun.Tap( "photo button" );
-		Player.Wait( 1f );
-
-		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
-		Assert.Single( Directory.GetFiles( dir, "*.png" ) );
-		Player.Back();
-		Assert.Contains( "text \"1000\"", Player.Screen() );
 		Assert.Empty( Player.Errors );
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PRIRORA.UI;
 using System.Collections;
 
 /// <summary>

@@ -6,8 +6,9 @@ using PRIRORA.UI;
 /// Shows a character's CG and steps through its lines (LocalizationText.s_cgTexts) with taps:
 /// (int charIndex, int type, [int cgNumber]). Type 1 is a CG just unlocked in the cafe: CG 1, or
 /// with cgNumber 2 the CG of IsCGNew2 (CG 2, or the second-visit CG once unlocked); seeing it
-/// clears the flag, and the next new CG or note of the start follows. Type 0 with cgNumber 1 is
-/// the birthday CG (GameParam.s_cgBirthdayText).
+/// clears the flag, and the next new CG or note of the start follows. Type 2 (CGScene) shows CG 1
+/// or 2 in the same way, seen again. Type 0 with cgNumber 1 is the birthday CG
+/// (GameParam.s_cgBirthdayText).
 /// </summary>
 public class CGEventScene : ChildScene
 {
@@ -31,13 +32,14 @@ public class CGEventScene : ChildScene
 		base._InitializeScene( param );
 
 		m_charIndex = _IntParam( param, 0, 0 );
-		m_isNew = _IntParam( param, 1, 1 ) == 1;
-		m_isSecond = m_isNew && _IntParam( param, 2, 1 ) == 2;
+		int type = _IntParam( param, 1, 1 );
+		m_isNew = type == 1;
+		m_isSecond = type != 0 && _IntParam( param, 2, 1 ) == 2;
 
 		Character character = CharacterManager.Instance.GetCharacterFromIndex( m_charIndex );
 		SpriteID sprite;
 		string tag;
-		if( !m_isNew )
+		if( type == 0 )
 		{
 			sprite = GameDatabase.BIRTHDAY_CG_SPRITES[m_charIndex];
 			tag = GameParam.s_cgBirthdayText[m_charIndex];

@@ -3,7 +3,7 @@ using PRIRORA.UI;
 
 /// <summary>
 /// The CGs unlocked, one entry each in character order ("MIDDLE_CENTER/list/0", ...: the senpai's
-/// name and the CG's number); a tap shows the CG with CGEventScene. Number 2 is CG 2, or the
+/// name and the CG's number); a tap shows the CG again with CGEventScene. Number 2 is CG 2, or the
 /// second-visit CG, as CGEventScene shows it.
 /// </summary>
 public class CGScene : ChildScene
@@ -42,19 +42,6 @@ public class CGScene : ChildScene
 		UtilityLib.ChangeText( entryTrans.FindChild( "name" ), character.CharacterName );
 		UtilityLib.ChangeText( entryTrans.FindChild( "number" ), cgNumber.ToString() );
 		int charIndex = character.CharacterIndex;
-		UILib.AddDefaultButton( entryTrans, () => _OnCGPress( charIndex, cgNumber ) );
-	}
-
-	private void _OnCGPress( int charIndex, int cgNumber )
-	{
-		if( SoundManager.Instance != null )
-		{
-			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
-		}
-		UIManager.IsActive = false;
-		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
-		{
-			SceneManager.Instance.SetCurrentSceneChild<CGEventScene>( charIndex, 1, cgNumber );
-		} );
+		UILib.AddDefaultButton( entryTrans, () => _OpenScene<CGEventScene>( charIndex, 2, cgNumber ) );
 	}
 }

@@ -52,6 +52,30 @@ public abstract class ChildScene : Scene
 	}
 
 	/// <summary>
+	/// Plays the confirm sound and opens the screen T over this one behind a fade to black.
+	/// </summary>
+	protected void _OpenScene<T>( params object[] param ) where T : Scene, new()
+	{
+		if( SoundManager.Instance != null )
+		{
+			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
+		}
+		UIManager.IsActive = false;
+		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
+		{
+			SceneManager.Instance.SetCurrentSceneChild<T>( param );
+		} );
+	}
+
+	/// <summary>
+	/// The Chinese text of a LocalizationText.s_main key.
+	/// </summary>
+	protected static string _Text( string key )
+	{
+		return LocalizationText.s_main[key][1];
+	}
+
+	/// <summary>
 	/// The int at param[index], or the fallback when the caller passed fewer parameters.
 	/// </summary>
 	protected static int _IntParam( object[] param, int index, int fallback )

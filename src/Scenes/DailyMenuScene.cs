@@ -1,6 +1,3 @@
-using UnityEngine;
-using PRIRORA.UI;
-
 /// <summary>
 /// Says the day's gift was taken.
 /// </summary>
@@ -16,8 +13,7 @@ public class DailyMenuScene : ChildScene
 		base._InitializeScene( param );
 
 		UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/title" ),
-			LocalizationText.s_main["DAILY1"][1] + LocalizationText.s_main["DAILY2"][1] );
-		UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/text" ),
-			LocalizationText.s_main["DAILY8"][1] );
+			_Text( "DAILY1" ) + _Text( "DAILY2" ) );
+		UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/text" ), _Text( "DAILY8" ) );
 	}
 }

@@ -138,9 +138,4 @@ public class DailyScene : ChildScene
 		UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/days" ),
 			days + " / " + SPECIAL_GIFT_DAY );
 	}
-
-	private static string _Text( string key )
-	{
-		return LocalizationText.s_main[key][1];
-	}
 }

@@ -50,16 +50,7 @@ public class InteractionHUD : ChildScene
 	{
 		bool isTutorial = DatabaseManager.Instance.GetIntegerValue( DatabaseManager.IntBoolID.HAS_DONE_INTERACTION_TUTORIAL ) == 0;
 		DatabaseManager.Instance.SetIntegerValue( DatabaseManager.IntBoolID.HAS_DONE_INTERACTION_TUTORIAL, true );
-		if( SoundManager.Instance != null )
-		{
-			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
-		}
-
-		UIManager.IsActive = false;
-		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
-		{
-			SceneManager.Instance.SetCurrentSceneChild<InteractionsScene>( isTutorial, false, charIndex, true );
-		} );
+		_OpenScene<InteractionsScene>( isTutorial, false, charIndex, true );
 	}
 
 	/// <summary>

@@ -32,23 +32,13 @@ public class InventoryScene : ChildScene
 		UtilityLib.ChangeText( rootTrans.FindChild( "MIDDLE_CENTER/items/title" ), _Text( "SHOP10" ) );
 		UtilityLib.ChangeText( rootTrans.FindChild( "MIDDLE_CENTER/coffees/title" ), _Text( "SHOP9" ) );
 
-		foreach( Item item in m_cafe.ItemList )
+		for( int i = 0; i < m_cafe.ItemList.Count; ++i )
 		{
-			if( item.Count > 0 )
-			{
-				_AddEntry( rootTrans.FindChild( "MIDDLE_CENTER/items/" + item.ItemIndex ), false, item.ItemIndex,
-					item.ItemName + "  x " + item.Count );
-			}
+			_AddEntry( rootTrans.FindChild( "MIDDLE_CENTER/items/" + i ), false, i );
 		}
-
-		foreach( Coffee coffee in m_cafe.CoffeeList )
+		for( int i = 0; i < m_cafe.CoffeeList.Count; ++i )
 		{
-			// Coffee 0 is free and never runs out.
-			if( coffee.CoffeeIndex == 0 || coffee.Count > 0 )
-			{
-				_AddEntry( rootTrans.FindChild( "MIDDLE_CENTER/coffees/" + coffee.CoffeeIndex ), true,
-					coffee.CoffeeIndex, coffee.CoffeeName + ( coffee.CoffeeIndex == 0 ? string.Empty : "  x " + coffee.Count ) );
-			}
+			_AddEntry( rootTrans.FindChild( "MIDDLE_CENTER/coffees/" + i ), true, i );
 		}
 
 		m_infoTrans = rootTrans.FindChild( "MIDDLE_CENTER/info/text" );
@@ -80,15 +70,16 @@ public class InventoryScene : ChildScene
 		}
 	}
 
-	protected override void _UnpauseScene()
+	/// <summary>
+	/// An entry for one owned.
+	/// </summary>
+	private void _AddEntry( Transform entryTrans, bool isCoffee, int index )
 	{
-		// Back from a popup (it turned the input off as it closed).
-		UIManager.IsActive = true;
-	}
-
-	private void _AddEntry( Transform entryTrans, bool isCoffee, int index, string text )
-	{
-		UtilityLib.ChangeText( entryTrans.FindChild( "text" ), text );
+		if( !_IsOwned( isCoffee, index ) )
+		{
+			return;
+		}
+		UtilityLib.ChangeText( entryTrans.FindChild( "text" ), _EntryText( isCoffee, index ) );
 		UILib.AddDefaultButton( entryTrans, () =>
 		{
 			if( SoundManager.Instance != null )
@@ -112,23 +103,7 @@ public class InventoryScene : ChildScene
 	/// </summary>
 	private void _UpdateScreen()
 	{
-		bool canEquip = false;
-		string text = string.Empty;
-		if( m_selectedIndex != -1 )
-		{
-			if( m_isCoffeeSelected )
-			{
-				Coffee coffee = m_cafe.CoffeeList[m_selectedIndex];
-				canEquip = coffee.CoffeeIndex == 0 || coffee.Count > 0;
-				text = coffee.CoffeeName + ( coffee.CoffeeIndex == 0 ? string.Empty : "  x " + coffee.Count );
-			}
-			else
-			{
-				Item item = m_cafe.ItemList[m_selectedIndex];
-				canEquip = item.Count > 0;
-				text = item.ItemName + "  x " + item.Count;
-			}
-		}
+		bool canEquip = m_selectedIndex != -1 && _IsOwned( m_isCoffeeSelected, m_selectedIndex );
 
 		if( !( bool )DataManager.Instance.Get( DataManager.DataID.HasDoneTutorial ) )
 		{
@@ -137,8 +112,26 @@ public class InventoryScene : ChildScene
 				: GameParam.CurrentTutorialState == GameParam.TutorialState.WAIT_GO_TO_INVENTORY;
 		}
 
-		UtilityLib.ChangeText( m_infoTrans, text );
+		UtilityLib.ChangeText( m_infoTrans,
+			m_selectedIndex != -1 ? _EntryText( m_isCoffeeSelected, m_selectedIndex ) : string.Empty );
 		m_equipButtonObj.SetActive( canEquip );
+	}
+
+	/// <summary>
+	/// Coffee 0 is free and never runs out.
+	/// </summary>
+	private bool _IsOwned( bool isCoffee, int index )
+	{
+		return isCoffee ? index == 0 || m_cafe.CoffeeList[index].Count > 0 : m_cafe.ItemList[index].Count > 0;
+	}
+
+	private string _EntryText( bool isCoffee, int index )
+	{
+		if( isCoffee )
+		{
+			return m_cafe.CoffeeList[index].CoffeeName + ( index == 0 ? string.Empty : "  x " + m_cafe.CoffeeList[index].Count );
+		}
+		return m_cafe.ItemList[index].ItemName + "  x " + m_cafe.ItemList[index].Count;
 	}
 
 	private void _OnEquipButtonPress()
@@ -161,10 +154,5 @@ public class InventoryScene : ChildScene
 		GameParam.s_isCoffeeEquip = m_isCoffeeSelected;
 		GameParam.s_equipItemIndex = m_selectedIndex;
 		_ExitScene();
-	}
-
-	private static string _Text( string key )
-	{
-		return LocalizationText.s_main[key][1];
 	}
 }

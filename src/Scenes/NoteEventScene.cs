@@ -32,7 +32,7 @@ public class NoteEventScene : ChildScene
 		UtilityLib.ChangeText( middleTrans.FindChild( "text" ), GameDatabase.GetCharInfo( m_charIndex, 7, "CHARACTERNOTE" ) );
 
 		Transform okTrans = middleTrans.FindChild( "ok button" );
-		UtilityLib.ChangeText( okTrans.FindChild( "text" ), LocalizationText.s_main["OK"][1] );
+		UtilityLib.ChangeText( okTrans.FindChild( "text" ), _Text( "OK" ) );
 		UILib.AddDefaultButton( okTrans, OnDeviceBackButtonPress );
 	}
 

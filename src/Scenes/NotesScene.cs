@@ -1,5 +1,4 @@
 using UnityEngine;
-using PRIRORA.UI;
 
 /// <summary>
 /// The notes unlocked (interest level above 1, as the collection counts them; the characters

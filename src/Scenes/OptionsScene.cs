@@ -16,23 +16,10 @@ public class OptionsScene : ChildScene
 		base._InitializeScene( param );
 
 		Transform middleTrans = m_rootObj.transform.FindChild( "MIDDLE_CENTER" );
-		UtilityLib.ChangeText( middleTrans.FindChild( "title" ), LocalizationText.s_main["MENU7"][1] );
+		UtilityLib.ChangeText( middleTrans.FindChild( "title" ), _Text( "MENU7" ) );
 		Transform faqTrans = middleTrans.FindChild( "faq button" );
-		UtilityLib.ChangeText( faqTrans.FindChild( "text" ), LocalizationText.s_main["OPTIONS5"][1] );
-		UILib.AddDefaultButton( faqTrans, _OnFAQButtonPress );
-	}
-
-	private void _OnFAQButtonPress()
-	{
-		if( SoundManager.Instance != null )
-		{
-			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
-		}
-		UIManager.IsActive = false;
-		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
-		{
-			SceneManager.Instance.SetCurrentSceneChild<FAQScene>();
-		} );
+		UtilityLib.ChangeText( faqTrans.FindChild( "text" ), _Text( "OPTIONS5" ) );
+		UILib.AddDefaultButton( faqTrans, () => _OpenScene<FAQScene>() );
 	}
 
 	/// <summary>
@@ -52,10 +39,10 @@ public class OptionsScene : ChildScene
 			base._InitializeScene( param );
 
 			Transform middleTrans = m_rootObj.transform.FindChild( "MIDDLE_CENTER" );
-			UtilityLib.ChangeText( middleTrans.FindChild( "title" ), LocalizationText.s_main["OPTIONS16"][1] );
+			UtilityLib.ChangeText( middleTrans.FindChild( "title" ), _Text( "OPTIONS16" ) );
 			for( int i = 0; i < FAQ_KEYS.Length; ++i )
 			{
-				UtilityLib.ChangeText( middleTrans.FindChild( "list/" + i ), LocalizationText.s_main[FAQ_KEYS[i]][1] );
+				UtilityLib.ChangeText( middleTrans.FindChild( "list/" + i ), _Text( FAQ_KEYS[i] ) );
 			}
 		}
 	}

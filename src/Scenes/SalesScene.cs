@@ -8,6 +8,8 @@ using PRIRORA.UI;
 /// </summary>
 public class SalesScene : ChildScene
 {
+	private int m_total;
+
 	protected override PrefabID RootPrefab
 	{
 		get { return PrefabID.SalesRoot; }
@@ -19,31 +21,24 @@ public class SalesScene : ChildScene
 
 		Transform middleTrans = m_rootObj.transform.FindChild( "MIDDLE_CENTER" );
 		List<int> sales = GameManager.Instance.GetCafe.SalesListArea;
-		int total = 0;
 		for( int i = 0; i < sales.Count; ++i )
 		{
 			UtilityLib.ChangeText( middleTrans.FindChild( "list/" + i + "/text" ), "+" + sales[i] );
-			total += sales[i];
+			m_total += sales[i];
 		}
 
-		UtilityLib.ChangeText( middleTrans.FindChild( "title" ), LocalizationText.s_main["ETC1"][1] );
-		UtilityLib.ChangeText( middleTrans.FindChild( "total" ), total + " " + LocalizationText.s_main["COINS"][1] );
+		UtilityLib.ChangeText( middleTrans.FindChild( "title" ), _Text( "ETC1" ) );
+		UtilityLib.ChangeText( middleTrans.FindChild( "total" ), m_total + " " + _Text( "COINS" ) );
 
 		Transform collectTrans = middleTrans.FindChild( "collect button" );
-		UtilityLib.ChangeText( collectTrans.FindChild( "text" ), LocalizationText.s_main["ETC2"][1] );
+		UtilityLib.ChangeText( collectTrans.FindChild( "text" ), _Text( "ETC2" ) );
 		UILib.AddDefaultButton( collectTrans, _OnCollectButtonPress );
 	}
 
 	private void _OnCollectButtonPress()
 	{
-		List<int> sales = GameManager.Instance.GetCafe.SalesListArea;
-		int total = 0;
-		foreach( int coins in sales )
-		{
-			total += coins;
-		}
-		sales.Clear();
-		DataManager.Instance.IncreaseCoins( total );
+		GameManager.Instance.GetCafe.SalesListArea.Clear();
+		DataManager.Instance.IncreaseCoins( m_total );
 		DataManager.Instance.SaveToDevice();
 
 		if( SoundManager.Instance != null )

@@ -73,10 +73,10 @@ public class SenpaiScene : ChildScene
 		UtilityLib.ChangeText( pageTrans.FindChild( "name" ), character.CharacterName );
 		UtilityLib.ChangeText( pageTrans.FindChild( "profile" ), GameDatabase.GetCharInfo( charIndex, 2, "CHARACTERDESC" ) );
 		UtilityLib.ChangeText( pageTrans.FindChild( "visits" ),
-			LocalizationText.s_main["SENPAILIST1"][1] + ": " + character.VisitCount );
+			_Text( "SENPAILIST1" ) + ": " + character.VisitCount );
 		// Levels 0-4 are shown as 1-5.
 		UtilityLib.ChangeText( pageTrans.FindChild( "interest" ),
-			LocalizationText.s_main["SENPAILIST7"][1] + ": " + ( character.InterestLevel + 1 ) );
+			_Text( "SENPAILIST7" ) + ": " + ( character.InterestLevel + 1 ) );
 	}
 
 	/// <summary>
@@ -95,21 +95,8 @@ public class SenpaiScene : ChildScene
 			Transform entryTrans = listTrans.FindChild( count.ToString() );
 			UtilityLib.ChangeText( entryTrans.FindChild( "name" ), character.CharacterName );
 			int charIndex = character.CharacterIndex;
-			UILib.AddDefaultButton( entryTrans, () => _OnSenpaiPress( charIndex ) );
+			UILib.AddDefaultButton( entryTrans, () => _OpenScene<SenpaiScene>( charIndex ) );
 			++count;
 		}
-	}
-
-	private void _OnSenpaiPress( int charIndex )
-	{
-		if( SoundManager.Instance != null )
-		{
-			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
-		}
-		UIManager.IsActive = false;
-		TransitionAnimationManager.StartTransition( TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, () =>
-		{
-			SceneManager.Instance.SetCurrentSceneChild<SenpaiScene>( charIndex );
-		} );
 	}
 }

@@ -73,8 +73,7 @@ public class ShopScene : ChildScene
 
 	protected override void _UnpauseScene()
 	{
-		// Back from a popup (it turned the input off as it closed).
-		UIManager.IsActive = true;
+		// The tutorial's popup after the tea is bought leads on to the inventory.
 		if( _IsTutorial() && GameParam.CurrentTutorialState == GameParam.TutorialState.WAIT_GO_TO_INVENTORY )
 		{
 			_ExitScene();
@@ -249,10 +248,5 @@ public class ShopScene : ChildScene
 	private static string _PriceText( int price, bool isInGems )
 	{
 		return price + " " + _Text( isInGems ? "GEMS" : "COINS" );
-	}
-
-	private static string _Text( string key )
-	{
-		return LocalizationText.s_main[key][1];
 	}
 }

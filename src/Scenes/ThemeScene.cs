@@ -11,6 +11,7 @@ public class ThemeScene : ChildScene
 {
 	private const int THEME_COUNT = 12;
 
+	private Cafe m_cafe;
 	private Transform m_listTrans;
 	private GameObject m_confirmObj;
 	private int m_buyIndex = -1;
@@ -25,11 +26,11 @@ public class ThemeScene : ChildScene
 		base._InitializeScene( param );
 
 		Transform middleTrans = m_rootObj.transform.FindChild( "MIDDLE_CENTER" );
-		bool isExpanded = GameManager.Instance.GetCafe.IsCafeExpanded;
+		m_cafe = GameManager.Instance.GetCafe;
 
 		Transform lockedTrans = middleTrans.FindChild( "locked" );
 		UtilityLib.ChangeText( lockedTrans.FindChild( "text" ), _Text( "THEMESCREEN1" ) );
-		lockedTrans.gameObject.SetActive( !isExpanded );
+		lockedTrans.gameObject.SetActive( !m_cafe.IsCafeExpanded );
 
 		m_listTrans = middleTrans.FindChild( "list" );
 		for( int i = 0; i < THEME_COUNT; ++i )
@@ -65,22 +66,20 @@ public class ThemeScene : ChildScene
 	/// </summary>
 	private void _UpdateList()
 	{
-		Cafe cafe = GameManager.Instance.GetCafe;
 		for( int i = 0; i < THEME_COUNT; ++i )
 		{
 			Transform entryTrans = m_listTrans.FindChild( i.ToString() );
 			bool isForSale = _IsForSale( i );
 			UtilityLib.ChangeText( entryTrans.FindChild( "price" ), isForSale
 				? _Text( "THEMESCREEN2" ) + " " + GameDatabase.THEME_PRICES[i] + " " + _Text( "COINS" ) : string.Empty );
-			UtilityLib.SafeSetActive( entryTrans.FindChild( "lock" ), !cafe.IsCafeExpanded && i != 0 );
-			UtilityLib.SafeSetActive( entryTrans.FindChild( "equipped" ), cafe.IsCafeExpanded && i == cafe.CafeTheme );
+			UtilityLib.SafeSetActive( entryTrans.FindChild( "lock" ), !m_cafe.IsCafeExpanded && i != 0 );
+			UtilityLib.SafeSetActive( entryTrans.FindChild( "equipped" ), m_cafe.IsCafeExpanded && i == m_cafe.CafeTheme );
 		}
 	}
 
 	private bool _IsForSale( int theme )
 	{
-		Cafe cafe = GameManager.Instance.GetCafe;
-		return cafe.IsCafeExpanded ? !cafe.IsThemeOwned( theme ) : theme == 0;
+		return m_cafe.IsCafeExpanded ? !m_cafe.IsThemeOwned( theme ) : theme == 0;
 	}
 
 	private void _OnThemePress( int theme )
@@ -90,7 +89,6 @@ public class ThemeScene : ChildScene
 			return;
 		}
 
-		Cafe cafe = GameManager.Instance.GetCafe;
 		if( _IsForSale( theme ) )
 		{
 			m_buyIndex = theme;
@@ -98,7 +96,7 @@ public class ThemeScene : ChildScene
 				+ _Text( "THEME" + ( theme + 1 ) ) + ": " + GameDatabase.THEME_PRICES[theme] + " " + _Text( "COINS" ) );
 			m_confirmObj.SetActive( true );
 		}
-		else if( !cafe.IsCafeExpanded )
+		else if( !m_cafe.IsCafeExpanded )
 		{
 			SceneManager.Instance.SetCurrentSceneChild<GenericScene>( GenericScene.SetupType.GENERIC_ONE,
 				_Text( "CAFE" ), _Text( "THEMESCREEN1" ) );
@@ -137,13 +135,12 @@ public class ThemeScene : ChildScene
 		}
 
 		DataManager.Instance.DecreaseCoins( price );
-		Cafe cafe = GameManager.Instance.GetCafe;
-		if( !cafe.IsCafeExpanded )
+		if( !m_cafe.IsCafeExpanded )
 		{
 			DataManager.Instance.Save( DataManager.DataID.HasUpgradedCafe, true );
 			GameParam.WillCenterToExpansion = true;
 		}
-		cafe.UnlockTheme( theme );
+		m_cafe.UnlockTheme( theme );
 		_Equip( theme );
 	}
 
@@ -160,10 +157,5 @@ public class ThemeScene : ChildScene
 			SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
 		}
 		_ExitScene();
-	}
-
-	private static string _Text( string key )
-	{
-		return LocalizationText.s_main[key][1];
 	}
 }

@@ -37,11 +37,6 @@ public class TutorialScene : Scene
 		UIManager.IsActive = true;
 	}
 
-	protected override bool _HasInitializeScene()
-	{
-		return m_texts != null;
-	}
-
 	/// <summary>
 	/// The tutorial cannot be left with the back button.
 	/// </summary>

@@ -1,6 +1,5 @@
 // Stands in for the studio's ad service wrapper (PRIRORA.Ads.AdManager over an ad network SDK). There is
-// no ad network here: the top banner is only a flag, no interstitial ad is ever available, and a fetch
-// only counts that it was asked for.
+// no ad network here: no banner shows, no interstitial ad is ever available, and a fetch finds none.
 namespace PRIRORA.Ads
 {
 	public class AdManager
@@ -20,20 +19,12 @@ namespace PRIRORA.Ads
 			}
 		}
 
-		/// <summary>True while the top banner is shown.</summary>
-		public bool IsBannerShown { get; private set; }
-
-		/// <summary>How many times an interstitial ad was asked for.</summary>
-		public int FetchCount { get; private set; }
-
 		public void ShowBannerTop()
 		{
-			IsBannerShown = true;
 		}
 
 		public void HideBanner()
 		{
-			IsBannerShown = false;
 		}
 
 		public bool IsInterstitialAdAvailable()
@@ -43,7 +34,6 @@ namespace PRIRORA.Ads
 
 		public void FetchInterstitialAd()
 		{
-			++FetchCount;
 		}
 	}
 }

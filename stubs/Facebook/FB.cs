@@ -68,13 +68,6 @@ public static class FB
 		});
 	}
 
-	public static void Logout()
-	{
-		m_grantedScope = null;
-		PlayerPrefs.DeleteKey(PREFS_SCOPE_KEY);
-		PlayerPrefs.Save();
-	}
-
 	/// <summary>Only POST "me/photos" (form fields "image" and "message") is served.</summary>
 	public static void API(string query, Facebook.HttpMethod method, FacebookDelegate callback, WWWForm formData)
 	{

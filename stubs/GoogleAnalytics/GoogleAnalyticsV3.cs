@@ -1,14 +1,11 @@
 // Stands in for the Google Analytics V3 Unity plug-in (GoogleAnalyticsV3 component). Nothing is sent:
-// LogScreen only records the last screen name. `instance` is set by the component's Awake, so it stays
+// LogScreen does nothing. `instance` is set by the component's Awake, so it stays
 // null unless the component is added to an object, as with the plug-in.
 using UnityEngine;
 
 public class GoogleAnalyticsV3 : MonoBehaviour
 {
 	public static GoogleAnalyticsV3 instance = null;
-
-	/// <summary>The screen name last given to LogScreen.</summary>
-	public string LastScreen { get; private set; }
 
 	void Awake()
 	{
@@ -20,6 +17,5 @@ public class GoogleAnalyticsV3 : MonoBehaviour
 
 	public void LogScreen(string title)
 	{
-		LastScreen = title;
 	}
 }

@@ -8,7 +8,6 @@ namespace SVGImporter
 	/// <summary>An imported vector graphic (blank; its name is its resource path).</summary>
 	public class SVGAsset : Object
 	{
-		public SVGAsset() { }
 	}
 
 	/// <summary>Draws an SVGAsset, tinted by color, in the sorting order given.</summary>
@@ -17,7 +16,6 @@ namespace SVGImporter
 		private SVGAsset m_vectorGraphics;
 		private Color m_color = Color.white;
 		private int m_sortingOrder;
-		private string m_sortingLayerName = "Default";
 
 		public SVGAsset vectorGraphics
 		{
@@ -35,12 +33,6 @@ namespace SVGImporter
 		{
 			get { return m_sortingOrder; }
 			set { m_sortingOrder = value; }
-		}
-
-		public string sortingLayerName
-		{
-			get { return m_sortingLayerName; }
-			set { m_sortingLayerName = value ?? "Default"; }
 		}
 	}
 }

@@ -14,7 +14,6 @@ namespace Twitter
 	public class RequestTokenResponse
 	{
 		public string Token;
-		public string TokenSecret;
 	}
 
 	public class AccessTokenResponse
@@ -102,7 +101,6 @@ namespace Twitter
 
 			RequestTokenResponse response = new RequestTokenResponse();
 			response.Token = _RandomToken();
-			response.TokenSecret = _RandomToken();
 
 			string pin = _RandomDigits(7);
 			m_pendingPins[response.Token] = pin;

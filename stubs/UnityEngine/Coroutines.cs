@@ -1,58 +1,26 @@
-// Stands in for Unity's engine: coroutines (Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, ...).
+// Stands in for Unity's engine: coroutines (Coroutine, WaitForSeconds, WaitForEndOfFrame; a routine may also
+// wait for a Coroutine or a WWW).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float m_Until;
-		public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return m_Predicate(); } }
-	}
+	public sealed class WaitForEndOfFrame { }
 
 	/// <summary>A running coroutine. Advanced once a frame by the Player loop (end-of-frame waits at frame end).</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal static readonly List<Coroutine> s_Running = new List<Coroutine>();
 
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
-		internal string m_MethodName;
-		internal string m_InvokeName;
 		internal bool m_Done;
 		object m_Wait;
 		int m_WaitFrame;
@@ -88,8 +56,6 @@ namespace UnityEngine
 			object y = m_Routine.Current;
 			m_WaitFrame = Time.frameCount;
 			m_WaitFromEnd = Player.s_InEndOfFrame;
-			if (y is IEnumerator && !(y is CustomYieldInstruction))
-				y = _Start(m_Owner, (IEnumerator)y);
 			if (y is WaitForSeconds) m_WaitUntil = Time.time + ((WaitForSeconds)y).m_Seconds;
 			m_Wait = y;
 		}
@@ -103,7 +69,6 @@ namespace UnityEngine
 			if (w == null) return true;
 			if (w is WaitForSeconds) return Time.time >= m_WaitUntil - 1e-5f;
 			if (w is Coroutine) return ((Coroutine)w).m_Done;
-			if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
 			if (w is WWW) return ((WWW)w).isDone;
 			return true;
 		}

@@ -23,15 +23,12 @@ namespace UnityEngine
 
 		public GUIContent() { }
 		public GUIContent(string text) { m_text = text ?? ""; }
-		public GUIContent(GUIContent src) { m_text = src.m_text; }
 
 		public string text
 		{
 			get { return m_text; }
 			set { m_text = value ?? ""; }
 		}
-
-		public static GUIContent none { get { return new GUIContent(""); } }
 	}
 
 	/// <summary>The editing state of an IMGUI text field: text, cursor and selection.</summary>
@@ -67,26 +64,11 @@ namespace UnityEngine
 			selectIndex = text.Length;
 		}
 
-		public void SelectNone() { selectIndex = cursorIndex; }
-
 		/// <summary>Puts the selected text on the clipboard (nothing when there is no selection).</summary>
 		public void Copy()
 		{
 			if (!hasSelection || isPasswordField) return;
 			GUIUtility.systemCopyBuffer = SelectedText;
-		}
-
-		/// <summary>Replaces the selection with the clipboard's text; false when the clipboard is empty.</summary>
-		public bool Paste()
-		{
-			string paste = GUIUtility.systemCopyBuffer;
-			if (string.IsNullOrEmpty(paste)) return false;
-			_ClampIndices();
-			int start = System.Math.Min(cursorIndex, selectIndex);
-			int end = System.Math.Max(cursorIndex, selectIndex);
-			content.text = text.Substring(0, start) + paste + text.Substring(end);
-			cursorIndex = selectIndex = start + paste.Length;
-			return true;
 		}
 
 		private void _ClampIndices()

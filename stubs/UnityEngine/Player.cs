@@ -1,5 +1,5 @@
 // Stands in for Unity's engine: the player loop. This is the host API (CONTRACTS "Engine host API"):
-// Boot, Step, Wait, Tap, Back, Type, Screen, HasQuit, Output, Errors, Verbose.
+// Boot, Step, Wait, Tap, Drag, Back, Type, Pause, Screen, HasQuit, Output, Errors, Verbose.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,12 +21,11 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		internal static bool s_LoadLevelPending;
 		internal static bool s_InEndOfFrame;
-		static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> s_DestroyQueue = new List<Object>();
 		static Action s_FirstScene;
 		/// <summary>Input to apply at the start of coming frames (index 0 = next frame).</summary>
 		static readonly List<Action> s_InputQueue = new List<Action>();
 		static GameObject s_PointerTarget;
-		static bool s_QuitSent;
 
 		// ---------------------------------------------------------------- host API
 
@@ -53,7 +52,6 @@ namespace UnityEngine
 			Resources._Reset();
 			Errors.Clear();
 			HasQuit = false;
-			s_QuitSent = false;
 			Directory.CreateDirectory(dataDir);
 			Application.persistentDataPath = Path.GetFullPath(dataDir);
 			PlayerPrefs._Load();
@@ -80,8 +78,8 @@ namespace UnityEngine
 			Vector3 s = Camera.main.WorldToScreenPoint(go.transform.position);
 			var pos = new Vector2(s.x, s.y);
 			s_InputQueue.Clear();
-			s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Began, 1));
-			s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Ended, 1));
+			s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Began));
+			s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Ended));
 			s_InputQueue.Add(() => _ClearPointer());
 			Step(6);
 			return true;
@@ -100,14 +98,14 @@ namespace UnityEngine
 			Vector3 e = Camera.main.WorldToScreenPoint(to.transform.position);
 			int frames = Math.Max(1, (int)Math.Ceiling(seconds * 30f - 1e-3f));
 			s_InputQueue.Clear();
-			s_InputQueue.Add(() => _SetTouch(target, new Vector2(s.x, s.y), TouchPhase.Began, 1));
+			s_InputQueue.Add(() => _SetTouch(target, new Vector2(s.x, s.y), TouchPhase.Began));
 			for (int i = 1; i <= frames; i++)
 			{
 				Vector3 c = Vector3.Lerp(s, e, 2f * i / frames);
 				var pos = new Vector2(c.x + 40f * (float)Math.Sin(i * Math.PI / 5.0), c.y);
-				s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Moved, 1));
+				s_InputQueue.Add(() => _SetTouch(target, pos, TouchPhase.Moved));
 			}
-			s_InputQueue.Add(() => _SetTouch(target, new Vector2(e.x, e.y), TouchPhase.Ended, 1));
+			s_InputQueue.Add(() => _SetTouch(target, new Vector2(e.x, e.y), TouchPhase.Ended));
 			s_InputQueue.Add(() => _ClearPointer());
 			Step(frames + 6);
 			return true;
@@ -129,13 +127,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationFocus /
-		/// OnApplicationPause to every active script, then a frame.</summary>
+		/// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to
+		/// every active script, then a frame.</summary>
 		public static void Pause(bool paused)
 		{
-			if (paused) _Broadcast("OnApplicationFocus", false);
-			_Broadcast("OnApplicationPause", paused);
-			if (!paused) _Broadcast("OnApplicationFocus", true);
+			foreach (var mb in s_Behaviours.ToArray())
+				if (mb.m_OnEnableCalled && !mb.m_Destroyed) mb._SendMessage("OnApplicationPause", paused);
 			Step(1);
 		}
 
@@ -158,7 +155,6 @@ namespace UnityEngine
 			Time._Advance();
 			// input for this frame
 			Input.s_KeysDown.Clear();
-			Input.s_MouseDown = Input.s_MouseUp = false;
 			if (s_InputQueue.Count > 0)
 			{
 				var a = s_InputQueue[0];
@@ -170,33 +166,19 @@ namespace UnityEngine
 			foreach (var mb in s_Behaviours.ToArray())
 				if (!mb.m_Started && mb.m_OnEnableCalled && !mb.m_Destroyed) mb._CallStart();
 			foreach (var mb in s_Behaviours.ToArray())
-				if (mb.m_Started && mb.m_OnEnableCalled && !mb.m_Destroyed) mb._SendMessage("Update", null, false);
+				if (mb.m_Started && mb.m_OnEnableCalled && !mb.m_Destroyed) mb._SendMessage("Update");
 			Coroutine._Tick(false);
-			foreach (var mb in s_Behaviours.ToArray())
-				if (mb.m_Started && mb.m_OnEnableCalled && !mb.m_Destroyed) mb._SendMessage("LateUpdate", null, false);
 			s_InEndOfFrame = true;
 			Coroutine._Tick(true);
 			s_InEndOfFrame = false;
 			// deferred Destroy
-			for (int i = 0; i < s_DestroyQueue.Count; i++)
+			while (s_DestroyQueue.Count > 0)
 			{
-				var e = s_DestroyQueue[i];
-				if (e.Value > Time.time + 1e-5f) continue;
-				s_DestroyQueue.RemoveAt(i--);
-				if (e.Key) e.Key._DestroyNow();
+				var o = s_DestroyQueue[0];
+				s_DestroyQueue.RemoveAt(0);
+				if (o) o._DestroyNow();
 			}
 			if (s_LoadLevelPending) _LoadLevel();
-			if (HasQuit && !s_QuitSent)
-			{
-				s_QuitSent = true;
-				_Broadcast("OnApplicationQuit", null);
-			}
-		}
-
-		static void _Broadcast(string message, object value)
-		{
-			foreach (var mb in s_Behaviours.ToArray())
-				if (mb.m_OnEnableCalled && !mb.m_Destroyed) mb._SendMessage(message, value, value != null);
 		}
 
 		static void _LoadLevel()
@@ -204,7 +186,6 @@ namespace UnityEngine
 			s_LoadLevelPending = false;
 			foreach (var go in GameObject.s_All.ToArray())
 				if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroyOnLoad) go._DestroyNow();
-			Time.s_LevelLoadTime = Time.time;
 			if (s_FirstScene != null) _Guard(s_FirstScene);
 		}
 
@@ -216,8 +197,7 @@ namespace UnityEngine
 
 		// ---------------------------------------------------------------- engine side
 
-		internal static void _QueueDestroy(Object obj) { _QueueDestroy(obj, 0f); }
-		internal static void _QueueDestroy(Object obj, float atTime) { s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, atTime)); }
+		internal static void _QueueDestroy(Object obj) { s_DestroyQueue.Add(obj); }
 
 		internal static void _Error(string message) { Debug.LogError(message); }
 		internal static void _Exception(Exception e) { Debug.LogException(e); }
@@ -228,15 +208,12 @@ namespace UnityEngine
 			return s_PointerTarget != null && s_PointerTarget.activeInHierarchy ? s_PointerTarget : null;
 		}
 
-		static void _SetTouch(GameObject target, Vector2 pos, TouchPhase phase, int tapCount)
+		static void _SetTouch(GameObject target, Vector2 pos, TouchPhase phase)
 		{
 			s_PointerTarget = target;
 			var old = Input.s_Touches.Count > 0 && phase != TouchPhase.Began ? Input.s_Touches[0].position : pos;
 			Input.s_Touches.Clear();
-			Input.s_Touches.Add(new Touch { fingerId = 0, position = pos, rawPosition = pos, deltaPosition = new Vector2(pos.x - old.x, pos.y - old.y), deltaTime = Time.deltaTime, tapCount = tapCount, phase = phase });
-			Input.mousePosition = new Vector3(pos.x, pos.y, 0f);
-			if (phase == TouchPhase.Began) { Input.s_MouseDown = true; Input.s_MouseHeld = true; }
-			if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled) { Input.s_MouseUp = true; Input.s_MouseHeld = false; }
+			Input.s_Touches.Add(new Touch { position = pos, deltaPosition = new Vector2(pos.x - old.x, pos.y - old.y), phase = phase });
 		}
 
 		static void _ClearPointer()
@@ -251,7 +228,7 @@ namespace UnityEngine
 			for (var t = go.transform; t != null; t = t.parent)
 			{
 				foreach (var c in t.gameObject.m_Components)
-					if (!c.m_Destroyed && (c is Collider || c is Collider2D || c.GetType().Name == "UIButton")) return t.gameObject;
+					if (!c.m_Destroyed && (c is Collider || c.GetType().Name == "UIButton")) return t.gameObject;
 			}
 			return go;
 		}
@@ -292,14 +269,10 @@ namespace UnityEngine
 			foreach (var c in go.m_Components)
 			{
 				if (c.m_Destroyed) continue;
-				string type = c.GetType().Name;
-				if (type == "TextMesh" || type == "TextMeshPro" || type == "TextMeshProUGUI")
-				{
-					var p = c.GetType().GetProperty("text");
-					string text = p == null ? null : p.GetValue(c) as string;
+				string text = c is TextMesh ? ((TextMesh)c).text : c is TMPro.TextMeshPro ? ((TMPro.TextMeshPro)c).text : null;
+				if (c is TextMesh || c is TMPro.TextMeshPro)
 					sb.Append(" \"").Append((text ?? string.Empty).Replace("\n", "\\n")).Append('"');
-				}
-				if (type == "UIButton") button = true;
+				if (c.GetType().Name == "UIButton") button = true;
 			}
 			if (button) sb.Append(" [button]");
 			sb.Append('\n');

@@ -15,31 +15,23 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { object v; return s_Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
 		public static void SetInt(string key, int value) { s_Values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { s_Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { s_Values[key] = value ?? string.Empty; Save(); }
 
-		public static void DeleteKey(string key) { if (s_Values.Remove(key)) Save(); }
-		public static void DeleteAll() { s_Values.Clear(); Save(); }
-
-		/// <summary>Writes {"int":{..},"float":{..},"string":{..}}.</summary>
+		/// <summary>Writes {"int":{..},"string":{..}}.</summary>
 		public static void Save()
 		{
 			var ints = new Dictionary<string, int>();
-			var floats = new Dictionary<string, float>();
 			var strings = new Dictionary<string, string>();
 			foreach (var kv in s_Values)
 			{
 				if (kv.Value is int) ints[kv.Key] = (int)kv.Value;
-				else if (kv.Value is float) floats[kv.Key] = (float)kv.Value;
 				else strings[kv.Key] = (string)kv.Value;
 			}
-			var all = new Dictionary<string, object> { { "int", ints }, { "float", floats }, { "string", strings } };
+			var all = new Dictionary<string, object> { { "int", ints }, { "string", strings } };
 			File.WriteAllText(_File, JsonSerializer.Serialize(all, new JsonSerializerOptions { WriteIndented = true }));
 		}
 
@@ -53,8 +45,6 @@ namespace UnityEngine
 				JsonElement e;
 				if (doc.RootElement.TryGetProperty("int", out e))
 					foreach (var p in e.EnumerateObject()) s_Values[p.Name] = p.Value.GetInt32();
-				if (doc.RootElement.TryGetProperty("float", out e))
-					foreach (var p in e.EnumerateObject()) s_Values[p.Name] = p.Value.GetSingle();
 				if (doc.RootElement.TryGetProperty("string", out e))
 					foreach (var p in e.EnumerateObject()) s_Values[p.Name] = p.Value.GetString();
 			}

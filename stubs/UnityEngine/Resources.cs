@@ -1,7 +1,7 @@
 // Stands in for Unity's engine: UnityEngine.Resources. There are no asset files: every path loads a blank
 // asset of the asked type (cached per path and type). A GameObject is a blank prefab named after the
-// path's last part, whose missing children and engine components appear on demand; other assets get
-// the whole path as name.
+// path's last part, whose missing children and engine components appear on demand; other assets
+// (sprites, SVG assets) get the whole path as name.
 using System;
 using System.Collections.Generic;
 
@@ -16,15 +16,9 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
-		public static Object Load(string path, Type systemTypeInstance)
+		static Object Load(string path, Type systemTypeInstance)
 		{
 			if (path == null) return null;
-			if (typeof(Component).IsAssignableFrom(systemTypeInstance))
-			{
-				var prefab = (GameObject)Load(path, typeof(GameObject));
-				return prefab.GetComponent(systemTypeInstance) ?? prefab.AddComponent(systemTypeInstance);
-			}
-			if (systemTypeInstance == typeof(Object)) systemTypeInstance = typeof(GameObject);
 			string key = systemTypeInstance.FullName + ":" + path;
 			Object asset;
 			if (s_Cache.TryGetValue(key, out asset) && asset) return asset;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform m_Parent;
@@ -16,8 +14,6 @@ namespace UnityEngine
 		Vector3 m_LocalScale = new Vector3(1f, 1f, 1f);
 
 		internal Transform() { }
-
-		public bool hasChanged { get; set; }
 
 		// ---------------------------------------------------------------- hierarchy
 
@@ -39,8 +35,6 @@ namespace UnityEngine
 
 		public int childCount { get { return m_Children.Count; } }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
-
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == m_Parent) return;
@@ -51,11 +45,7 @@ namespace UnityEngine
 			Quaternion rot = rotation;
 			if (m_Parent != null) m_Parent.m_Children.Remove(this);
 			m_Parent = p;
-			if (p != null)
-			{
-				p.m_Children.Add(this);
-				if (p.m_GameObject.m_Asset != m_GameObject.m_Asset) _SetAsset(!m_GameObject.m_Asset ? true : false);
-			}
+			if (p != null) p.m_Children.Add(this);
 			if (worldPositionStays)
 			{
 				position = pos;
@@ -68,28 +58,15 @@ namespace UnityEngine
 			else if (!isActive && wasActive) m_GameObject._PropagateDeactivate();
 		}
 
-		/// <summary>Moving between a prefab asset and the scene.</summary>
-		void _SetAsset(bool asset)
-		{
-			var go = m_GameObject;
-			if (go.m_Asset == asset) return;
-			go.m_Asset = asset;
-			if (asset) GameObject.s_All.Remove(go);
-			else GameObject.s_All.Add(go);
-			foreach (var c in m_Children) c._SetAsset(asset);
-		}
-
 		public Transform GetChild(int index)
 		{
 			if (index >= m_Children.Count && index >= 0 && m_GameObject.m_Blank)
 				while (m_Children.Count <= index) _NewBlankChild("Child" + m_Children.Count);
-			if (index < 0 || index >= m_Children.Count) throw new UnityException("Transform child out of bounds");
+			if (index < 0 || index >= m_Children.Count) throw new IndexOutOfRangeException("Transform child out of bounds");
 			return m_Children[index];
 		}
 
 		/// <summary>Finds a child by name or "a/b" path (inactive ones too). A blank prefab grows missing children.</summary>
-		public Transform Find(string name) { return _Find(name, true); }
-
 		[Obsolete("FindChild has been deprecated. Use Find instead")]
 		public Transform FindChild(string name) { return _Find(name, true); }
 
@@ -120,31 +97,6 @@ namespace UnityEngine
 			return go.transform;
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (var t = this; t != null; t = t.m_Parent)
-				if (t == p) return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (var c in m_Children.ToArray()) c.SetParent(null, true);
-		}
-
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			var list = m_Parent.m_Children;
-			list.Remove(this);
-			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-		}
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
 		// ---------------------------------------------------------------- local values
@@ -152,19 +104,19 @@ namespace UnityEngine
 		public Vector3 localPosition
 		{
 			get { return m_LocalPosition; }
-			set { m_LocalPosition = value; hasChanged = true; }
+			set { m_LocalPosition = value; }
 		}
 
 		public Quaternion localRotation
 		{
 			get { return m_LocalRotation; }
-			set { m_LocalRotation = _Normalize(value); hasChanged = true; }
+			set { m_LocalRotation = _Normalize(value); }
 		}
 
 		public Vector3 localScale
 		{
 			get { return m_LocalScale; }
-			set { m_LocalScale = value; hasChanged = true; }
+			set { m_LocalScale = value; }
 		}
 
 		public Vector3 localEulerAngles
@@ -194,12 +146,6 @@ namespace UnityEngine
 			set { localRotation = m_Parent == null ? value : _Mul(_Inverse(m_Parent.rotation), value); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return _ToEuler(rotation); }
-			set { rotation = _Euler(value.x, value.y, value.z); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get
@@ -210,9 +156,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 right { get { return _Rotate(rotation, new Vector3(1f, 0f, 0f)); } }
-		public Vector3 up { get { return _Rotate(rotation, new Vector3(0f, 1f, 0f)); } }
-		public Vector3 forward { get { return _Rotate(rotation, new Vector3(0f, 0f, 1f)); } }
 
 		/// <summary>Local point -> world: scale, rotate, translate, then the parent's.</summary>
 		public Vector3 TransformPoint(Vector3 p)
@@ -223,8 +166,6 @@ namespace UnityEngine
 			return m_Parent == null ? local : m_Parent.TransformPoint(local);
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			var local = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
@@ -232,40 +173,6 @@ namespace UnityEngine
 			var r = _Rotate(_Inverse(m_LocalRotation), d);
 			return new Vector3(_Div(r.x, m_LocalScale.x), _Div(r.y, m_LocalScale.y), _Div(r.z, m_LocalScale.z));
 		}
-
-		public Vector3 TransformDirection(Vector3 d) { return _Rotate(rotation, d); }
-		public Vector3 InverseTransformDirection(Vector3 d) { return _Rotate(_Inverse(rotation), d); }
-
-		public Vector3 TransformVector(Vector3 v)
-		{
-			var w = TransformPoint(v);
-			var o = position;
-			return new Vector3(w.x - o.x, w.y - o.y, w.z - o.z);
-		}
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			var d = relativeTo == Space.World ? translation : TransformDirection(translation);
-			var p = position;
-			position = new Vector3(p.x + d.x, p.y + d.y, p.z + d.z);
-		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			var q = _Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
-			if (relativeTo == Space.Self) localRotation = _Mul(m_LocalRotation, q);
-			else rotation = _Mul(q, rotation);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
 
 		// ---------------------------------------------------------------- quaternion math (kept here so the engine
 		// does not depend on which Quaternion helpers the value types offer)

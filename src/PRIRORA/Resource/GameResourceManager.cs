@@ -40,95 +40,43 @@ namespace PRIRORA.Resource
             {PrefabID.CafeTwilightBeach, "Prefabs/Themes/Twilight Beach"},
         };
 
-        private static readonly Dictionary<SpriteID, string> s_spritePathDictionary = new Dictionary<SpriteID, string>()
-        {
-            {SpriteID.NERD_Interaction_CG, "Source/CG Export/Interaction/nerd_interaction"},
-            {SpriteID.NERD_Interaction_CG_Eyes, "Source/CG Export/Interaction/nerd_interaction_eyes"},
-            {SpriteID.YOUNG_Interaction_CG, "Source/CG Export/Interaction/young_interaction"},
-            {SpriteID.YOUNG_Interaction_CG_Eyes, "Source/CG Export/Interaction/young_interaction_eyes"},
-            {SpriteID.LAZY_Interaction_CG, "Source/CG Export/Interaction/lazy_interaction"},
-            {SpriteID.LAZY_Interaction_CG_Eyes, "Source/CG Export/Interaction/lazy_interaction_eyes"},
-            {SpriteID.ART_Interaction_CG, "Source/CG Export/Interaction/art_interaction"},
-            {SpriteID.ART_Interaction_CG_Eyes, "Source/CG Export/Interaction/art_interaction_eyes"},
-            {SpriteID.FESTIVAL_Interaction_CG, "Source/CG Export/Interaction/festival_interaction"},
-            {SpriteID.FESTIVAL_Interaction_CG_Eyes, "Source/CG Export/Interaction/festival_interaction_eyes"},
-            {SpriteID.SCIENCE_Interaction_CG, "Source/CG Export/Interaction/science_interaction"},
-            {SpriteID.SCIENCE_Interaction_CG_Eyes, "Source/CG Export/Interaction/science_interaction_eyes"},
-            {SpriteID.GAMER_Interaction_CG, "Source/CG Export/Interaction/gamer_interaction"},
-            {SpriteID.GAMER_Interaction_CG_Eyes, "Source/CG Export/Interaction/gamer_interaction_eyes"},
-            {SpriteID.GOURMET_Interaction_CG, "Source/CG Export/Interaction/gourmet_interaction"},
-            {SpriteID.GOURMET_Interaction_CG_Eyes, "Source/CG Export/Interaction/gourmet_interaction_eyes"},
-            {SpriteID.DELINQUENT_Interaction_CG, "Source/CG Export/Interaction/delinquent_interaction"},
-            {SpriteID.DELINQUENT_Interaction_CG_Eyes, "Source/CG Export/Interaction/delinquent_interaction_eyes"},
-            {SpriteID.BASKETBALL_Interaction_CG, "Source/CG Export/Interaction/basketball_interaction"},
-            {SpriteID.BASKETBALL_Interaction_CG_Eyes, "Source/CG Export/Interaction/basketball_interaction_eyes"},
-            {SpriteID.DRAMA_Interaction_CG, "Source/CG Export/Interaction/drama_interaction"},
-            {SpriteID.DRAMA_Interaction_CG_Eyes, "Source/CG Export/Interaction/drama_interaction_eyes"},
-            {SpriteID.GOAT_Interaction_CG, "Source/CG Export/Interaction/goat_interaction"},
-            {SpriteID.GOAT_Interaction_CG_Eyes, "Source/CG Export/Interaction/goat_interaction_eyes"},
-            {SpriteID.CALLIGRAPHY_Interaction_CG, "Source/CG Export/Interaction/calligraphy_interaction"},
-            {SpriteID.CALLIGRAPHY_Interaction_CG_Eyes, "Source/CG Export/Interaction/calligraphy_interaction_eyes"},
-            {SpriteID.BUTLER_Interaction_CG, "Source/CG Export/Interaction/butler_interaction"},
-            {SpriteID.BUTLER_Interaction_CG_Eyes, "Source/CG Export/Interaction/butler_interaction_eyes"},
-            {SpriteID.COUNCIL_Interaction_CG, "Source/CG Export/Interaction/council_interaction"},
-            {SpriteID.COUNCIL_Interaction_CG_Eyes, "Source/CG Export/Interaction/council_interaction_eyes"},
-            {SpriteID.CRAMMER_Interaction_CG, "Source/CG Export/Interaction/crammer_interaction"},
-            {SpriteID.CRAMMER_Interaction_CG_Eyes, "Source/CG Export/Interaction/crammer_interaction_eyes"},
-            {SpriteID.IDOL_Interaction_CG, "Source/CG Export/Interaction/idol_interaction"},
-            {SpriteID.IDOL_Interaction_CG_Eyes, "Source/CG Export/Interaction/idol_interaction_eyes"},
-            {SpriteID.ROCKER_Interaction_CG, "Source/CG Export/Interaction/rocker_interaction"},
-            {SpriteID.ROCKER_Interaction_CG_Eyes, "Source/CG Export/Interaction/rocker_interaction_eyes"},
-            {SpriteID.SENSEI_Interaction_CG, "Source/CG Export/Interaction/sensei_interaction"},
-            {SpriteID.SENSEI_Interaction_CG_Eyes, "Source/CG Export/Interaction/sensei_interaction_eyes"},
-            {SpriteID.CHILDHOOD_Interaction_CG, "Source/CG Export/Interaction/childhood_interaction"},
-            {SpriteID.CHILDHOOD_Interaction_CG_Eyes, "Source/CG Export/Interaction/childhood_interaction_eyes"},
-            {SpriteID.DOCSENSEI_Interaction_CG, "Source/CG Export/Interaction/docsensei_interaction"},
-            {SpriteID.DOCSENSEI_Interaction_CG_Eyes, "Source/CG Export/Interaction/docsensei_interaction_eyes"},
-            {SpriteID.PLAYBOY_Interaction_CG, "Source/CG Export/Interaction/playboy_interaction"},
-            {SpriteID.PLAYBOY_Interaction_CG_Eyes, "Source/CG Export/Interaction/playboy_interaction_eyes"},
-            {SpriteID.CUPID_Interaction_CG, "Source/CG Export/Interaction/cupid_interaction"},
-            {SpriteID.CUPID_Interaction_CG_Eyes, "Source/CG Export/Interaction/cupid_interaction_eyes"},
-            {SpriteID.TEA_Interaction_CG, "Source/CG Export/Interaction/tea_interaction"},
-            {SpriteID.TEA_Interaction_CG_Eyes, "Source/CG Export/Interaction/tea_interaction_eyes"},
-            {SpriteID.ARCHERY_Interaction_CG, "Source/CG Export/Interaction/archery_interaction"},
-            {SpriteID.ARCHERY_Interaction_CG_Eyes, "Source/CG Export/Interaction/archery_interaction_eyes"},
-            {SpriteID.NINJA_Interaction_CG, "Source/CG Export/Interaction/ninja_interaction"},
-            {SpriteID.NINJA_Interaction_CG_Eyes, "Source/CG Export/Interaction/ninja_interaction_eyes"},
-            {SpriteID.PARTTIME_Interaction_CG, "Source/CG Export/Interaction/parttime_interaction"},
-            {SpriteID.PARTTIME_Interaction_CG_Eyes, "Source/CG Export/Interaction/parttime_interaction_eyes"},
-            {SpriteID.SWIMMER_Interaction_CG, "Source/CG Export/Interaction/swimmer_interaction"},
-            {SpriteID.SWIMMER_Interaction_CG_Eyes, "Source/CG Export/Interaction/swimmer_interaction_eyes"},
-        };
+        /// <summary>
+        /// Each interaction CG is at its ID's name in lower case without "_cg", e.g.
+        /// "Source/CG Export/Interaction/nerd_interaction_eyes".
+        /// </summary>
+        private static readonly Dictionary<SpriteID, string> s_spritePathDictionary = _SpritePaths();
 
-        private static readonly Dictionary<SVGAssetID, string> s_svgAssetPathDictionary = new Dictionary<SVGAssetID, string>()
+        private static readonly Dictionary<SVGAssetID, string> s_svgAssetPathDictionary = _AddHufferPaths( new Dictionary<SVGAssetID, string>()
         {
             {SVGAssetID.CakeBitten_1, "Source/UI/Interaction/cake_bitten1"},
             {SVGAssetID.CakeBitten_2, "Source/UI/Interaction/cake_bitten2"},
             {SVGAssetID.CakeBitten_3, "Source/UI/Interaction/cake_bitten3"},
             {SVGAssetID.CakeBitten_4, "Source/UI/Interaction/cake_bitten4"},
-            //Coffee machine: full, half and empty, coffees 0-6
-            {SVGAssetID.HufferFull_0, "Source/Coffee Machine/huffer_full_0"},
-            {SVGAssetID.HufferFull_1, "Source/Coffee Machine/huffer_full_1"},
-            {SVGAssetID.HufferFull_2, "Source/Coffee Machine/huffer_full_2"},
-            {SVGAssetID.HufferFull_3, "Source/Coffee Machine/huffer_full_3"},
-            {SVGAssetID.HufferFull_4, "Source/Coffee Machine/huffer_full_4"},
-            {SVGAssetID.HufferFull_5, "Source/Coffee Machine/huffer_full_5"},
-            {SVGAssetID.HufferFull_6, "Source/Coffee Machine/huffer_full_6"},
-            {SVGAssetID.HufferHalf_0, "Source/Coffee Machine/huffer_half_0"},
-            {SVGAssetID.HufferHalf_1, "Source/Coffee Machine/huffer_half_1"},
-            {SVGAssetID.HufferHalf_2, "Source/Coffee Machine/huffer_half_2"},
-            {SVGAssetID.HufferHalf_3, "Source/Coffee Machine/huffer_half_3"},
-            {SVGAssetID.HufferHalf_4, "Source/Coffee Machine/huffer_half_4"},
-            {SVGAssetID.HufferHalf_5, "Source/Coffee Machine/huffer_half_5"},
-            {SVGAssetID.HufferHalf_6, "Source/Coffee Machine/huffer_half_6"},
-            {SVGAssetID.HufferEmpty_0, "Source/Coffee Machine/huffer_empty_0"},
-            {SVGAssetID.HufferEmpty_1, "Source/Coffee Machine/huffer_empty_1"},
-            {SVGAssetID.HufferEmpty_2, "Source/Coffee Machine/huffer_empty_2"},
-            {SVGAssetID.HufferEmpty_3, "Source/Coffee Machine/huffer_empty_3"},
-            {SVGAssetID.HufferEmpty_4, "Source/Coffee Machine/huffer_empty_4"},
-            {SVGAssetID.HufferEmpty_5, "Source/Coffee Machine/huffer_empty_5"},
-            {SVGAssetID.HufferEmpty_6, "Source/Coffee Machine/huffer_empty_6"},
-        };
+        } );
+
+        private static Dictionary<SpriteID, string> _SpritePaths()
+        {
+            Dictionary<SpriteID, string> paths = new Dictionary<SpriteID, string>();
+            for( SpriteID id = SpriteID.NERD_Interaction_CG; id <= SpriteID.SWIMMER_Interaction_CG_Eyes; ++id )
+            {
+                paths.Add( id, "Source/CG Export/Interaction/" + id.ToString().ToLowerInvariant().Replace( "_cg", "" ) );
+            }
+            return paths;
+        }
+
+        /// <summary>
+        /// The coffee machine full, half and empty, for coffees 0-6 (HufferFull_0 on), e.g.
+        /// "Source/Coffee Machine/huffer_half_3".
+        /// </summary>
+        private static Dictionary<SVGAssetID, string> _AddHufferPaths( Dictionary<SVGAssetID, string> paths )
+        {
+            string[] states = { "full", "half", "empty" };
+            for( int i = 0; i < states.Length * 7; ++i )
+            {
+                paths.Add( SVGAssetID.HufferFull_0 + i, "Source/Coffee Machine/huffer_" + states[i / 7] + "_" + ( i % 7 ) );
+            }
+            return paths;
+        }
 
         public override ResourcePack GetResourcePack()
         {

@@ -50,15 +50,7 @@ public static class ResourceLoader
 	/// </summary>
 	public static GameObject GetResource( PrefabID id, bool instantiate = true )
 	{
-		GameObject prefab = null;
-		foreach( ResourceManager manager in s_packs.Values )
-		{
-			prefab = manager.GetPrefab( id );
-			if( prefab != null )
-			{
-				break;
-			}
-		}
+		GameObject prefab = _Find( manager => manager.GetPrefab( id ) );
 		if( prefab == null || !instantiate )
 		{
 			return prefab;
@@ -74,22 +66,22 @@ public static class ResourceLoader
 
 	public static Sprite GetResource( SpriteID id )
 	{
-		foreach( ResourceManager manager in s_packs.Values )
-		{
-			Sprite sprite = manager.GetSprite( id );
-			if( sprite != null )
-			{
-				return sprite;
-			}
-		}
-		return null;
+		return _Find( manager => manager.GetSprite( id ) );
 	}
 
 	public static SVGAsset GetResource( SVGAssetID id )
 	{
+		return _Find( manager => manager.GetSVGAsset( id ) );
+	}
+
+	/// <summary>
+	/// The asset of the first loaded pack that has the ID.
+	/// </summary>
+	private static T _Find<T>( System.Func<ResourceManager, T> get ) where T : Object
+	{
 		foreach( ResourceManager manager in s_packs.Values )
 		{
-			SVGAsset asset = manager.GetSVGAsset( id );
+			T asset = get( manager );
 			if( asset != null )
 			{
 				return asset;

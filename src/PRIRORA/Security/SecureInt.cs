@@ -16,15 +16,5 @@ namespace PRIRORA.Security
 		{
 			return s.m_value;
 		}
-
-		public static implicit operator SecureInt( int value )
-		{
-			return new SecureInt( value );
-		}
-
-		public override string ToString()
-		{
-			return m_value.ToString();
-		}
 	}
 }

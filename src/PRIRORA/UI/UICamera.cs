@@ -7,7 +7,7 @@ namespace PRIRORA.UI
 	/// </summary>
 	public class UICamera : MonoBehaviour
 	{
-		private static UICamera s_instance = null;
+		private static UICamera m_instance = null;
 
 		/// <summary>
 		/// Made on first use and kept across scenes.
@@ -16,13 +16,13 @@ namespace PRIRORA.UI
 		{
 			get
 			{
-				if( s_instance == null )
+				if( m_instance == null )
 				{
 					GameObject obj = new GameObject( "UICamera" );
 					DontDestroyOnLoad( obj );
-					s_instance = obj.AddComponent<UICamera>();
+					m_instance = obj.AddComponent<UICamera>();
 				}
-				return s_instance;
+				return m_instance;
 			}
 		}
 
@@ -30,10 +30,5 @@ namespace PRIRORA.UI
 		/// The last screenshot taken.
 		/// </summary>
 		public Texture2D Screenshot { get; set; }
-
-		void Awake()
-		{
-			s_instance = this;
-		}
 	}
 }

@@ -91,15 +91,7 @@ namespace PRIRORA.UI
 		/// </summary>
 		public static Vector3 ScreenToWorldPos( Vector2 screenPos )
 		{
-			Vector3 pos;
-			if( Camera.main != null )
-			{
-				pos = Camera.main.ScreenToWorldPoint( new Vector3( screenPos.x, screenPos.y, 0f ) );
-			}
-			else
-			{
-				pos = new Vector3( screenPos.x - Screen.width * 0.5f, screenPos.y - Screen.height * 0.5f, 0f );
-			}
+			Vector3 pos = Camera.main.ScreenToWorldPoint( new Vector3( screenPos.x, screenPos.y, 0f ) );
 			pos.z = 0f;
 			return pos;
 		}

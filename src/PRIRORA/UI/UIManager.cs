@@ -117,9 +117,8 @@ namespace PRIRORA.UI
 		/// </summary>
 		private static UIButton _GetButtonAt( Vector2 screenPos )
 		{
-			Camera cam = Camera.main;
 			RaycastHit hit;
-			if( cam == null || !Physics.Raycast( cam.ScreenPointToRay( screenPos ), out hit ) || hit.collider == null )
+			if( !Physics.Raycast( Camera.main.ScreenPointToRay( screenPos ), out hit ) || hit.collider == null )
 			{
 				return null;
 			}

@@ -14,12 +14,10 @@ namespace PRIRORA.UI
 		}
 
 		private Transform m_target;
-		private AnimType m_animType;
 
 		public UIText( Transform target, AnimType animType )
 		{
 			m_target = target;
-			m_animType = animType;
 		}
 
 		public void SetText( string text )

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -80,5 +81,50 @@ public class BackupTests
 
 		GameRun.Start( dir );
 		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );
+	}
+
+	[Fact]
+	public void RemoveSignsOutAndTheNextBackUpSignsInAgain()
+	{
+		List<string> output = new List<string>();
+		System.Action<string> oldOutput = Player.Output;
+		Player.Output = output.Add;
+		try
+		{
+			_StartWithDrive();
+			_Confirm( "0/back up/buy button" );
+			GameRun.Tap( "2/ok button" );
+			_OpenSaveScreen();
+			_Confirm( "0/back up/buy button" );
+			GameRun.Tap( "2/ok button" );
+			Assert.Single( output, "google drive: signed in" );
+
+			_OpenSaveScreen();
+			GameRun.Tap( "0/UPPER_RIGHT/remove button" );
+			Player.Wait( 3f );
+			_Confirm( "0/back up/buy button" );
+			Assert.Contains( "保存資料備份成功!", Player.Screen() );
+			Assert.Equal( 2, output.FindAll( line => line == "google drive: signed in" ).Count );
+		}
+		finally
+		{
+			Player.Output = oldOutput;
+		}
+		Assert.Empty( Player.Errors );
+	}
+
+	[Fact]
+	public void BackButtonAndDeviceBackLeaveTheScene()
+	{
+		_StartWithDrive();
+		GameRun.Tap( "SaveDataScene/Options Save Data(Clone)/UPPER_LEFT/back button" );
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+
+		_OpenSaveScreen();
+		Assert.IsType<SaveDataScene>( SceneManager.Instance.CurrentScene );
+		Player.Back();
+		Player.Wait( 1f );
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+		Assert.Empty( Player.Errors );
 	}
 }

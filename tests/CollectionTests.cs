@@ -160,4 +160,39 @@ public class CollectionTests
 		Assert.Equal( PNG_SIGNATURE, png[0..4] );
 		Assert.Empty( Player.Errors );
 	}
+
+	private static void _Back()
+	{
+		Player.Back();
+		Player.Wait( 1f );
+	}
+
+	[Fact]
+	public void UnlockedCGOpensFromItsListBackReopensTheMenuAndTheNotesShowTheText()
+	{
+		// 0 is the nerd, with CG 1; 5 the science senpai, his note shown at interest level 2.
+		_OpenCollection( delegate( JsonArray states ) {
+			states[0]["CGUnlocked"] = new JsonArray( true, false );
+			states[5]["InterestLevel"] = 2;
+		} );
+		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/cg/info button" );
+		string list = "CGScene/CG Root(Clone)/MIDDLE_CENTER/list/";
+		Assert.Equal( CharacterManager.Instance.GetCharacterFromIndex( 0 ).CharacterName, _Text( list + "0/name" ) );
+		Assert.Null( GameObject.Find( list + "1/name" ) );
+		GameRun.Tap( list + "0" );
+		Assert.IsType<CGEventScene>( SceneManager.Instance.CurrentScene );
+		Assert.Contains( "有人留了美麗手寫的紙條給你。", Player.Screen() );
+
+		_Back();
+		Assert.IsType<CGScene>( SceneManager.Instance.CurrentScene );
+		_Back();
+		_Back();
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+		Assert.NotNull( GameObject.Find( "GameScene/Game Root(Clone)/menu popup" ) );
+
+		GameRun.Tap( "progress button" );
+		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/notes/info button" );
+		Assert.Contains( "謝謝你濃鬱的咖啡。", _Text( "NotesScene/Notes Root(Clone)/MIDDLE_CENTER/list/0/text" ) );
+		Assert.Empty( Player.Errors );
+	}
 }

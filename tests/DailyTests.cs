@@ -220,4 +220,14 @@ public class DailyTests
 	{
 		return GameObject.Find( "GameScene/Game Root(Clone)/menu popup/LOWER_LEFT/news button" ).GetComponent<SVGRenderer>().vectorGraphics.name;
 	}
+
+	[Fact]
+	public void WithNoAdReadyTheMenuKeepsTheAdButtonHidden()
+	{
+		GameRun.StartInCafe();
+		GameRun.Tap( "menu button" );
+		Assert.NotNull( GameObject.Find( "GameScene/Game Root(Clone)/menu popup/LOWER_LEFT/news button" ) );
+		Assert.Null( GameObject.Find( "GameScene/Game Root(Clone)/menu popup/LOWER_RIGHT/ad button" ) );
+		Assert.Empty( Player.Errors );
+	}
 }

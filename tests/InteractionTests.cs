@@ -148,4 +148,76 @@ public class InteractionTests
 			|| screen.Contains( "欸！我最喜歡的啦啦隊員最近如何？" ), screen );
 		Assert.Empty( Player.Errors );
 	}
+
+	[Fact]
+	public void SuperLoveModeAtSevenLevelsRubbingShowsALongLineFirstTimeSaved()
+	{
+		_StartInCafe();
+		DataManager.Instance.SetSenpaiHeartSegments( CAPTAIN, 20 );
+		_OpenInteraction();
+		_RubSegment();
+		Assert.Equal( 21, DataManager.Instance.GetSenpaiHeartSegments( CAPTAIN ) );
+		Player.Wait( 5f );
+
+		// 75 love charge at 15 a second while the finger moves over his CG; the release shows a long line of his.
+		Assert.True( Player.Drag( "LOWER_CENTER/cg_spot", 7f ) );
+		string screen = Player.Screen();
+		Assert.True( screen.Contains( "謝謝你參加我每一場球賽。" ) || screen.Contains( "每當我聽見你在場外爲我加油的聲音" )
+			|| screen.Contains( "你真的很支持我和我的籃球夢想。" ), screen );
+		Assert.False( PlayerPrefs.HasKey( "FirstSLM" + CAPTAIN ) );
+
+		Player.Wait( 2f );
+		GameRun.Tap( "LOWER_CENTER/cg_spot" );
+		Assert.Contains( "SuperLoveModeTMP", Player.Screen() );
+		Assert.Equal( 1, PlayerPrefs.GetInt( "FirstSLM" + CAPTAIN ) );
+		GameRun.Tap( "LOWER_CENTER/cg_spot" );
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+		Assert.Empty( Player.Errors );
+	}
+
+	[Fact]
+	public void FirstInteractionRunsTheTutorialToHisPageThenTheCafeAndIsSaved()
+	{
+		string dir = _StartInCafe();
+		DatabaseManager.Instance.SetIntegerValue( DatabaseManager.IntBoolID.HAS_DONE_INTERACTION_TUTORIAL, false );
+		_OpenInteraction();
+		_RubSegment();
+		GameRun.Tap( "buttons/ok_pressed" );
+		GameRun.Tap( "buttons/ok_pressed" );
+		GameRun.Tap( "buttons/ok_pressed" );
+		GameRun.Tap( "UPPER_RIGHT/buttons/buy button" );
+		GameRun.Tap( "Popup/buy button" );
+		Assert.True( Player.Drag( "cake/cake", 4f, "senpai_spot/glow" ) );
+		Player.Wait( 4f );
+
+		GameRun.Tap( "Complete/continue button" );
+		Player.Wait( 1f );
+		Assert.IsType<SenpaiScene>( SceneManager.Instance.CurrentScene );
+		Assert.Contains( "name \"真琴\"", Player.Screen() );
+		Player.Back();
+		Player.Wait( 1f );
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+
+		GameRun.Start( dir );
+		Assert.Equal( 1, DatabaseManager.Instance.GetIntegerValue( DatabaseManager.IntBoolID.HAS_DONE_INTERACTION_TUTORIAL ) );
+		Assert.Empty( Player.Errors );
+	}
+
+	[Fact]
+	public void InfoPopupShowsTwoPagesThenHisPage()
+	{
+		const string INFO = "InteractionsScene/Interaction Root(Clone)/MIDDLE_CENTER/SenpaiInteractionInfo/";
+		_StartInCafe();
+		_OpenInteraction();
+		GameRun.Tap( "header/bar/infoButton" );
+		Assert.NotNull( GameObject.Find( INFO + "popup/page1" ) );
+		GameRun.Tap( INFO + "ok button" );
+		Assert.Null( GameObject.Find( INFO + "popup/page1" ) );
+		GameRun.Tap( INFO + "popup/page2/labelButton" );
+		Player.Wait( 1f );
+
+		Assert.IsType<SenpaiScene>( SceneManager.Instance.CurrentScene );
+		Assert.Contains( "name \"真琴\"", Player.Screen() );
+		Assert.Empty( Player.Errors );
+	}
 }

@@ -128,4 +128,28 @@ public class RedeemTests
 		}
 		Assert.Empty( Player.Errors );
 	}
+
+	[Fact]
+	public void InfoPopupsShowTheirPagesOneThenTwoAndTheRequestOne()
+	{
+		const string POPUP = "GenericScene/Generic Root(Clone)/MIDDLE_CENTER/popup/";
+		GameRun.StartInCafe();
+		_OpenRedeem();
+		GameRun.Tap( ROOT + "MIDDLE_CENTER/0/redeem button" );
+		GameRun.Tap( ROOT + "UPPER_CENTER/1/info button" );
+		Assert.Contains( "titleTMP \"朋友推薦碼\"", Player.Screen() );
+		Assert.NotNull( GameObject.Find( POPUP + "referral info" ) );
+		GameRun.Tap( "Generic Root(Clone)/MIDDLE_CENTER/ok button" );
+		// its ok opens the second page
+		Assert.Null( GameObject.Find( POPUP + "referral info" ) );
+		Assert.NotNull( GameObject.Find( POPUP + "referral info 2" ) );
+		_AssertPopup( "朋友推薦碼", string.Empty );
+
+		Player.Back();
+		GameRun.Tap( ROOT + "MIDDLE_CENTER/0/refer button" );
+		GameRun.Tap( ROOT + "UPPER_CENTER/2/info button" );
+		Assert.NotNull( GameObject.Find( POPUP + "referral info" ) );
+		_AssertPopup( "關於朋友引薦", string.Empty );
+		Assert.Empty( Player.Errors );
+	}
 }

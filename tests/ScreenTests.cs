@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,21 @@ public class ScreenTests
 		Player.Back();
 		Player.Wait( 1f );
 		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+		Assert.Empty( Player.Errors );
+	}
+
+	[Fact]
+	public void PhotoSavesAPictureOfTheCafeAndTheHUDReturns()
+	{
+		string dir = GameRun.StartInCafe();
+		GameRun.Tap( "menu button" );
+		GameRun.Tap( "photo button" );
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+		byte[] png = File.ReadAllBytes( Assert.Single( Directory.GetFiles( dir, "*.png" ) ) );
+		Assert.Equal( new byte[] { 0x89, ( byte )'P', ( byte )'N', ( byte )'G' }, png[0..4] );
+
+		Player.Back(); // closes the menu that came back
+		Assert.Contains( "text \"1000\"", Player.Screen() );
 		Assert.Empty( Player.Errors );
 	}
 }

@@ -182,7 +182,7 @@ public class Cafe
 	/// The visitors, chosen anew at each start and each return to the game (the time away):
 	/// - Nobody comes without an item placed and coffee in a machine.
 	/// - Each open area that holds an item seats one character; a character whose favourite item is
-	///   there sits first, the others in random order. The Crammer comes only while online.
+	///   there sits first, the others in random order.
 	/// - Each visitor drinks a cup from a machine (machine 0 first) and leaves its price in coins in
 	///   SalesListArea; when the machines are dry, nobody more sits.
 	/// - Each visit raises VisitCount and the interest level by one, up to 4. Level 2 gives the note,
@@ -214,8 +214,7 @@ public class Cafe
 		List<Character> guests = new List<Character>();
 		foreach( Character character in CharacterManager.Instance.CharacterList )
 		{
-			if( character != null
-				&& ( character.CharacterIndex != ( int )CharacterManager.CharacterID.CRAMMER || GameParam.IsInternetAvailable ) )
+			if( character != null )
 			{
 				guests.Insert( Random.Range( 0, guests.Count + 1 ), character );
 			}

@@ -28,7 +28,6 @@ public class CharacterManager : Manager
     {
         NONE = -1,
         BASKETBALL = 9,
-        CRAMMER = 15,
         IVY = 23,
         PEYTON = 24
     }

@@ -197,7 +197,10 @@ public class DailyTests
 			{
 				server.Listen();
 				server.News = server.Url + "post/1";
-				_StartInCafe( server );
+				// The news is looked for on a new day.
+				string dataDir = GameRun.StartInCafe();
+				DatabaseManager.Instance.SetStringValue( DatabaseManager.StringID.DATE_TIME, DateTime.Now.AddDays( -1 ).ToString() );
+				GameRun.Start( dataDir, server.Url, server.Url + "news" );
 				GameRun.Tap( "menu button" );
 				Assert.Equal( "Source/UI/Menu/mail_new", _MailIcon() );
 

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +10,23 @@ using Xunit;
 /// class that uses it is in the "Player" collection.
 public static class GameRun
 {
+	/// The game's settable statics as they are before any test changes them (their lists start empty).
+	private static readonly Dictionary<FieldInfo, object> s_initialStatics = new Dictionary<FieldInfo, object>();
+
+	static GameRun()
+	{
+		foreach( Type type in new Type[] { typeof( GameParam ), typeof( PRIRORA.UI.UIManager ) } )
+		{
+			foreach( FieldInfo field in type.GetFields( BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic ) )
+			{
+				if( !field.IsInitOnly && !field.IsLiteral )
+				{
+					s_initialStatics[field] = field.GetValue( null );
+				}
+			}
+		}
+	}
+
 	public static string NewDataDir()
 	{
 		return Path.Combine( Path.GetTempPath(), "cafetests-" + Guid.NewGuid().ToString( "N" ) );
@@ -18,8 +38,11 @@ public static class GameRun
 	public static void Start( string dataDir, string checkUrl = null, string newsUrl = null )
 	{
 		// A new process starts with the game's statics as initialised; so does each start here.
-		typeof( GameParam ).TypeInitializer.Invoke( null, null );
-		typeof( PRIRORA.UI.UIManager ).TypeInitializer.Invoke( null, null );
+		foreach( KeyValuePair<FieldInfo, object> initial in s_initialStatics )
+		{
+			object value = initial.Value;
+			initial.Key.SetValue( null, value is IList ? Activator.CreateInstance( value.GetType() ) : value );
+		}
 		Player.Boot( dataDir, 1, () =>
 		{
 			Main main = new GameObject( "Main" ).AddComponent<Main>();

@@ -34,11 +34,11 @@ public class InventoryScene : ChildScene
 
 		for( int i = 0; i < m_cafe.ItemList.Count; ++i )
 		{
-			_AddEntry( rootTrans.FindChild( "MIDDLE_CENTER/items/" + i ), false, i );
+			_AddEntry( rootTrans, "MIDDLE_CENTER/items/" + i, false, i );
 		}
 		for( int i = 0; i < m_cafe.CoffeeList.Count; ++i )
 		{
-			_AddEntry( rootTrans.FindChild( "MIDDLE_CENTER/coffees/" + i ), true, i );
+			_AddEntry( rootTrans, "MIDDLE_CENTER/coffees/" + i, true, i );
 		}
 
 		m_infoTrans = rootTrans.FindChild( "MIDDLE_CENTER/info/text" );
@@ -73,12 +73,13 @@ public class InventoryScene : ChildScene
 	/// <summary>
 	/// An entry for one owned.
 	/// </summary>
-	private void _AddEntry( Transform entryTrans, bool isCoffee, int index )
+	private void _AddEntry( Transform rootTrans, string path, bool isCoffee, int index )
 	{
 		if( !_IsOwned( isCoffee, index ) )
 		{
 			return;
 		}
+		Transform entryTrans = rootTrans.FindChild( path );
 		UtilityLib.ChangeText( entryTrans.FindChild( "text" ), _EntryText( isCoffee, index ) );
 		UILib.AddDefaultButton( entryTrans, () =>
 		{

@@ -958,11 +958,6 @@ public class GenericScene : Scene
 			break;
 		}
 		case SetupType.NAME_CHANGE:
-			// an empty name is refused: the step stays
-			if ( m_nameStateIndex < 2 && m_inputMesh.text.Trim().Length == 0 )
-			{
-				break;
-			}
 			switch ( m_nameStateIndex )
 			{
 			case 0:	// go to next state

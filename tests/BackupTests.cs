@@ -71,13 +71,25 @@ public class BackupTests
 	}
 
 	[Fact]
-	public void RestoreWithEmptyDriveFailsAndKeepsTheSave()
+	public void RefusedBackUpAndEmptyDriveFailAndKeepTheSave()
 	{
 		string dir = _StartWithDrive();
+		// The drive's file slot is taken by a folder: the write is refused.
+		string slot = Directory.CreateDirectory( Path.Combine( GoogleDrive.DriveFolder, "savedata.json" ) ).FullName;
+
+		_Confirm( "0/back up/buy button" );
+		Assert.Contains( "保存資料備份失敗，請再試一次。", Player.Screen() );
+		GameRun.Tap( "1/ok button" );
 
 		_Confirm( "0/recover/buy button" );
 		Assert.Contains( "找不到備份的保存資料。", Player.Screen() );
 		GameRun.Tap( "1/ok button" );
+
+		Directory.Delete( slot );
+		_Confirm( "0/back up/buy button" );
+		Assert.Contains( "保存資料備份成功!", Player.Screen() );
+		Assert.True( File.Exists( slot ) );
+		GameRun.Tap( "2/ok button" );
 
 		GameRun.Start( dir );
 		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );

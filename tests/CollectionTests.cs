@@ -82,23 +82,20 @@ public class CollectionTests
 	}
 
 	[Fact]
-	public void NameChangeRefusesAnEmptyNameSavesBothAndShowsThemOnReturn()
+	public void NameChangeCutsLongNamesSavesBothAndShowsThemOnReturn()
 	{
 		_OpenCollection();
 		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/change button" );
-		_TypeName( "  " );
-		Assert.Equal( "角色名稱", _Text( GENERIC + "popup/titleTMP" ) );
-		_TypeName( "Alice" );
-		_TypeName( "" );
+		_TypeName( "Alice Margaretta" );
 		Assert.Equal( "咖啡廳名稱", _Text( GENERIC + "popup/titleTMP" ) );
-		_TypeName( "Lotus" );
+		_TypeName( "Lotus Garden Cafe" );
 		GameRun.Tap( GENERIC + "ok button" );
 
 		Assert.IsType<CollectionScene>( SceneManager.Instance.CurrentScene );
-		Assert.Equal( "Lotus 咖啡廳", _Text( COLLECTION + "MIDDLE_CENTER/cafe name textMesh" ) );
+		Assert.Equal( "Lotus Garden 咖啡廳", _Text( COLLECTION + "MIDDLE_CENTER/cafe name textMesh" ) );
 		DataManager.Instance.Load();
-		Assert.Equal( "Alice", DataManager.Instance.Get( DataManager.DataID.PlayerName ) );
-		Assert.Equal( "Lotus", DataManager.Instance.Get( DataManager.DataID.CafeName ) );
+		Assert.Equal( "Alice Margar", DataManager.Instance.Get( DataManager.DataID.PlayerName ) );
+		Assert.Equal( "Lotus Garden", DataManager.Instance.Get( DataManager.DataID.CafeName ) );
 		Assert.Empty( Player.Errors );
 	}
 

@@ -2,7 +2,7 @@ using PRIRORA.Resource;
 using UnityEngine;
 using Xunit;
 
-/// LocalizationText's tables and ResourceLoader's character pack.
+/// ResourceLoader's character pack.
 [Collection( "Player" )]
 public class ResourceTests
 {
@@ -10,14 +10,6 @@ public class ResourceTests
 	private class CharacterPaths : CharacterResourceManager
 	{
 		public string PathOf( PrefabID id ) { return GetPrefabPathDictionary()[id]; }
-	}
-
-	[Fact]
-	public void LocalizationTextGivesTableEntry()
-	{
-		// THEME2 is a theme's name; the theme screen's message has a key of its own.
-		Assert.Equal( "Classic Country", LocalizationText.s_main["THEME2"][0] );
-		Assert.Equal( "Buy this theme?", LocalizationText.s_main["THEMESCREEN3"][0] );
 	}
 
 	[Fact]

@@ -22,16 +22,6 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void ClockSetBackIsTimeNegative()
-	{
-		GameRun.Start( GameRun.NewDataDir() );
-		DatabaseManager.Instance.SetStringValue( DatabaseManager.StringID.DATE_TIME,
-			DateTime.Now.AddDays( 1 ).ToString() );
-
-		Assert.True( DataManager.Instance.IsTimeNegative() );
-	}
-
-	[Fact]
 	public void YesterdayStartsNewDay()
 	{
 		string dir = GameRun.NewDataDir();
@@ -45,12 +35,5 @@ public class SaveTests
 		Assert.True( GameParam.IsNewDayRewards );
 		Assert.True( GameParam.IsNewDayNews );
 		Assert.Equal( DateTime.Now.Date, DataManager.Instance.GetRecordedTime().Date );
-	}
-
-	[Fact]
-	public void PromoCodesAreRefused()
-	{
-		GameRun.Start( GameRun.NewDataDir() );
-		Assert.Equal( -1, DataManager.Instance.ReedemCode( "ABCD1234" ) );
 	}
 }

@@ -74,7 +74,7 @@ public class GoogleDrive
 				Directory.CreateDirectory(DriveFolder);
 				File.WriteAllBytes(Path.Combine(DriveFolder, title), data);
 			}
-			catch (IOException e)
+			catch (System.Exception e) when (e is IOException || e is System.UnauthorizedAccessException)
 			{
 				error = e.Message;
 			}
@@ -106,7 +106,7 @@ public class GoogleDrive
 		{
 			data = File.ReadAllBytes(path);
 		}
-		catch (IOException e)
+		catch (System.Exception e) when (e is IOException || e is System.UnauthorizedAccessException)
 		{
 			error = e.Message;
 		}

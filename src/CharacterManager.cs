@@ -345,12 +345,11 @@ public class CharacterManager : Manager
             row = row.Substring(row.IndexOf('|') + 1);
         }
 
-        // A quoted field is returned up to the last '"' in the rest of the row, so a '|' inside
-        // quotes survives. The text after the closing quote, including later columns, is dropped.
+        // A quoted field is returned up to its closing '"', so a '|' inside quotes survives.
         if (row.Length > 0 && row[0] == '"') // It's a string
         {
             row = row.Substring(1);
-            row = row.Substring(0, row.LastIndexOf('"'));
+            row = row.Substring(0, row.IndexOf('"'));
 
             return row;
         }
@@ -376,7 +375,7 @@ public class CharacterManager : Manager
         if (row.Length > 0 && row[0] == '"') // It's a string
         {
             row = row.Substring(1);
-            row = row.Substring(0, row.LastIndexOf('"'));
+            row = row.Substring(0, row.IndexOf('"'));
 
             return row;
         }

@@ -410,11 +410,6 @@ public class CollectionScene : Scene
 
     public override void OnDeviceBackButtonPress()
     {
-        if(SoundManager.Instance != null)
-        {
-            SoundManager.Instance.PlaySFX(SoundManager.SfxID.Cancel);
-        }
-
         _OnExitScene();
     }
 
@@ -423,8 +418,7 @@ public class CollectionScene : Scene
         // Not screenshot-able
         UIManager.IsActive = false;
 
-        // The exit waits for the fade-in callback. The cancel sound plays right away, so a device
-        // back press plays it twice: once in OnDeviceBackButtonPress and once here.
+        // The exit waits for the fade-in callback. The cancel sound plays right away.
         TransitionAnimationManager.StartTransition(TransitionAnimationManager.TransitionTypes.BLACK_FADE_IN, delegate {
 
             if(SceneManager.Instance != null)

@@ -1980,6 +1980,14 @@ public class GameScene : Scene
 
 			if( m_boatList != null )
             {
+				// The boats' running animations stop before new ones start.
+				foreach( AnimationBehavior boatAnim in m_boatMove )
+				{
+					if( boatAnim != null )
+					{
+						boatAnim.Delete();
+					}
+				}
 				m_boatMove = new List<AnimationBehavior>();
 				for ( int i = 0; i < m_boatList.Length; ++i )
                 {
@@ -2032,6 +2040,13 @@ public class GameScene : Scene
 				m_boatMove[i].Delete();
 			}
 			m_boatMove = new List<AnimationBehavior>();
+		}
+
+		// The bubble may sit under a character rebuilt below; it goes back under Root first.
+		if( m_speechRoot != null )
+		{
+			m_speechRoot.transform.parent = Root.transform;
+			UtilityLib.SafeSetActive( m_speechRoot, false );
 		}
 
 		// Cleared so the list is rebuilt from only the characters who can talk now.

@@ -514,6 +514,7 @@ public class InteractionsScene
         m_rootObj = ResourceLoader.GetResource(PrefabID.InteractionRoot, true);
         b_hasCompletedHeartForToday = DataManager.Instance.HasSenpaiInteractionHeart(m_senpaiIndex);
         bool b_hasCompletedCafeTutorial = DataManager.Instance.HasSenpaiInteractionCafe(m_senpaiIndex);
+        b_loveModeTutorialDone = PlayerPrefs.HasKey("FirstSLM" + m_senpaiIndex.ToString());
 
         Character currentSenpai = CharacterManager.Instance.CharacterList[m_senpaiIndex];
         m_newVisitNum = currentSenpai.VisitCount;
@@ -982,7 +983,7 @@ public class InteractionsScene
                 _AdjustSenpaiPosition();
                 _HeartRaysAnimation(dt);
                 _CheckExitScene();
-                if (m_buyButton != null && m_buyButton.gameObject.activeSelf == false)
+                if (m_buyButton != null && m_buyButton.gameObject.activeSelf == false && !DataManager.Instance.HasSenpaiInteractionCafe(m_senpaiIndex))
                 {
                     UtilityLib.SafeSetActive(m_buyButton, true);
                 }
@@ -1984,8 +1985,11 @@ public class InteractionsScene
                         {
                             _SwitchFace(4, false, true);
                         }
-                        m_eatingAnim = AnimationLib.PingPongRotationGameObject(m_senpaiTransform.FindChild("torso/head").gameObject,
-                            Vector3.zero, new Vector3(0, 0, 10), 1.0f);
+                        if (m_eatingAnim == null)
+                        {
+                            m_eatingAnim = AnimationLib.PingPongRotationGameObject(m_senpaiTransform.FindChild("torso/head").gameObject,
+                                Vector3.zero, new Vector3(0, 0, 10), 1.0f);
+                        }
                         // m_eatingTime starts at 1.5 s. Bite sprites change below 1.2, 0.9, 0.6
                         // and 0.3 s, with the bite sound at the first and third change. Eating
                         // finishes at 0.

@@ -799,6 +799,7 @@ public class ReferralScene : Scene {
 			}else {
 				m_barObjects[2].vectorGraphics = m_yellowPopup;
 				m_barCheckObjects[2].SetActive(true);
+				remainder = 0;
 			}
 			UtilityLib.ChangeText(m_barObjects[0].transform.FindChild("text"), "500");
 			UtilityLib.ChangeText(m_barObjects[2].transform.FindChild("text"), "5000");

@@ -219,13 +219,8 @@ public class SaveDataScene : Scene
 			return;
 		}
 
-		// _OnExitScene already plays the cancel sound, so this press plays it a second time.
+		// _OnExitScene plays the cancel sound.
 		_OnExitScene();
-
-		if (SoundManager.Instance != null)
-        {
-			SoundManager.Instance.PlaySFX(SoundManager.SfxID.Cancel);
-		}
     }
 
 

@@ -65,6 +65,15 @@ public class CafeJobsTests
 	public void EquippingAnItemFromTheInventorySavesItInItsArea()
 	{
 		string dataDir = GameRun.StartInCafe( () => _Cafe.ItemList[ShopScene.TUTORIAL_ITEM].AddCount( 1 ) );
+		// A boat of the background, which each rebuild of the room sets moving.
+		GameObject boat = new GameObject( "boat" );
+		foreach( Transform trans in GameObject.Find( "BGRoot" ).GetComponentsInChildren<Transform>() )
+		{
+			if( trans.name == "bg_back" )
+			{
+				boat.transform.parent = trans;
+			}
+		}
 
 		GameRun.Tap( "menu button" );
 		GameRun.Tap( "inventory button" );
@@ -74,6 +83,9 @@ public class CafeJobsTests
 		GameRun.Tap( "small3" );
 		Assert.Contains( "InventoryScene", Player.Screen() ); // back at the inventory
 		Assert.Equal( -1, GameParam.s_equipItemIndex );
+		Player.Back();
+		Player.Wait( 1f );
+		Assert.Single( boat.GetComponents<PRIRORA.Animation.AnimationBehavior>() );
 
 		GameRun.Start( dataDir );
 		Assert.Equal( ShopScene.TUTORIAL_ITEM, _Cafe.CurrentAreaArray[2].ItemInArea.ItemIndex );

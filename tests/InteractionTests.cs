@@ -130,6 +130,12 @@ public class InteractionTests
 		Assert.True( Player.Drag( "cake/cake", 4f, "senpai_spot/glow" ) );
 		Assert.Equal( 3, DataManager.Instance.GetSenpaiHeartSegments( CAPTAIN ) );
 		Assert.Contains( "Level 2 of 8", Player.Screen() );
+
+		// His head nods with one animation while he eats; the cake is bought once: its button stays hidden.
+		Transform spot = InteractionsScene.Instance.Root.transform.FindChild( "Interaction Root(Clone)/LOWER_CENTER/senpai_spot" );
+		Assert.Single( spot.GetComponentsInChildren<PRIRORA.Animation.AnimationBehavior>(), anim => anim.name == "head" );
+		Player.Wait( 4f );
+		Assert.Null( GameObject.Find( "InteractionsScene/Interaction Root(Clone)/UPPER_RIGHT/buttons/buy button" ) );
 		Assert.Empty( Player.Errors );
 	}
 
@@ -170,6 +176,13 @@ public class InteractionTests
 		GameRun.Tap( "LOWER_CENTER/cg_spot" );
 		Assert.Contains( "SuperLoveModeTMP", Player.Screen() );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "FirstSLM" + CAPTAIN ) );
+		GameRun.Tap( "LOWER_CENTER/cg_spot" );
+		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
+
+		// The next time, a tap after his line leaves.
+		_OpenInteraction();
+		Assert.True( Player.Drag( "LOWER_CENTER/cg_spot", 7f ) );
+		Player.Wait( 2f );
 		GameRun.Tap( "LOWER_CENTER/cg_spot" );
 		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
 		Assert.Empty( Player.Errors );

@@ -160,8 +160,8 @@ public class GameScene : Scene
 	private SVGRenderer m_hufferRendA;
 	private SVGRenderer m_hufferRendB;
 
-	private GameObject m_newRibbonObj;
-	private GameObject m_newRibbonObj2;
+	private GameObject m_senpaiNewRibbonObj;
+	private GameObject m_shopNewRibbonObj;
 
 	public GameObject m_tutorialObj;
 
@@ -204,8 +204,8 @@ public class GameScene : Scene
 
 	private GameObject m_fingerObj;
 	private AnimationBehavior m_blackScreenAnim;
-	private Transform m_fingerTrans1;    // Shop
-	private Transform m_fingerTrans2;    // Inv
+	private Transform m_shopFingerTrans;
+	private Transform m_inventoryFingerTrans;
 
 	private Transform m_bdayCharTrans;
 	private Transform m_bdayButtonTrans;
@@ -462,7 +462,7 @@ public class GameScene : Scene
 								_OnBackToGameButtonPress( true );
 								GameParam.WillCloseMenu = true;
 								SceneManager.Instance.SetCurrentSceneChild<CGEventScene>( 
-                                    ( int )toShowCG[0].CharacterIndex, 1 );
+                                    toShowCG[0].CharacterIndex, 1 );
 							});
                         }
 						else if( toShowCG2.Count > 0 && SceneManager.Instance != null )
@@ -473,7 +473,7 @@ public class GameScene : Scene
 								_OnBackToGameButtonPress( true );
 								GameParam.WillCloseMenu = true;
 								SceneManager.Instance.SetCurrentSceneChild<CGEventScene>(
-                                    ( int )toShowCG2[0].CharacterIndex, 1, 2 );
+                                    toShowCG2[0].CharacterIndex, 1, 2 );
 							});
                         }
 						else if( toShowNote.Count > 0 && SceneManager.Instance != null )
@@ -551,8 +551,7 @@ public class GameScene : Scene
                         {
 							m_speechRoot.SetActive( true );
                             int index = UnityEngine.Random.Range(0, m_charTransforms.Count);
-							Vector3 movePos = Vector3.zero;
-							movePos = m_charTransforms[index].position;
+							Vector3 movePos = m_charTransforms[index].position;
 							// 150 units above the character, scaled by the screen aspect so the
 							// gap looks the same on every device.
 							movePos.y += (150) * Main.Instance.AspectScale.y;
@@ -643,11 +642,11 @@ public class GameScene : Scene
 						m_bgStartPos = rootPos.x;
                     }
 
-					float dif = touchPos.x - m_touchStartPos;
+					float dragDistance = touchPos.x - m_touchStartPos;
 					float pos = rootPos.x;
 					// Drags are doubled and scaled by aspect: a 100-unit drag with AspectScale.x =
 					// 1 moves the background 200 units.
-					rootPos.x = m_bgStartPos + dif * 2f * Main.Instance.AspectScale.x;
+					rootPos.x = m_bgStartPos + dragDistance * 2f * Main.Instance.AspectScale.x;
 
 					// The range is [m_maxX, 0]: 0 is the left edge, and m_maxX (negative) is the
 					// right edge of the expanded room.
@@ -758,14 +757,14 @@ public class GameScene : Scene
 					if( GameParam.WillGiveStarterPack ) // give gems
                     {
 						// Uses coffee indexes 1-6; the list must have at least 7 entries.
-						List<Coffee> ctC = GameManager.Instance.GetCafe.CoffeeList;
+						List<Coffee> coffeeList = GameManager.Instance.GetCafe.CoffeeList;
 
-						ctC[1].AddCount( 3 );
-						ctC[2].AddCount( 2 );
-						ctC[3].AddCount( 3 );
-						ctC[4].AddCount( 2 );
-						ctC[5].AddCount( 1 );
-						ctC[6].AddCount( 1 );
+						coffeeList[1].AddCount( 3 );
+						coffeeList[2].AddCount( 2 );
+						coffeeList[3].AddCount( 3 );
+						coffeeList[4].AddCount( 2 );
+						coffeeList[5].AddCount( 1 );
+						coffeeList[6].AddCount( 1 );
 
 						SceneManager.Instance.SetCurrentSceneChild<GenericScene>( GenericScene.SetupType.GENERIC_ONE, "咖啡入門包", "這是你的咖啡入門包，能幫助你開始對游戲上手！");
 						// Cleared so the starter pack is only given once. WillShowName stays set,
@@ -830,9 +829,9 @@ public class GameScene : Scene
 			if( m_menuObj != null )
 			{
 				m_menuObj.SetActive( false );
-				foreach( UIButton uiIt in m_areaButtons )
+				foreach( UIButton areaButton in m_areaButtons )
 				{
-					uiIt.IsEnabled = true;
+					areaButton.IsEnabled = true;
 				}
 			}
 
@@ -847,7 +846,7 @@ public class GameScene : Scene
 			if( GameParam.CurrentTutorialState == GameParam.TutorialState.WAIT_GO_TO_INVENTORY )
 			{
 				m_fingerObj.SetActive( true );
-				m_fingerObj.transform.parent = m_fingerTrans2;
+				m_fingerObj.transform.parent = m_inventoryFingerTrans;
 				AnimationLib.PingPongLocalPosGameObject( m_fingerObj,
 					Vector3.down * 60f, Vector3.down * 45f, 1f );
 				AnimationLib.FlickerColorAlpha( m_fingerObj.GetComponent<SVGImporter.SVGRenderer>(), 7f, float.MaxValue );
@@ -858,7 +857,7 @@ public class GameScene : Scene
 					m_blackScreenAnim = null;
 				}
 
-				m_blackScreenAnim = AnimationLib.BlackScreenHighlight( m_fingerTrans2.parent.gameObject );
+				m_blackScreenAnim = AnimationLib.BlackScreenHighlight( m_inventoryFingerTrans.parent.gameObject );
 			}
 		}
 
@@ -1048,7 +1047,7 @@ public class GameScene : Scene
 		if( cheatButtonTrans != null && GameParam.IsCheatBuild )
 		{
 			cheatButtonTrans.gameObject.SetActive( true );
-			UIButton salesButton = UILib.AddDefaultButton( cheatButtonTrans,
+			UIButton cheatButton = UILib.AddDefaultButton( cheatButtonTrans,
 				new UIButton.ButtonDelegate( () =>
 				{
 					if( SoundManager.Instance != null )
@@ -1068,7 +1067,7 @@ public class GameScene : Scene
 
 					Main.Instance.CallReset();
 				} ) );
-			salesButton.SetAnimation( UIButton.HoverAnimTypes.SPRITE_SWAP, null,
+			cheatButton.SetAnimation( UIButton.HoverAnimTypes.SPRITE_SWAP, null,
 				ResourceLoader.GetResource( SVGAssetID.MenuButtonPress ) );
 		}
 
@@ -1262,10 +1261,10 @@ public class GameScene : Scene
 				Transform newRibbonTrans = senpaiButtonTrans.FindChild( "new" );
 				if( newRibbonTrans != null )
                 {
-					m_newRibbonObj = newRibbonTrans.gameObject;
-					AnimationLib.PingPongLerpLocalScaleGameObject( m_newRibbonObj,
+					m_senpaiNewRibbonObj = newRibbonTrans.gameObject;
+					AnimationLib.PingPongLerpLocalScaleGameObject( m_senpaiNewRibbonObj,
 						Vector3.one * 1.2f, .5f );
-					m_newRibbonObj.SetActive( willShow );
+					m_senpaiNewRibbonObj.SetActive( willShow );
                 }
 			}
 
@@ -1301,13 +1300,13 @@ public class GameScene : Scene
 				Transform newRibbonTrans = shopButtonTrans.FindChild( "new" );
 				if( newRibbonTrans != null )
 				{
-					m_newRibbonObj2 = newRibbonTrans.gameObject;
-					AnimationLib.PingPongLerpLocalScaleGameObject( m_newRibbonObj2,
+					m_shopNewRibbonObj = newRibbonTrans.gameObject;
+					AnimationLib.PingPongLerpLocalScaleGameObject( m_shopNewRibbonObj,
 						Vector3.one * 1.2f, .5f );
-					m_newRibbonObj2.SetActive( willShowShopNew );
+					m_shopNewRibbonObj.SetActive( willShowShopNew );
 				}
 
-				m_fingerTrans1 = shopButtonTrans.FindChild( "fingerTrans" );
+				m_shopFingerTrans = shopButtonTrans.FindChild( "fingerTrans" );
 			}
 
 			Transform inventoryButtonTrans = menuTrans.FindChild( "info root/inventory button" );
@@ -1328,7 +1327,7 @@ public class GameScene : Scene
 					tMesh.color = GameParam.TEXT_COLOR2;
 				};
 
-				m_fingerTrans2 = inventoryButtonTrans.FindChild( "fingerTrans" );
+				m_inventoryFingerTrans = inventoryButtonTrans.FindChild( "fingerTrans" );
 			}
 
 			Transform themeButtonTrans = menuTrans.FindChild( "info root/theme button" );
@@ -1350,21 +1349,21 @@ public class GameScene : Scene
 				};
 			}
 
-			Transform dailyButtonTrans2 = menuTrans.FindChild( "info root/daily button" );
-			if( dailyButtonTrans2 != null )
+			Transform menuDailyButtonTrans = menuTrans.FindChild( "info root/daily button" );
+			if( menuDailyButtonTrans != null )
 			{
 				if( DataManager.Instance != null 
 					&& DataManager.Instance.HasCompletedDailyRewards
 					&& DataManager.Instance.GetDaysPlaying() < 14 )
                 {
-					SVGRenderer rend = dailyButtonTrans2.FindChild( "icon" ).GetComponent<SVGRenderer>();
+					SVGRenderer rend = menuDailyButtonTrans.FindChild( "icon" ).GetComponent<SVGRenderer>();
 					if( rend != null )
                     {
 						rend.vectorGraphics = UnityEngine.Resources.Load<SVGAsset>( "Source/gacha/icn_gacha" );
 					}
 				}
 
-				UIButton dailyButton = UILib.AddDefaultButton( dailyButtonTrans2,
+				UIButton dailyButton = UILib.AddDefaultButton( menuDailyButtonTrans,
 					new UIButton.ButtonDelegate( _OnDailyButtonPress ) );
 				dailyButton.SetAnimation( UIButton.HoverAnimTypes.SPRITE_SWAP, null,
 					smallButton );
@@ -1381,12 +1380,12 @@ public class GameScene : Scene
 
 				if( isPhone == true )
 				{
-					Vector3 pos = dailyButtonTrans2.localPosition;
+					Vector3 pos = menuDailyButtonTrans.localPosition;
 					pos.y = -360;
-					dailyButtonTrans2.localPosition = pos;
+					menuDailyButtonTrans.localPosition = pos;
 				}
 
-				m_exclamationObj = dailyButtonTrans2.FindChild( "exclamation" ).gameObject;
+				m_exclamationObj = menuDailyButtonTrans.FindChild( "exclamation" ).gameObject;
 			}
 
 			Transform progressButtonTrans = menuTrans.FindChild( "info root/progress button" );
@@ -1622,7 +1621,7 @@ public class GameScene : Scene
 		if( m_bgRoot != null )
 		{
 			// Theme prefabs must be laid out in order after CafeSquare in PrefabID.
-			PrefabID id = ( PrefabID )( PrefabID.CafeSquare + GameManager.Instance.GetCafe.CafeTheme );
+			PrefabID id = PrefabID.CafeSquare + GameManager.Instance.GetCafe.CafeTheme;
 			if( m_bgThemeProper != null )
 			{
 				GameObject.Destroy( m_bgThemeProper );
@@ -1834,26 +1833,26 @@ public class GameScene : Scene
 
 					// The two seats of large area 10 send 14 and 15 to _OnAreaButtonPress; those
 					// map to CurrentAreaArray[10] and [12].
-					UIButton button2 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot" ),
+					UIButton seatButton1 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot" ),
 					new UIButton.ButtonDelegate( () =>
 					{
 						_OnAreaButtonPress( 14 );
 					} ) );
-					button2.SetAnimation( UIButton.HoverAnimTypes.NONE );
-					m_areaButtons.Add( button2 );
-					UIManager.AddButton( button2 );
+					seatButton1.SetAnimation( UIButton.HoverAnimTypes.NONE );
+					m_areaButtons.Add( seatButton1 );
+					UIManager.AddButton( seatButton1 );
 
-					UIButton button3 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot2" ),
+					UIButton seatButton2 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot2" ),
 					new UIButton.ButtonDelegate( () =>
 					{
 						_OnAreaButtonPress( 15 );
 					} ) );
-					button3.SetAnimation( UIButton.HoverAnimTypes.NONE );
-					m_areaButtons.Add( button3 );
-					UIManager.AddButton( button3 );
+					seatButton2.SetAnimation( UIButton.HoverAnimTypes.NONE );
+					m_areaButtons.Add( seatButton2 );
+					UIManager.AddButton( seatButton2 );
 
-					m_splitAreaButtons.Add( button2 );
-					m_splitAreaButtons.Add( button3 );
+					m_splitAreaButtons.Add( seatButton1 );
+					m_splitAreaButtons.Add( seatButton2 );
 				}
 				else if( index == 11 )
 				{
@@ -1861,26 +1860,26 @@ public class GameScene : Scene
 
 					// The two seats of large area 11 send 16 and 17, which map to
 					// CurrentAreaArray[11] and [13].
-					UIButton button2 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot" ),
+					UIButton seatButton1 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot" ),
 					new UIButton.ButtonDelegate( () =>
 					{
 						_OnAreaButtonPress( 16 );
 					} ) );
-					button2.SetAnimation( UIButton.HoverAnimTypes.NONE );
-					m_areaButtons.Add( button2 );
-					UIManager.AddButton( button2 );
+					seatButton1.SetAnimation( UIButton.HoverAnimTypes.NONE );
+					m_areaButtons.Add( seatButton1 );
+					UIManager.AddButton( seatButton1 );
 
-					UIButton button3 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot2" ),
+					UIButton seatButton2 = UILib.AddDefaultButton( m_areaTransforms[i].FindChild( "charSpot2" ),
 					new UIButton.ButtonDelegate( () =>
 					{
 						_OnAreaButtonPress( 17 );
 					} ) );
-					button3.SetAnimation( UIButton.HoverAnimTypes.NONE );
-					m_areaButtons.Add( button3 );
-					UIManager.AddButton( button3 );
+					seatButton2.SetAnimation( UIButton.HoverAnimTypes.NONE );
+					m_areaButtons.Add( seatButton2 );
+					UIManager.AddButton( seatButton2 );
 
-					m_splitAreaButtons.Add( button2 );
-					m_splitAreaButtons.Add( button3 );
+					m_splitAreaButtons.Add( seatButton1 );
+					m_splitAreaButtons.Add( seatButton2 );
 				}
 			}
 		}
@@ -2137,7 +2136,7 @@ public class GameScene : Scene
 
 			if( i < m_areaCharacterSpots.Length )
 			{
-				int index = GameManager.Instance.GetCafe.CurrentAreaArray[i].CharacterIndexInArea;
+				int charIndex = GameManager.Instance.GetCafe.CurrentAreaArray[i].CharacterIndexInArea;
 				Transform spot = m_areaCharacterSpots[i];
 				// Spots 12 and 13 keep their authored position and scale; spots 0-11 are reset to
 				// the default pose before item rules move them.
@@ -2153,7 +2152,7 @@ public class GameScene : Scene
                 }
 
 				// Character active
-				if( index != ( int )CharacterManager.CharacterID.NONE )
+				if( charIndex != ( int )CharacterManager.CharacterID.NONE )
 				{
 					if( m_senpaiObjects[i] != null )
                     {
@@ -2162,19 +2161,19 @@ public class GameScene : Scene
 						GameObject.Destroy( m_senpaiObjects[i] );
                     }
 
-					Character senpai = CharacterManager.Instance.GetCharacterFromIndex( index );
+					Character senpai = CharacterManager.Instance.GetCharacterFromIndex( charIndex );
 					PrefabID senpaiId = senpai.GetCharacterPrefabID();
-					GameObject obj = ResourceLoader.GetResource( senpaiId, true );
-					m_senpaiObjects[i] = obj;
-					obj.transform.parent = m_areaCharacterSpots[i];
-					obj.transform.localScale = Vector3.one;
-					obj.transform.localPosition = Vector3.zero;
+					GameObject senpaiObj = ResourceLoader.GetResource( senpaiId, true );
+					m_senpaiObjects[i] = senpaiObj;
+					senpaiObj.transform.parent = m_areaCharacterSpots[i];
+					senpaiObj.transform.localScale = Vector3.one;
+					senpaiObj.transform.localPosition = Vector3.zero;
 
 					// get in front of all
 					int itemIndex = GameManager.Instance.GetCafe.CurrentAreaArray[i].ItemInArea.ItemIndex;
 					// Uses ItemInArea.ItemIndex before the null check below, so a character placed
 					// without an item throws here.
-					foreach( var rend in obj.GetComponentsInChildren<SpriteRenderer>( true ) )
+					foreach( var rend in senpaiObj.GetComponentsInChildren<SpriteRenderer>( true ) )
 					{
 						if( rend != null )
 						{
@@ -2202,7 +2201,7 @@ public class GameScene : Scene
                             }
                         }
 					}
-					foreach( var rend in obj.GetComponentsInChildren<SVGRenderer>( true ) )
+					foreach( var rend in senpaiObj.GetComponentsInChildren<SVGRenderer>( true ) )
 					{
 						if( rend != null )
 						{
@@ -2244,29 +2243,29 @@ public class GameScene : Scene
 					}
 
 					// Update tora face
-					if( !( index == 1
-						&& CharacterManager.Instance.CharacterList[index].CurrentBody.CostumeCharacterIndex
+					if( !( charIndex == 1
+						&& CharacterManager.Instance.CharacterList[charIndex].CurrentBody.CostumeCharacterIndex
 							== 1 ) )
 					{
-						if( !( index == 8
-						&& CharacterManager.Instance.CharacterList[index].CurrentBody.CostumeCharacterIndex
+						if( !( charIndex == 8
+						&& CharacterManager.Instance.CharacterList[charIndex].CurrentBody.CostumeCharacterIndex
 							== 1 ) )
 						{
-							Transform headTrans = obj.transform.FindChild( "torso/head" );
+							Transform headTrans = senpaiObj.transform.FindChild( "torso/head" );
 							if( headTrans != null )
 							{
 								SVGRenderer headRend = headTrans.GetComponent<SVGRenderer>();
 								if( headRend != null )
                                 {
-									Character c = CharacterManager.Instance.CharacterList[index];
+									Character c = CharacterManager.Instance.CharacterList[charIndex];
 									if( GameManager.Instance.GetCafe.CafeTheme == 8 )
 									{
 										int headIndex = ( int )CharacterHeadGear.HeadID.EYE;
 										// Theme 8 uses EYE headgear; it falls back to WORKER when
 										// the character has too few headgear or is 26 or 27, and
 										// to the plain face if WORKER is also missing.
-										if( c.GetAvailableHeadgear <= headIndex || index == 26
-											|| index == 27 )
+										if( c.GetAvailableHeadgear <= headIndex || charIndex == 26
+											|| charIndex == 27 )
 										{
 											headIndex = ( int )CharacterHeadGear.HeadID.WORKER;
 										}
@@ -2290,18 +2289,18 @@ public class GameScene : Scene
 						}
 					}
 
-					Transform headBTrans = obj.transform.FindChild( "torsoB/head" );
+					Transform headBTrans = senpaiObj.transform.FindChild( "torsoB/head" );
 					if( headBTrans != null )
 					{
 						SVGRenderer headRend = headBTrans.GetComponent<SVGRenderer>();
 						if( headRend != null )
 						{
-							Character c = CharacterManager.Instance.CharacterList[index];
+							Character c = CharacterManager.Instance.CharacterList[charIndex];
 							if( GameManager.Instance.GetCafe.CafeTheme == 8 )
 							{
 								int headIndex = ( int )CharacterHeadGear.HeadID.EYE;
-								if( c.GetAvailableHeadgear <= headIndex || index == 26
-									|| index == 27 )
+								if( c.GetAvailableHeadgear <= headIndex || charIndex == 26
+									|| charIndex == 27 )
 								{
 									headIndex = ( int )CharacterHeadGear.HeadID.WORKER;
 								}
@@ -2354,26 +2353,26 @@ public class GameScene : Scene
                     }
 					
 
-					Animator anim = obj.GetComponent<Animator>();
+					Animator anim = senpaiObj.GetComponent<Animator>();
 					if( anim != null )
 					{
 						// A favourite item plays the special animation. The branches below
 						// override it for outfit types and kneeling themes.
-						if( itemIndex == CharacterManager.Instance.CharacterList[index].FavoriteItemIndex )
+						if( itemIndex == CharacterManager.Instance.CharacterList[charIndex].FavoriteItemIndex )
 						{
-							anim.Play( CharacterManager.m_characterSpecialAnimation[index] );
+							anim.Play( CharacterManager.m_characterSpecialAnimation[charIndex] );
 
 							// EXCEPTIONS
-							if( index == ( int )CharacterManager.CharacterID.IVY )
+							if( charIndex == ( int )CharacterManager.CharacterID.IVY )
                             {
-								if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType == CharacterCostume.OutfitType.ShortTorso )
+								if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType == CharacterCostume.OutfitType.ShortTorso )
 								{
 									anim.Play( "TeaSpecialShortTorso" );
 								}
 							}
-							else if ( index == ( int )CharacterManager.CharacterID.PEYTON )
+							else if ( charIndex == ( int )CharacterManager.CharacterID.PEYTON )
                             {
-								if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType == CharacterCostume.OutfitType.ShortTorso )
+								if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType == CharacterCostume.OutfitType.ShortTorso )
 								{
 									anim.Play( "ArcherySpecialShortTorso" );
 								}
@@ -2391,11 +2390,11 @@ public class GameScene : Scene
 
 							// Character 0's chair is put just behind the foot so the leg draws
 							// over it.
-							if( index == 0 )
+							if( charIndex == 0 )
 							{
 								// Default used when the foot renderer is missing.
 								int maxOrder = -21000;
-								Transform footTrans = obj.transform.FindChild( "leftThigh/leftFoot" );
+								Transform footTrans = senpaiObj.transform.FindChild( "leftThigh/leftFoot" );
 								if( footTrans != null )
 								{
 									SVGRenderer footRend = footTrans.GetComponent<SVGRenderer>();
@@ -2405,7 +2404,7 @@ public class GameScene : Scene
 									}
 								}
 
-								Transform chairTrans = obj.transform.FindChild( "chair" );
+								Transform chairTrans = senpaiObj.transform.FindChild( "chair" );
                                 if( chairTrans != null )
                                 {
 									SVGRenderer chairRend = chairTrans.GetComponent<SVGRenderer>();
@@ -2421,24 +2420,24 @@ public class GameScene : Scene
 								|| GameManager.Instance.GetCafe.CafeTheme == 11
 								|| GameManager.Instance.GetCafe.CafeTheme == 12 ) // kneeling themes
                             {
-								if( index != ( int )CharacterManager.CharacterID.IVY
-									&& index != ( int )CharacterManager.CharacterID.PEYTON )
+								if( charIndex != ( int )CharacterManager.CharacterID.IVY
+									&& charIndex != ( int )CharacterManager.CharacterID.PEYTON )
                                 {
 									Item item = GameManager.Instance.GetCafe.ItemList[itemIndex];
 									bool doKneel = item.IsTabled;
 									if( doKneel )
 									{
-										if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+										if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 											== CharacterCostume.OutfitType.Apron )
 										{
 											anim.Play( "KneelingApron" );
 										}
-										else if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+										else if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 											== CharacterCostume.OutfitType.Cape )
 										{
 											anim.Play( "KneelingCape" );
 										}
-										else if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+										else if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 											== CharacterCostume.OutfitType.ShortTorso )
 										{
 											anim.Play( "KneelingShortTorso" );
@@ -2464,9 +2463,9 @@ public class GameScene : Scene
 										}
 									}
                                 }
-								else if( index == ( int )CharacterManager.CharacterID.IVY )
+								else if( charIndex == ( int )CharacterManager.CharacterID.IVY )
                                 {
-									if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+									if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 										== CharacterCostume.OutfitType.ShortTorso )
 									{
 										anim.Play( "TeaSpecialKneelingShortTorso" );
@@ -2476,9 +2475,9 @@ public class GameScene : Scene
 										anim.Play( "TeaSpecialKneeling" );
 									}
 								}
-								else if( index == ( int )CharacterManager.CharacterID.PEYTON )
+								else if( charIndex == ( int )CharacterManager.CharacterID.PEYTON )
                                 {
-									if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+									if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 										== CharacterCostume.OutfitType.ShortTorso )
 									{
 										anim.Play( "ArcherySpecialKneelingShortTorso" );
@@ -2490,11 +2489,11 @@ public class GameScene : Scene
 								}
 							}
 						}
-						else if( GameDatabase.CHAR_ANIM[index].ContainsKey( itemIndex ) )
+						else if( GameDatabase.CHAR_ANIM[charIndex].ContainsKey( itemIndex ) )
 						{
 							// A "null" entry in CHAR_ANIM means play nothing for that pair.
 							string animName = "null";
-							GameDatabase.CHAR_ANIM[index].TryGetValue( itemIndex, out animName );
+							GameDatabase.CHAR_ANIM[charIndex].TryGetValue( itemIndex, out animName );
 							if( animName != "null" )
 							{
 								anim.Play( animName );
@@ -2502,7 +2501,7 @@ public class GameScene : Scene
 						}
 						else if( GameDatabase.SITTABLE_ITEMS.Contains( itemIndex ) ) // Shows sitting animation if applicable
 						{
-							if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+							if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 								== CharacterCostume.OutfitType.Apron )
 							{
 								anim.Play( "SittingApron" );
@@ -2523,17 +2522,17 @@ public class GameScene : Scene
 						}
 						else if( itemIndex == 69 )
 						{
-							if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+							if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 								== CharacterCostume.OutfitType.Apron )
 							{
 								anim.Play( "KneelingApron" );
 							}
-							else if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+							else if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 								== CharacterCostume.OutfitType.Cape )
 							{
 								anim.Play( "KneelingCape" );
 							}
-							else if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+							else if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 								== CharacterCostume.OutfitType.ShortTorso )
 							{
 								anim.Play( "KneelingShortTorso" );
@@ -2641,7 +2640,7 @@ public class GameScene : Scene
 								!= ( int )CharacterManager.CharacterID.NONE )
                             {
 								GameObject lotion = ResourceLoader.GetResource( PrefabID.LotionAddOn, true );
-								lotion.transform.parent = obj.transform.FindChild( "torso/rightShoulder/rightArm/rightHand" );
+								lotion.transform.parent = senpaiObj.transform.FindChild( "torso/rightShoulder/rightArm/rightHand" );
 								lotion.transform.localPosition = Vector3.zero;
 
 								anim.Play( "LotioningMat" );
@@ -2662,17 +2661,17 @@ public class GameScene : Scene
 							bool doKneel = item.IsTabled;
 							if( doKneel )
 							{
-								if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+								if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 									== CharacterCostume.OutfitType.Apron )
 								{
 									anim.Play( "KneelingApron" );
 								}
-								else if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+								else if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 									== CharacterCostume.OutfitType.Cape )
 								{
 									anim.Play( "KneelingCape" );
 								}
-								else if( CharacterManager.Instance.CharacterList[index].CurrentBody.GetOutfitType
+								else if( CharacterManager.Instance.CharacterList[charIndex].CurrentBody.GetOutfitType
 									== CharacterCostume.OutfitType.ShortTorso )
 								{
 									anim.Play( "KneelingShortTorso" );
@@ -2699,20 +2698,20 @@ public class GameScene : Scene
 							}
 							else
                             {
-								anim.Play( CharacterManager.m_characterIdleAnimation[index] );
+								anim.Play( CharacterManager.m_characterIdleAnimation[charIndex] );
 							}
 						}
 						else
 						{
-							anim.Play( CharacterManager.m_characterIdleAnimation[index] );
+							anim.Play( CharacterManager.m_characterIdleAnimation[charIndex] );
 						}
 					}
 
 					// Find transform from list
-					m_charTransformsIndexed[index] = obj.transform;
+					m_charTransformsIndexed[charIndex] = senpaiObj.transform;
 
 					// For speech bubbles
-					bool canTalk = DataManager.Instance.GetSenpaiHeartSegments(index)
+					bool canTalk = DataManager.Instance.GetSenpaiHeartSegments(charIndex)
 						> 20;
 
 					if( canTalk )
@@ -2721,8 +2720,8 @@ public class GameScene : Scene
 						{
 							m_charTransforms = new List<Transform>();
 						}
-						InteractionHUD.AddBlush( obj, index );
-						m_charTransforms.Add( obj.transform );
+						InteractionHUD.AddBlush( senpaiObj, charIndex );
+						m_charTransforms.Add( senpaiObj.transform );
 					}
 				}
 				else
@@ -2734,11 +2733,11 @@ public class GameScene : Scene
 				}
 
 				// move Item
-				Item item2 = GameManager.Instance.GetCafe.CurrentAreaArray[i].ItemInArea;
-				if( item2 != null )
+				Item areaItem = GameManager.Instance.GetCafe.CurrentAreaArray[i].ItemInArea;
+				if( areaItem != null )
                 {
 					// Show white table
-                    if( item2.ItemIndex == 52 
+                    if( areaItem.ItemIndex == 52 
                         && spot != null
                         && spot.parent != null )
                     {
@@ -2750,13 +2749,13 @@ public class GameScene : Scene
                     {
 						// Table visibility follows the item's IsTabled flag; its sort order sits
 						// 10 below the item so the item draws on top.
-						m_areaTables[i].gameObject.SetActive( item2.IsTabled );
-                        if( item2.IsTabled == true )
+						m_areaTables[i].SetActive( areaItem.IsTabled );
+                        if( areaItem.IsTabled == true )
                         {
 							SpriteRenderer rend = m_areaTables[i].GetComponent<SpriteRenderer>();
 							if( rend != null )
                             {
-								rend.sortingOrder = m_itemSortingOrder[item2.ItemIndex] + m_areaSortingOrder[i] - 10;
+								rend.sortingOrder = m_itemSortingOrder[areaItem.ItemIndex] + m_areaSortingOrder[i] - 10;
                             }
 						}
                     }
@@ -2777,15 +2776,12 @@ public class GameScene : Scene
 					if( i < m_areaItemTransforms.Length )
 					{
 						Vector3 pos = m_areaItemTransforms[i].localPosition;
-						pos.x = m_itemLocalPos[item2.ItemIndex].x;
-						pos.y = m_itemLocalPos[item2.ItemIndex].y;
+						pos.x = m_itemLocalPos[areaItem.ItemIndex].x;
+						pos.y = m_itemLocalPos[areaItem.ItemIndex].y;
 						m_areaItemTransforms[i].localPosition = pos;
 
-						Vector3 scale = m_areaItemTransforms[i].localScale;
-						// The scale read on the line above is replaced whole; the item's own scale
-						// is not kept.
-						scale = Vector3.one * m_itemScale[item2.ItemIndex];
-						if( item2.ItemIndex == 42 )
+						Vector3 scale = Vector3.one * m_itemScale[areaItem.ItemIndex];
+						if( areaItem.ItemIndex == 42 )
 						{
 							// Mirrored horizontally for item 42.
 							scale.x = -1;
@@ -2794,21 +2790,21 @@ public class GameScene : Scene
 						scale.z = Mathf.Abs( scale.z );
 						m_areaItemTransforms[i].localScale = scale;
 
-						m_areaItemRenderers[i].sortingOrder = m_itemSortingOrder[item2.ItemIndex] + m_areaSortingOrder[i];
-						m_areaItemRenderers[i].sprite = item2.GetSprite;
+						m_areaItemRenderers[i].sortingOrder = m_itemSortingOrder[areaItem.ItemIndex] + m_areaSortingOrder[i];
+						m_areaItemRenderers[i].sprite = areaItem.GetSprite;
 						m_areaItemRenderers[i].enabled = true;
 					}
 
-					if( item2.ItemIndex == 9
-						|| item2.ItemIndex == 10 )
+					if( areaItem.ItemIndex == 9
+						|| areaItem.ItemIndex == 10 )
 					{
 						m_areaCharacterSpots[i].localPosition = new Vector3( 30, -70, 0 );
 					}
-					else if( item2.ItemIndex == 1 )
+					else if( areaItem.ItemIndex == 1 )
                     {
 						m_areaCharacterSpots[i].localPosition = new Vector3( 0, -70, 0 );
 					}
-					else if( item2.ItemIndex == 4 )
+					else if( areaItem.ItemIndex == 4 )
 					{
 						m_areaCharacterSpots[i].localPosition = new Vector3( 120, 40, 0 );
                     }
@@ -2816,7 +2812,7 @@ public class GameScene : Scene
 					// different offsets.
 					if( GameManager.Instance.GetCafe.CafeTheme == 9 )
 					{
-						if( item2.IsTabled )
+						if( areaItem.IsTabled )
 						{
 							if( i < 5 )
 							{
@@ -2830,7 +2826,7 @@ public class GameScene : Scene
 					}
 					else if( GameManager.Instance.GetCafe.CafeTheme == 10 )
 					{
-						if( item2.IsTabled )
+						if( areaItem.IsTabled )
 						{
 							if( i < 5 )
 							{
@@ -2844,14 +2840,14 @@ public class GameScene : Scene
 					}
 					else if( GameManager.Instance.GetCafe.CafeTheme == 11 )
 					{
-						if( item2.IsTabled && i < 5 )
+						if( areaItem.IsTabled && i < 5 )
 						{
 							m_areaCharacterSpots[i].localPosition = new Vector3( 30, 70, 0 );
 						}
 					}
 					else if( GameManager.Instance.GetCafe.CafeTheme == 12 )
 					{
-						if( item2.IsTabled )
+						if( areaItem.IsTabled )
 						{
 							if( i < 5 )
 							{
@@ -2864,9 +2860,9 @@ public class GameScene : Scene
 						}
 					}
 
-					if( item2.ItemIndex == 17
-						|| item2.ItemIndex == 18
-						|| item2.ItemIndex == 19 )
+					if( areaItem.ItemIndex == 17
+						|| areaItem.ItemIndex == 18
+						|| areaItem.ItemIndex == 19 )
 					{
 						m_areaCharacterSpots[i].localPosition = new Vector3( 95, -50, 0 );
 
@@ -2874,21 +2870,21 @@ public class GameScene : Scene
 						SpriteRenderer rend = m_areaTables[i].GetComponent<SpriteRenderer>();
 						if( rend != null )
 						{
-							rend.sortingOrder = m_itemSortingOrder[item2.ItemIndex] + m_areaSortingOrder[i] - 10;
+							rend.sortingOrder = m_itemSortingOrder[areaItem.ItemIndex] + m_areaSortingOrder[i] - 10;
 						}
 					}
 
-					if( index != ( int )CharacterManager.CharacterID.NONE )
+					if( charIndex != ( int )CharacterManager.CharacterID.NONE )
 					{
-						if( item2.ItemIndex == 1
-							|| item2.ItemIndex == 2
-							|| item2.ItemIndex == 38
-							|| item2.ItemIndex == 43
-							|| item2.ItemIndex == 50
-							|| item2.ItemIndex == 73
-							|| item2.ItemIndex == 77 )
+						if( areaItem.ItemIndex == 1
+							|| areaItem.ItemIndex == 2
+							|| areaItem.ItemIndex == 38
+							|| areaItem.ItemIndex == 43
+							|| areaItem.ItemIndex == 50
+							|| areaItem.ItemIndex == 73
+							|| areaItem.ItemIndex == 77 )
 						{
-							if( CharacterManager.Instance.CharacterList[index].FavoriteItemIndex == item2.ItemIndex )
+							if( CharacterManager.Instance.CharacterList[charIndex].FavoriteItemIndex == areaItem.ItemIndex )
 							{
 								// Some favourite items are part of the special animation, so the
 								// placed sprite is hidden.
@@ -2896,7 +2892,7 @@ public class GameScene : Scene
 							}
 						}
 
-                        if( item2.ItemIndex == 70 )
+                        if( areaItem.ItemIndex == 70 )
                         {
 							int realIndex = i;
 							if( realIndex == 13 )
@@ -2931,7 +2927,7 @@ public class GameScene : Scene
 
 					if( i < m_areaTables.Length )
 					{
-						m_areaTables[i].gameObject.SetActive( true );
+						m_areaTables[i].SetActive( true );
 						SpriteRenderer rend = m_areaTables[i].GetComponent<SpriteRenderer>();
 						if( rend != null )
                         {
@@ -3032,7 +3028,7 @@ public class GameScene : Scene
 		{
 			if( m_fingerObj != null )
 			{
-				m_fingerObj.transform.parent = m_fingerTrans1;
+				m_fingerObj.transform.parent = m_shopFingerTrans;
 			}
 
 			if( m_blackScreenAnim != null )
@@ -3041,7 +3037,7 @@ public class GameScene : Scene
 				m_blackScreenAnim = null;
 			}
 
-			m_blackScreenAnim = AnimationLib.BlackScreenHighlight( m_fingerTrans1.parent.gameObject );
+			m_blackScreenAnim = AnimationLib.BlackScreenHighlight( m_shopFingerTrans.parent.gameObject );
 		}
 
 		if( m_menuObj != null )
@@ -3054,9 +3050,9 @@ public class GameScene : Scene
 			}
 			// Area buttons are turned off while the menu covers the room; _OnBackToGameButtonPress
 			// turns them on again.
-			foreach( UIButton uiIt in m_areaButtons )
+			foreach( UIButton areaButton in m_areaButtons )
 			{
-				uiIt.IsEnabled = false;
+				areaButton.IsEnabled = false;
 			}
 		}
 
@@ -3210,9 +3206,9 @@ public class GameScene : Scene
 			}
 		}
 
-		foreach( UIButton uiIt in m_areaButtons )
+		foreach( UIButton areaButton in m_areaButtons )
 		{
-			uiIt.IsEnabled = true;
+			areaButton.IsEnabled = true;
 		}
 
 		
@@ -3243,8 +3239,8 @@ public class GameScene : Scene
 						if( senpai != null )
                         {
 							// The interaction button appears when any placed character is at
-							// interest level 4.
-							if( senpai.InterestLevel == 4 )
+							// the maximum interest level.
+							if( senpai.InterestLevel == Cafe.MAX_INTEREST_LEVEL )
                             {
 								show = true;
 								break;
@@ -3304,9 +3300,9 @@ public class GameScene : Scene
 				if( m_menuObj != null )
 				{
 					m_menuObj.SetActive( false );
-					foreach( UIButton uiIt in m_areaButtons )
+					foreach( UIButton areaButton in m_areaButtons )
 					{
-						uiIt.IsEnabled = true;
+						areaButton.IsEnabled = true;
 					}
 				}
 
@@ -3330,9 +3326,9 @@ public class GameScene : Scene
 				if( m_menuObj != null )
 				{
 					m_menuObj.SetActive( false );
-					foreach( UIButton uiIt in m_areaButtons )
+					foreach( UIButton areaButton in m_areaButtons )
 					{
-						uiIt.IsEnabled = true;
+						areaButton.IsEnabled = true;
 					}
 				}
 
@@ -3440,10 +3436,10 @@ public class GameScene : Scene
 	private void _OnSenpaiButtonPress()
 	{
 		if( DatabaseManager.Instance != null
-			&& m_newRibbonObj != null )
+			&& m_senpaiNewRibbonObj != null )
         {
 			// The new ribbon being visible means the costume tutorial has not been seen.
-			GameParam.IsCostumeTutorial = m_newRibbonObj.activeSelf;
+			GameParam.IsCostumeTutorial = m_senpaiNewRibbonObj.activeSelf;
         }
 
 		_OnChangeScreen<SenpaiScene>();
@@ -3574,7 +3570,7 @@ public class GameScene : Scene
 						Character senpai = CharacterManager.Instance.GetCharacterFromIndex( area.CharacterIndexInArea );
 						if( senpai != null )
 						{
-							if( senpai.InterestLevel == 4 )
+							if( senpai.InterestLevel == Cafe.MAX_INTEREST_LEVEL )
 							{
 								show = true;
 								break;
@@ -3604,33 +3600,32 @@ public class GameScene : Scene
 		// Update B List
 		if( m_menuObj != null )
         {
-			Transform infoRoot = m_menuObj.transform;
-			Transform infoText = infoRoot.FindChild( "info root" );
-			if( infoText != null )
+			Transform infoTrans = m_menuObj.transform.FindChild( "info root" );
+			if( infoTrans != null )
             {
-				float blackIndex = 0;
+				float interestTotal = 0;
 				foreach( var senpai in CharacterManager.Instance.CharacterList )
                 {
 					if( senpai != null )
                     {
-						blackIndex += senpai.InterestLevel + 1;
+						interestTotal += senpai.InterestLevel + 1;
                     }
                 }
 				// Sum of interest level + 1 over all characters, divided by 26 and rounded, gives
 				// how many of the 5 badges show. For example, a sum of 52 shows 2.
-				int bListIndex = Mathf.RoundToInt( blackIndex / 26f );
+				int bListIndex = Mathf.RoundToInt( interestTotal / 26f );
 
 				for( int i = 0; i < 5; ++i )
                 {
-					UtilityLib.SafeSetActive( infoText.FindChild( i.ToString() ), i < bListIndex );
+					UtilityLib.SafeSetActive( infoTrans.FindChild( i.ToString() ), i < bListIndex );
                 }
 
-				string cafeOrStore = " 咖啡廳";
-				UtilityLib.ChangeText( infoText.FindChild( "text" ),
-					DataManager.Instance.Get( DataManager.DataID.CafeName ).ToString() + cafeOrStore );
+				string cafeSuffix = " 咖啡廳";
+				UtilityLib.ChangeText( infoTrans.FindChild( "text" ),
+					DataManager.Instance.Get( DataManager.DataID.CafeName ).ToString() + cafeSuffix );
 
-				UtilityLib.ChangeText( infoText.FindChild( "cafeName" ),
-					DataManager.Instance.Get( DataManager.DataID.CafeName ).ToString() + cafeOrStore );
+				UtilityLib.ChangeText( infoTrans.FindChild( "cafeName" ),
+					DataManager.Instance.Get( DataManager.DataID.CafeName ).ToString() + cafeSuffix );
 			}
 
 			if( DataManager.Instance != null )
@@ -3656,11 +3651,10 @@ public class GameScene : Scene
     {
 		if( DatabaseManager.Instance != null )
         {
-			bool willShow = false;
-			willShow = DatabaseManager.Instance.GetIntegerValue(
+			bool willShow = DatabaseManager.Instance.GetIntegerValue(
 				DatabaseManager.IntBoolID.HAS_DONE_CLOSET_TUTORIAL ) == 0;
 			// Assumes the senpai button ribbon was found; this call has no null check.
-			m_newRibbonObj.SetActive( willShow );
+			m_senpaiNewRibbonObj.SetActive( willShow );
 
 			bool willShowShopNew = false;
 			if( !PlayerPrefs.HasKey( "willShowShopNew" ) )
@@ -3671,7 +3665,7 @@ public class GameScene : Scene
 			{
 				willShowShopNew = PlayerPrefs.GetInt( "willShowShopNew" ) == 0;
 			}
-			UtilityLib.SafeSetActive( m_newRibbonObj2, willShowShopNew );
+			UtilityLib.SafeSetActive( m_shopNewRibbonObj, willShowShopNew );
 		}
 
 		if( m_coinTextMesh != null )
@@ -3693,18 +3687,18 @@ public class GameScene : Scene
 
 		if( m_gemTextMesh != null )
 		{
-			int coins = Mathf.Clamp( ( int )( SecureInt )DataManager.Instance.Get( DataManager.DataID.Gems ),
+			int gems = Mathf.Clamp( ( int )( SecureInt )DataManager.Instance.Get( DataManager.DataID.Gems ),
 				0, GameParam.MAX_GEMS );
-			if( coins != m_oldGems && !isFirst )
+			if( gems != m_oldGems && !isFirst )
 			{
-				AnimationLib.CountAnimation( m_gemTextMesh, m_oldGems, coins, 1f );
+				AnimationLib.CountAnimation( m_gemTextMesh, m_oldGems, gems, 1f );
 			}
-			else if( coins != m_oldGems )
+			else if( gems != m_oldGems )
 			{
-				m_gemTextMesh.text = coins.ToString();
+				m_gemTextMesh.text = gems.ToString();
 			}
 
-			m_oldGems = coins;
+			m_oldGems = gems;
 		}
 
 		if( GameManager.Instance != null )
@@ -3768,7 +3762,7 @@ public class GameScene : Scene
         else
         {
 			// An item index of -1 would throw here; this branch expects an item to be chosen.
-			Item toEquip = GameManager.Instance.GetCafe.ItemList[( int )GameParam.s_equipItemIndex];
+			Item toEquip = GameManager.Instance.GetCafe.ItemList[GameParam.s_equipItemIndex];
 			bool isLarge = toEquip.ItemSize == 2;
 
 			if( m_areaCircleRenderers != null )
@@ -3838,7 +3832,7 @@ public class GameScene : Scene
 				// An empty large area falls back to its second seat (10 to 12, 11 to 13).
 				if( index > 9
                     && indexChar == ( int )CharacterManager.CharacterID.NONE
-					&& index + 2 < 14 )
+					&& index + 2 < Cafe.AREA_COUNT )
 				{
 					indexChar = areaArr[index + 2].CharacterIndexInArea;
 				}
@@ -3916,7 +3910,7 @@ public class GameScene : Scene
 			{
 				if( GameManager.Instance != null )
 				{
-					Coffee toChange = GameManager.Instance.GetCafe.CoffeeList[( int )GameParam.s_equipItemIndex];
+					Coffee toChange = GameManager.Instance.GetCafe.CoffeeList[GameParam.s_equipItemIndex];
 
 					// Tea bags (coffee 0) are never counted down.
 					if( GameParam.s_equipItemIndex != 0 ) // If different, subtract 1 from the count of the coffee you chose
@@ -3981,7 +3975,7 @@ public class GameScene : Scene
 					return;
 				}
 
-				Item toEquip = GameManager.Instance.GetCafe.ItemList[( int )GameParam.s_equipItemIndex];
+				Item toEquip = GameManager.Instance.GetCafe.ItemList[GameParam.s_equipItemIndex];
 				bool isLarge = toEquip.ItemSize == 2;
 
                 if( isLarge )
@@ -4135,7 +4129,7 @@ public class GameScene : Scene
 			return;
 		}
 
-		SoundManager.SfxID sfX = SoundManager.SfxID.Swipe;
+		SoundManager.SfxID sfxId = SoundManager.SfxID.Swipe;
 		int heartCoin = DatabaseManager.Instance.GetCharCoin( charIndex );
 		Debug.Log( m_charTransformsIndexed[charIndex] );
 
@@ -4153,7 +4147,7 @@ public class GameScene : Scene
             else
             {
 				m_currentCoinTapCount = 0;
-				sfX = SoundManager.SfxID.Coins;
+				sfxId = SoundManager.SfxID.Coins;
 
 				if( heartCoin < 110 )
                 {
@@ -4210,7 +4204,7 @@ public class GameScene : Scene
 					UtilityLib.SafeSetActive( m_coinInside, false );
 					UtilityLib.SafeSetActive( m_gemInside, false );
 					UtilityLib.SafeSetActive( m_annoyInside, true );
-					sfX = SoundManager.SfxID.Error;
+					sfxId = SoundManager.SfxID.Error;
 
 					AnimationBehavior animBeh = AnimationLib.LerpLocalRotationGameObject( 
 						m_annoyInside.gameObject, Vector3.forward * 45f, .1f );
@@ -4258,7 +4252,7 @@ public class GameScene : Scene
 		m_coinTapTimer = m_coinTapDuration;
 
 		//  Do Coins
-		SoundManager.Instance.PlaySFX( sfX );
+		SoundManager.Instance.PlaySFX( sfxId );
 	}
 
 	public void SetWifiObjectEnable()
@@ -4772,7 +4766,7 @@ public class GameScene : Scene
                 }
 
 				GameManager.Instance.GetCafe.SetCoffee( m_showing, m_equipIndex );
-				// Counts down even for tea bags; the shown code never blocks index 0 here.
+				// Counts down even for tea bags; nothing here skips index 0.
 				m_showing.SubCount();
             }
 

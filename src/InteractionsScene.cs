@@ -181,9 +181,9 @@ public class InteractionsScene
     private int m_lastHeartIndex = 0;
     private int m_currentHeartIndex = 0;
 
-    private bool hasSetTapToExit = false;
+    private bool b_hasSetTapToExit = false;
 
-    private bool m_isFromGameScene = true;
+    private bool b_isFromGameScene = true;
 
     private Transform m_blushTrans = null;
     private float m_changeFaceTimer = 1f;
@@ -194,8 +194,8 @@ public class InteractionsScene
     private AnimationBehavior m_scaleLevelAnim = null;
 
     // Buy State
-    Vector3 m_cakeMinScale = new Vector3(0.8f, 0.8f, 1.0f);
-    Vector3 m_cakeMaxScale = new Vector3(1.0f, 1.0f, 1.0f);
+    Vector3 m_buyButtonMinScale = new Vector3(0.8f, 0.8f, 1.0f);
+    Vector3 m_buyButtonMaxScale = new Vector3(1.0f, 1.0f, 1.0f);
     float m_scaleBuyTimer = 0f;
     Vector3 m_cakeDragStartPos = new Vector3(-250.0f, -375f, 0f);
     Vector3 m_cakeDragEndPos = new Vector3(-65.0f, -300f, 0f);
@@ -216,13 +216,13 @@ public class InteractionsScene
     Vector3 m_explosionMin2 = new Vector3(0.25f, 0.25f, 1.0f);
     Vector3 m_explosionMax2 = new Vector3(1.0f, 1.0f, 1.0f);
     float m_eatingTime = 1.5f;
-    float m_initialDoneAnim = 0f;
+    float m_eatingDoneTimer = 0f;
     float m_explosionTimer = 0f;
     float m_explosionTimer2 = 0f;
-    Vector3 m_throbMax = new Vector3(1.4f, 1.4f, 1.0f);
-    float m_throbTimer = 0f;
-    Vector3 m_throbMax2 = new Vector3(1.4f, 1.4f, 1.0f);
-    float m_throbTimer2 = 0f;
+    Vector3 m_levelThrobMax = new Vector3(1.4f, 1.4f, 1.0f);
+    float m_levelThrobTimer = 0f;
+    Vector3 m_heartThrobMax = new Vector3(1.4f, 1.4f, 1.0f);
+    float m_heartThrobTimer = 0f;
 
     // Transformation
     float m_whiteCountdown = 0;
@@ -233,7 +233,7 @@ public class InteractionsScene
     Transform m_CGblush = null;
 
     //  Love Mode Minigame Variables
-    float m_eyeCharge = 1.0f;
+    float m_eyesClosedTimer = 1.0f;
     int m_verticalDirection = 1;
     float m_verticalMax = 0f;
     float m_verticalMin = -200f;
@@ -257,8 +257,8 @@ public class InteractionsScene
     float m_effectSpeed = 250f;
 
     float m_fingerGuideDelay = 1.0f;
-    float m_horizontalDirection2 = 1f;
-    float m_verticalDirection2 = 1f;
+    float m_fingerGuideHorizontalDirection = 1f;
+    float m_fingerGuideVerticalDirection = 1f;
 
     int m_senpaiIIPageNumber = 1;
 
@@ -282,7 +282,7 @@ public class InteractionsScene
     float m_swipeSoundTimer = 0.5f;
     Vector3 m_cakeButtonInitPos = Vector3.zero;
 
-    static string[] m_smallText1 =
+    static string[] s_smallText1 =
     {
         "O-Oh. Hello to you too.",
         "Wah! That tickles! Haha!",
@@ -313,7 +313,7 @@ public class InteractionsScene
         "Wanna hang out? It's my break time!",
         "Y-yo! W-watch it! ",
     };
-    static string[] m_smallText2 =
+    static string[] s_smallText2 =
     {
         "U-uhm. P-Please stop tickling me.",
         "That feels sort of nice :3",
@@ -344,7 +344,7 @@ public class InteractionsScene
         "Ah! So soothing!",
         "Care for a swim?",
     };
-    static string[] m_smallText3 =
+    static string[] s_smallText3 =
     {
         "It's nice to talk to you like this.",
         "Why are you petting me? It's not because I'm cute, is it???",
@@ -375,7 +375,7 @@ public class InteractionsScene
         "Is there anything I could help you with?",
         "I-I'm not blushing! I-I'm red from being under the sun for too long.",
     };
-    static string[] m_bigText1 =
+    static string[] s_bigText1 =
     {
         "I'm so glad I can share my favorite books with you. I have never had someone to talk to about them before. I'm grateful to have met you.",
         "You know people keep telling me I'm cute. But that's because they probably haven't seen you. You're the cutest person I know!",
@@ -406,7 +406,7 @@ public class InteractionsScene
         "You know, talking to you makes all the stress and weariness from work fade away. Being with you feels like having a breath of fresh air.  ",
         "You've come a long way from just waddling along in an inner tube. You're a really fast learner! I'm proud to be the one that taught you how to swim! ",
     };
-    static string[] m_bigText2 =
+    static string[] s_bigText2 =
     {
         "Oh gosh. Are my cheeks that red? Sorry, I really can't help it when I'm around you. I get so nervous. I just like you so much.",
         "I have all these stuffed animals to cuddle. But my favorite person to cuddle with is you! Your hugs are the best!",
@@ -437,7 +437,7 @@ public class InteractionsScene
         "Seeing you work hard at your job also inspires me to keep working hard as well. You truly inspire me to be the best version of myself. I am glad that you're the person I like the most.",
         "Thanks for believing that I can achieve my dream! Your support means the world to me. I feel like having you by my side not only inspires me to be better at what I do, but also inspires me to be a better person too.",
     };
-    static string[] m_bigText3 =
+    static string[] s_bigText3 =
     {
         "I could write a thousand poems about you. You inspire me to no end. My world has become a bigger, brighter place because of you.",
         "I don't just go to the cafe because you bake my favorite sweets for me. I really really love spending time with you! I like soooo much!",
@@ -504,11 +504,11 @@ public class InteractionsScene
         b_isTutorial = (bool)param[0];
         b_isReplayTutorial = (bool)param[1];
         m_senpaiIndex = (int)param[2];
-        // The fourth parameter is optional. When it is absent, m_isFromGameScene stays true and
+        // The fourth parameter is optional. When it is absent, b_isFromGameScene stays true and
         // exits pop two scenes.
         if(param.Length >3)
         { 
-            m_isFromGameScene = (bool)param[3];
+            b_isFromGameScene = (bool)param[3];
         }
 
         m_rootObj = ResourceLoader.GetResource(PrefabID.InteractionRoot, true);
@@ -639,11 +639,10 @@ public class InteractionsScene
                         m_barChargeCurrent = m_heartBarFilled * 25;
                         m_barChargeTarget = ((m_heartBarFilled + 1) * 25);
                         UtilityLib.SafeSetActive(m_rootObj.transform.FindChild("UPPER_CENTER/header/bar/bar_inner"), false);
-                        float heartBar = (float)m_heartBarFilled - 0;
                         // The bar shrinks by one third per saved segment. For example, from 1.0
                         // with one segment it becomes 0.667. Two segments are forced to 0.3 just
                         // below, matching the clamp used while rubbing.
-                        m_barMoving.localScale = new Vector3(m_barMoving.localScale.x - m_barMoving.localScale.x * (heartBar / 3.0f), 1.015f, 1);
+                        m_barMoving.localScale = new Vector3(m_barMoving.localScale.x - m_barMoving.localScale.x * (m_heartBarFilled / 3.0f), 1.015f, 1);
                         if (m_heartBarFilled == 2)
                         {
                             m_barMoving.localScale = new Vector3(0.3f, 1.015f, 1.0f);
@@ -706,8 +705,8 @@ public class InteractionsScene
 
             // Exit Button
             m_backButton = m_rootObj.transform.FindChild("UPPER_LEFT/back button");
-            UIButton personalExitButton = UILib.AddDefaultButton(m_backButton, _OnPressBack);
-            personalExitButton.SetAnimation(UIButton.HoverAnimTypes.SPRITE_SWAP, null,
+            UIButton backButton = UILib.AddDefaultButton(m_backButton, _OnPressBack);
+            backButton.SetAnimation(UIButton.HoverAnimTypes.SPRITE_SWAP, null,
                 ResourceLoader.GetResource(SVGAssetID.BackButtonPress));
 
             // Heart explosions
@@ -739,8 +738,8 @@ public class InteractionsScene
         }
 
         // Get senpai and equip it
-        PrefabID personalSenpaiID = CharacterManager.Instance.GetCharacterFromIndex(m_senpaiIndex).CharacterOutfitList[0];
-        GameObject senpaiObject = ResourceLoader.GetResource(personalSenpaiID, true);
+        PrefabID senpaiOutfitID = CharacterManager.Instance.GetCharacterFromIndex(m_senpaiIndex).CharacterOutfitList[0];
+        GameObject senpaiObject = ResourceLoader.GetResource(senpaiOutfitID, true);
         senpaiObject.transform.parent = m_rootObj.transform.FindChild("LOWER_CENTER/senpai_spot");
         senpaiObject.transform.localScale = new Vector3(1.3f, 1.3f, 1f);
         // Speed 0 freezes the character's animator so the posed parts stay where this scene places
@@ -748,13 +747,13 @@ public class InteractionsScene
         senpaiObject.GetComponent<Animator>().speed = 0f;
         m_senpaiTransform = senpaiObject.transform;
 
-        SVGAssetID personalSenpaiHair = CharacterManager.Instance.GetCharacterFromIndex(m_senpaiIndex).CharacterHeadGearList[0][0];
+        SVGAssetID senpaiHeadGear = CharacterManager.Instance.GetCharacterFromIndex(m_senpaiIndex).CharacterHeadGearList[0][0];
         // These three characters take the second head-gear entry instead of the first.
         if ((m_senpaiIndex == 8) || (m_senpaiIndex == 11) || (m_senpaiIndex == 15))
         {
-            personalSenpaiHair = CharacterManager.Instance.GetCharacterFromIndex(m_senpaiIndex).CharacterHeadGearList[0][1];
+            senpaiHeadGear = CharacterManager.Instance.GetCharacterFromIndex(m_senpaiIndex).CharacterHeadGearList[0][1];
         }
-        m_senpaiTransform.transform.FindChild("torso/head").GetComponent<SVGRenderer>().vectorGraphics = ResourceLoader.GetResource(personalSenpaiHair);
+        m_senpaiTransform.transform.FindChild("torso/head").GetComponent<SVGRenderer>().vectorGraphics = ResourceLoader.GetResource(senpaiHeadGear);
 
         // Fix senpaiLayering
         _FixSenpaiLayering(senpaiObject);
@@ -1286,19 +1285,19 @@ public class InteractionsScene
     /// </summary>
     private void _CheckExitScene()
     {
-        if (!hasSetTapToExit)
+        if (!b_hasSetTapToExit)
         {
             if (m_heartBarFilled >= 3)
             {
                 UtilityLib.SafeSetActive(m_textSpace.FindChild("continue"), true);
-                hasSetTapToExit = true;
+                b_hasSetTapToExit = true;
             }
         }
 
-        if (TapHandler.TouchCount > 0 && hasSetTapToExit)
+        if (TapHandler.TouchCount > 0 && b_hasSetTapToExit)
         {
             SceneManager.Instance.ExitCurrentScene();
-            if (m_isFromGameScene)
+            if (b_isFromGameScene)
             {
                 SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
             }
@@ -1852,7 +1851,7 @@ public class InteractionsScene
             // 859 sorts the cover above the 830 used for the other hints.
             m_cover.GetComponent<SpriteRenderer>().sortingOrder = 859;
             UtilityLib.SafeSetActive(m_cafeSpecialText, true);
-            AnimationLib.PingPongLocalScaleGameObject(m_buyButton.gameObject, m_cakeMinScale, m_cakeMaxScale, 1.0f);
+            AnimationLib.PingPongLocalScaleGameObject(m_buyButton.gameObject, m_buyButtonMinScale, m_buyButtonMaxScale, 1.0f);
         }
     }
     private void _CakeTutorial(float dt)
@@ -1875,7 +1874,7 @@ public class InteractionsScene
         {
             m_cakeTutorialTimer += dt;
             // The ghost cake slides to the mouth over 1 s, then rests 1 s before repeating.
-            m_cakeAlpha.position = Vector3.Lerp(m_cakeDragStartPos, m_cakeDragEndPos, m_cakeTutorialTimer / 1.0f);
+            m_cakeAlpha.position = Vector3.Lerp(m_cakeDragStartPos, m_cakeDragEndPos, m_cakeTutorialTimer);
             if (m_cakeTutorialTimer >= 1.0f)
             {
                 m_cakeTutorialTimer = 0f;
@@ -1944,7 +1943,7 @@ public class InteractionsScene
                 else
                 {
                     m_cakeTutorialTimer += dt;
-                    m_cakeAlpha.position = Vector3.Lerp(m_cakeDragStartPos, m_cakeDragEndPos, m_cakeTutorialTimer / 1.0f);
+                    m_cakeAlpha.position = Vector3.Lerp(m_cakeDragStartPos, m_cakeDragEndPos, m_cakeTutorialTimer);
                     if (m_cakeTutorialTimer >= 1.0f)
                     {
                         m_cakeTutorialTimer = 0f;
@@ -2056,7 +2055,7 @@ public class InteractionsScene
 
                                 // Since value stacks, code would check again.
                                 m_filledHearts++;
-                                m_throbTimer = 1.0f;
+                                m_levelThrobTimer = 1.0f;
 
 
                                 _UpdateLevelCount();
@@ -2094,7 +2093,7 @@ public class InteractionsScene
                                 else
                                 {
                                     m_eatingTime = 1.5f;
-                                    m_initialDoneAnim = 0f;
+                                    m_eatingDoneTimer = 0f;
                                     if (m_cakeButton != null)
                                     {
                                         m_cakeButton.transform.position = m_cakeButtonInitPos;
@@ -2152,16 +2151,16 @@ public class InteractionsScene
     private void _EatingDone(float dt)
     {
         // Wait for heart to be removed from cake
-        m_initialDoneAnim += dt;
+        m_eatingDoneTimer += dt;
         // Waits 1 s, then idles until 3 s, when either the tutorial-complete popup or normal
         // tapping takes over.
-        if (m_initialDoneAnim < 1f)
+        if (m_eatingDoneTimer < 1f)
         {
             return;
         }
 
         // Proceed to next tutorial part
-        if (m_initialDoneAnim > 3f)
+        if (m_eatingDoneTimer > 3f)
         {
             if (m_state == State.TUTORIAL_EATINGDONE)
             {
@@ -2235,40 +2234,40 @@ public class InteractionsScene
         }
     }
     /// <summary>
-    /// m_throbTimer counts from 1 down to 0. The level badge grows from 1.0 to 1.4 during the first
+    /// m_levelThrobTimer counts from 1 down to 0. The level badge grows from 1.0 to 1.4 during the first
     /// half and shrinks back during the second.
     /// </summary>
     private void _LevelThrob(float dt)
     {
-        if (m_throbTimer > 0)
+        if (m_levelThrobTimer > 0)
         {
-            m_throbTimer -= dt;
-            if (m_throbTimer > 0.5f)
+            m_levelThrobTimer -= dt;
+            if (m_levelThrobTimer > 0.5f)
             {
-                m_barLevel.localScale = Vector3.Lerp(m_throbMax, Vector3.one,
-                    (m_throbTimer - 0.5f) / 0.5f);
+                m_barLevel.localScale = Vector3.Lerp(m_levelThrobMax, Vector3.one,
+                    (m_levelThrobTimer - 0.5f) / 0.5f);
             }
             else
             {
-                m_barLevel.localScale = Vector3.Lerp(Vector3.one, m_throbMax,
-                    m_throbTimer / 0.5f);
+                m_barLevel.localScale = Vector3.Lerp(Vector3.one, m_levelThrobMax,
+                    m_levelThrobTimer / 0.5f);
             }
         }
     }
     private void _HeartThrob(float dt)
     {
-        if (m_throbTimer2 > 0)
+        if (m_heartThrobTimer > 0)
         {
-            m_throbTimer2 -= dt;
-            if (m_throbTimer2 > 0.5f)
+            m_heartThrobTimer -= dt;
+            if (m_heartThrobTimer > 0.5f)
             {
-                m_heartHeader.transform.FindChild("bar/bubble/filled").localScale = Vector3.Lerp(m_throbMax2, Vector3.one,
-                    (m_throbTimer2 - 0.5f) / 0.5f);
+                m_heartHeader.transform.FindChild("bar/bubble/filled").localScale = Vector3.Lerp(m_heartThrobMax, Vector3.one,
+                    (m_heartThrobTimer - 0.5f) / 0.5f);
             }
             else
             {
-                m_heartHeader.transform.FindChild("bar/bubble/filled").localScale = Vector3.Lerp(Vector3.one, m_throbMax2,
-                    m_throbTimer2 / 0.5f);
+                m_heartHeader.transform.FindChild("bar/bubble/filled").localScale = Vector3.Lerp(Vector3.one, m_heartThrobMax,
+                    m_heartThrobTimer / 0.5f);
             }
         }
     }
@@ -2290,11 +2289,11 @@ public class InteractionsScene
             m_whiteCountdown += dt;
             if (m_senpaiTransform.gameObject.activeSelf)
             {
-                Color t = m_whiteCover.color;
+                Color coverColor = m_whiteCover.color;
                 // Alpha fades from 0 to 200/255 over 1.5 s. The character is then swapped for the
                 // CG, the timer restarts, and the next pass fades the cover back out.
-                t.a = Mathf.Lerp(0, 200f / 255f, (m_whiteCountdown / 1.5f));
-                m_whiteCover.color = t;
+                coverColor.a = Mathf.Lerp(0, 200f / 255f, (m_whiteCountdown / 1.5f));
+                m_whiteCover.color = coverColor;
                 if (!m_superLoveMode.gameObject.activeSelf)
                 {
                     UtilityLib.SafeSetActive(m_superLoveMode, true);
@@ -2313,9 +2312,9 @@ public class InteractionsScene
             }
             else
             {
-                Color t = m_whiteCover.color;
-                t.a = Mathf.Lerp(200f / 255f, 0, (m_whiteCountdown / 1.5f));
-                m_whiteCover.color = t;
+                Color coverColor = m_whiteCover.color;
+                coverColor.a = Mathf.Lerp(200f / 255f, 0, (m_whiteCountdown / 1.5f));
+                m_whiteCover.color = coverColor;
                 UtilityLib.SafeSetActive(m_superLoveMode, false);
                 if (m_whiteCountdown > 1.5f)
                 {
@@ -2525,13 +2524,13 @@ public class InteractionsScene
                         // Charge grows at 75 / 5 = 15 per second, so a full bar takes 5 s of
                         // rubbing in either area.
                         m_barChargeCurrent += (m_barChargeMax / 5 * dt);
-                        m_eyeCharge = 1.0f;
-                        float scalarTime = Mathf.Lerp(1f, 0f, m_barChargeCurrent / m_barChargeMax);
+                        m_eyesClosedTimer = 1.0f;
+                        float barScaleX = Mathf.Lerp(1f, 0f, m_barChargeCurrent / m_barChargeMax);
                         if (m_barMoveAnim != null)
                         {
                             m_barMoveAnim.Delete();
                         }
-                        m_barMovingLoveMode.localScale = new Vector3(scalarTime, 1.015f, 1f);
+                        m_barMovingLoveMode.localScale = new Vector3(barScaleX, 1.015f, 1f);
                         m_rubTutorialDelay = 1.0f;
                         if (m_fingerGuide.gameObject.activeSelf)
                         {
@@ -2554,13 +2553,13 @@ public class InteractionsScene
                             UtilityLib.SafeSetActive(m_rootObj.transform.FindChild("LOWER_CENTER/cg_spot/eyes_closed").gameObject, true);
                         }
                         m_barChargeCurrent += (m_barChargeMax / 5 * dt);
-                        m_eyeCharge = 1.0f;
-                        float scalarTime = Mathf.Lerp(1f, 0f, m_barChargeCurrent / m_barChargeMax);
+                        m_eyesClosedTimer = 1.0f;
+                        float barScaleX = Mathf.Lerp(1f, 0f, m_barChargeCurrent / m_barChargeMax);
                         if (m_barMoveAnim != null)
                         {
                             m_barMoveAnim.Delete();
                         }
-                        m_barMovingLoveMode.localScale = new Vector3(scalarTime, 1.015f, 1f);
+                        m_barMovingLoveMode.localScale = new Vector3(barScaleX, 1.015f, 1f);
                         m_rubTutorialDelay = 1.0f;
                         if (m_fingerGuide.gameObject.activeSelf)
                         {
@@ -2569,11 +2568,11 @@ public class InteractionsScene
                     }
                     else
                     {
-                        if (m_eyeCharge > 0f)
+                        if (m_eyesClosedTimer > 0f)
                         {
                             // Touching outside both areas keeps the eyes closed for up to 1 s
                             // before opening them.
-                            m_eyeCharge -= dt;
+                            m_eyesClosedTimer -= dt;
                         }
                         else if (m_rootObj.transform.FindChild("LOWER_CENTER/cg_spot/eyes_closed").gameObject.activeSelf)
                         {
@@ -2602,7 +2601,7 @@ public class InteractionsScene
                             if (b_loveModeTutorialDone)
                             {
                                 SceneManager.Instance.ExitCurrentScene();
-                                if (m_isFromGameScene)
+                                if (b_isFromGameScene)
                                 {
                                     SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
                                 }
@@ -2635,8 +2634,7 @@ public class InteractionsScene
                             UtilityLib.SafeSetActive(m_textSpace.FindChild("continue"), false);
 
                             // Setting Text
-                            UIText textHint = null;
-                            textHint = new UIText(m_textSpace.FindChild("text"), UIText.AnimType.NONE);
+                            UIText textHint = new UIText(m_textSpace.FindChild("text"), UIText.AnimType.NONE);
                             // Range(3, 6) returns 3, 4 or 5, so the love-mode message uses offsets
                             // 3–5 of the key lookup. The tapping-mode message uses offsets 0–2.
                             int lineIndex = UnityEngine.Random.Range(3, 6);
@@ -2654,7 +2652,7 @@ public class InteractionsScene
                         break;
                     case State.LOVEMODE_TEXT:
                         SceneManager.Instance.ExitCurrentScene();
-                        if (m_isFromGameScene)
+                        if (b_isFromGameScene)
                         {
                             SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
                         }
@@ -2715,7 +2713,7 @@ public class InteractionsScene
         {
             m_rubTutorialDelay -= dt;
         }
-        else if (!(m_barChargeCurrent > m_barChargeMax))
+        else if (m_barChargeCurrent <= m_barChargeMax)
         {
             UtilityLib.SafeSetActive(m_fingerGuide, true);
         }
@@ -2758,13 +2756,13 @@ public class InteractionsScene
                         UtilityLib.SafeSetActive(m_fingerGuide, true);
                         m_fingerGuide.position = m_activeHeartToTap.position;
                     }
-                    if (m_horizontalDirection2 > 0)
+                    if (m_fingerGuideHorizontalDirection > 0)
                     {
                         m_fingerGuide.position = new Vector3(m_fingerGuide.position.x + 150f * dt, m_fingerGuide.position.y,
                             m_fingerGuide.position.z);
                         if (m_fingerGuide.position.x > m_activeHeartToTap.position.x + m_rubbingSpace)
                         {
-                            m_horizontalDirection2 = -1;
+                            m_fingerGuideHorizontalDirection = -1;
                         }
                     }
                     else
@@ -2773,16 +2771,16 @@ public class InteractionsScene
                             m_fingerGuide.position.z);
                         if (m_fingerGuide.position.x < m_activeHeartToTap.position.x - m_rubbingSpace)
                         {
-                            m_horizontalDirection2 = 1;
+                            m_fingerGuideHorizontalDirection = 1;
                         }
                     }
-                    if (m_verticalDirection2 > 0)
+                    if (m_fingerGuideVerticalDirection > 0)
                     {
                         m_fingerGuide.position = new Vector3(m_fingerGuide.position.x, m_fingerGuide.position.y + 25f * dt,
                             m_fingerGuide.position.z);
                         if (m_fingerGuide.position.y > m_activeHeartToTap.position.y + m_rubbingSpace)
                         {
-                            m_verticalDirection2 = -1;
+                            m_fingerGuideVerticalDirection = -1;
                         }
                     }
                     else
@@ -2791,7 +2789,7 @@ public class InteractionsScene
                             m_fingerGuide.position.z);
                         if (m_fingerGuide.position.y < m_activeHeartToTap.position.y - m_rubbingSpace + 20f)
                         {
-                            m_verticalDirection2 = 1;
+                            m_fingerGuideVerticalDirection = 1;
                         }
                     }
                 }
@@ -2998,14 +2996,14 @@ public class InteractionsScene
                 break;
             case State.LOVEMODE_INTRO:
                 SceneManager.Instance.ExitCurrentScene();
-                if (m_isFromGameScene)
+                if (b_isFromGameScene)
                 {
                     SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
                 }
                 break;
             case State.LOVEMODE_RUBBING:
                 SceneManager.Instance.ExitCurrentScene();
-                if (m_isFromGameScene)
+                if (b_isFromGameScene)
                 {
                     SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
                 }
@@ -3073,17 +3071,17 @@ public class InteractionsScene
         m_barChargeCurrent += (m_rubbingChargeRate * dt);
         m_fingerGuideDelay = 1.0f;
         // Bar width shrinks as charge grows. For example, 30 charge gives 1 - 30/75 = 0.6.
-        float scalarTime = Mathf.Lerp(1f, 0f, m_barChargeCurrent / m_barChargeMax);
+        float barScaleX = Mathf.Lerp(1f, 0f, m_barChargeCurrent / m_barChargeMax);
 
         if (m_heartBarFilled == 2)
         {
-            if (scalarTime > 0.3f)
+            if (barScaleX > 0.3f)
             {
-                scalarTime = 0.3f;
+                barScaleX = 0.3f;
             }
         }
 
-        m_barMoving.localScale = new Vector3(scalarTime, 1.0f, 1.0f);
+        m_barMoving.localScale = new Vector3(barScaleX, 1.0f, 1.0f);
         m_activeHeartToTap.localScale = Vector3.Lerp(m_baseHeartScale, m_maxHeartScale,
             m_currentHeartCharge / m_chargePerHeart);
 
@@ -3136,8 +3134,8 @@ public class InteractionsScene
 
                 // Since value stacks, code would check again.
                 m_filledHearts++;
-                m_throbTimer = 1.0f;
-                m_throbTimer2 = 1.0f;
+                m_levelThrobTimer = 1.0f;
+                m_heartThrobTimer = 1.0f;
 
                 _UpdateLevelCount();
 
@@ -3176,8 +3174,7 @@ public class InteractionsScene
                     UtilityLib.SafeSetActive(m_buyButton, false);
 
                     // Setting Text
-                    UIText textHint = null;
-                    textHint = new UIText(m_textSpace.FindChild("text"), UIText.AnimType.NONE);
+                    UIText textHint = new UIText(m_textSpace.FindChild("text"), UIText.AnimType.NONE);
                     // Range(0, 3) returns 0, 1 or 2. For m_senpaiIndex 2, the lookup index is 12,
                     // 13 or 14.
                     int lineIndex = UnityEngine.Random.Range(0, 3);
@@ -3226,18 +3223,18 @@ public class InteractionsScene
                     m_uiBuyPopup.SetAnimation(UIButton.HoverAnimTypes.SPRITE_SWAP, null, ResourceLoader.GetResource(SVGAssetID.RedButtonPress));
 
                     Transform textTrans = m_buyPopupButton.FindChild("text");
-                    MeshRenderer textMesh = textTrans.GetComponent<MeshRenderer>();
+                    MeshRenderer textRenderer = textTrans.GetComponent<MeshRenderer>();
 
                     // Callbacks
                     m_uiBuyPopup.HoverOffDeleg = delegate ()
                     {
                         textTrans.localPosition = new Vector3(35.2f, 5.02002f, 0f);
-                        textMesh.enabled = true;
+                        textRenderer.enabled = true;
                     };
                     m_uiBuyPopup.HoverOverDeleg = delegate ()
                     {
                         textTrans.localPosition = new Vector3(35.2f, -3.48f, 0f);
-                        textMesh.enabled = false;
+                        textRenderer.enabled = false;
                     };
                 }
 
@@ -3265,10 +3262,10 @@ public class InteractionsScene
                 }
                 UtilityLib.SafeSetActive(m_heartHeader, false);
 
-                Vector3 transformPosition = m_senpaiTransform.transform.FindChild("torso/head").position;
-                transformPosition.y += 150f;
+                Vector3 glowPos = m_senpaiTransform.transform.FindChild("torso/head").position;
+                glowPos.y += 150f;
 
-                m_headGlow.transform.position = transformPosition;
+                m_headGlow.transform.position = glowPos;
                 UtilityLib.SafeSetActive(m_headGlow, true);
                 break;
 
@@ -3300,18 +3297,18 @@ public class InteractionsScene
                         ResourceLoader.GetResource(SVGAssetID.RedButtonPress));
 
                     Transform textTrans = m_buyPopupButton.FindChild("text");
-                    MeshRenderer textMesh = textTrans.GetComponent<MeshRenderer>();
+                    MeshRenderer textRenderer = textTrans.GetComponent<MeshRenderer>();
 
                     // Callbacks
                     m_uiBuyPopup.HoverOffDeleg = delegate ()
                     {
                         textTrans.localPosition = new Vector3(35.2f, 5.02002f, 0f);
-                        textMesh.enabled = true;
+                        textRenderer.enabled = true;
                     };
                     m_uiBuyPopup.HoverOverDeleg = delegate ()
                     {
                         textTrans.localPosition = new Vector3(35.2f, -3.48f, 0f);
-                        textMesh.enabled = false;
+                        textRenderer.enabled = false;
                     };
                 }
 
@@ -3342,18 +3339,18 @@ public class InteractionsScene
                         ResourceLoader.GetResource(SVGAssetID.BlueButtonPress));
 
                     Transform textTrans = m_cancelPopupButton.FindChild("text");
-                    MeshRenderer textMesh = textTrans.GetComponent<MeshRenderer>();
+                    MeshRenderer textRenderer = textTrans.GetComponent<MeshRenderer>();
 
                     // Callbacks
                     m_uiClosePopup.HoverOffDeleg = delegate ()
                     {
                         textTrans.localPosition = new Vector3(0f, 5f, 0f);
-                        textMesh.enabled = true;
+                        textRenderer.enabled = true;
                     };
                     m_uiClosePopup.HoverOverDeleg = delegate ()
                     {
                         textTrans.localPosition = new Vector3(0f, -3.48f, 0f);
-                        textMesh.enabled = false;
+                        textRenderer.enabled = false;
                     };
                 }
 
@@ -3462,7 +3459,7 @@ public class InteractionsScene
     private void _OnTutorialFinish()
     {
         SceneManager.Instance.ExitCurrentScene();
-        if (m_isFromGameScene)
+        if (b_isFromGameScene)
         {
             SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
         }
@@ -3491,7 +3488,7 @@ public class InteractionsScene
                 SoundManager.Instance.PlaySFX(SoundManager.SfxID.Cancel);
             }
             SceneManager.Instance.ExitCurrentScene();
-            if (m_isFromGameScene)
+            if (b_isFromGameScene)
             {
                 SceneManager.Instance.ExitCurrentScene(); // Exit home scene too
             }
@@ -3520,7 +3517,7 @@ public class InteractionsScene
         int keyIndex = m_senpaiIndex * 6 + lineIndex;
         if (keyIndex >= s_interactionKeys.Length)
         {
-            string[][] texts = { m_smallText1, m_smallText2, m_smallText3, m_bigText1, m_bigText2, m_bigText3 };
+            string[][] texts = { s_smallText1, s_smallText2, s_smallText3, s_bigText1, s_bigText2, s_bigText3 };
             return texts[lineIndex][m_senpaiIndex];
         }
         return s_interaction[s_interactionKeys[keyIndex]][1];

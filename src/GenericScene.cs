@@ -29,7 +29,7 @@ public class GenericScene : Scene
 	private GameObject m_rootObj;					// root of generic scene
 	
 	// member delegates
-	private ResultDeleg m_rDeleg;					// delegate used to return values
+	private ResultDeleg m_resultDeleg;					// delegate used to return values
 
 	// member components
 	private TextMesh m_inputMesh;					// text mesh for input
@@ -38,7 +38,7 @@ public class GenericScene : Scene
 	private SetupType m_currType = SetupType.GENERIC_ONE;			// the current setup type
 	private string m_playerName = string.Empty;		// the player name
 	private string m_cafeName = string.Empty;		// the cafe name
-	private int m_nameStateIndex;					// index tracking which state is name typing
+	private int m_stateIndex;					// index of the current step (name wizard / redeem result)
 	private UIText m_labelText;						// the bg label text
 	private TMPro.TextMeshPro m_labelTextTMP;		// the bg label text in textmeshpro
 	private GameObject m_nameIconOneObj;			// icon during name change
@@ -54,7 +54,7 @@ public class GenericScene : Scene
 
 	private GameObject m_starRoot;					// star root
 
-	private bool m_valueToSet;						// bool for when checkbox got checked
+	private bool m_willHidePopup;						// whether the "hide this popup" check mark is ticked
 
 	// mobile keyboard
 	private TouchScreenKeyboard m_keyBoard;
@@ -136,7 +136,7 @@ public class GenericScene : Scene
 			case SetupType.FACEBOOK_LOGIN:
 				// Only the two login types take a result delegate from param[3]; for any other
 				// type a fourth argument is ignored.
-				m_rDeleg = (ResultDeleg)param[ 3 ];
+				m_resultDeleg = (ResultDeleg)param[ 3 ];
 				break;
 			}
 		}
@@ -159,7 +159,7 @@ public class GenericScene : Scene
 		switch ( m_currType )
 		{
 		case SetupType.NAME_CHANGE:
-			// NAME_CHANGE starts at state 0 (player name); m_nameStateIndex moves 0, 1, 2 through
+			// NAME_CHANGE starts at state 0 (player name); m_stateIndex moves 0, 1, 2 through
 			// player name, cafe name and summary.
 			GameParam.WillShowName = false;						// do not show name in lower left
 			GameParam.WillCloseMenu = true;						// when out close menu
@@ -216,11 +216,11 @@ public class GenericScene : Scene
 			UtilityLib.ChangeText( okBtn.GetChild( 0 ), "下一步" );
 			UtilityLib.ChangeText( okBtn.GetChild( 0 ).GetChild( 0 ), "下一步" );
 
-			Vector3 posY = okBtn.localPosition;
+			Vector3 nameOkPos = okBtn.localPosition;
 			// With the back button hidden, the ok button is centred; state 1 moves it right to
 			// make room.
-			posY.x = 0.0f;
-			okBtn.localPosition = posY;
+			nameOkPos.x = 0.0f;
+			okBtn.localPosition = nameOkPos;
 			
 
 			m_okButton = UILib.AddDefaultButton( okBtn, delegate() {
@@ -232,28 +232,28 @@ public class GenericScene : Scene
 			} );
 			m_okButton.SetAnimation( UIButton.HoverAnimTypes.SPRITE_SWAP, null, ResourceLoader.GetResource( SVGAssetID.BlueButtonPress ) );
 
-			Transform textTrans2 = okBtn.FindChild ("text");
-			Renderer textMesh2 = textTrans2.gameObject.GetComponent<MeshRenderer> ();
+			Transform nameOkTextTrans = okBtn.FindChild ("text");
+			Renderer nameOkTextMesh = nameOkTextTrans.gameObject.GetComponent<MeshRenderer> ();
 
 			// Changing Text Pos
 			m_okButton.HoverOffDeleg = delegate ()
 			{
-				textTrans2.localPosition = new Vector3 (0f, 5f, 0f);
-				textMesh2.enabled = true;
+				nameOkTextTrans.localPosition = new Vector3 (0f, 5f, 0f);
+				nameOkTextMesh.enabled = true;
 			};
 		
 			// Changing Text Pos		
 			m_okButton.HoverOverDeleg = delegate()
 			{
-				textTrans2.localPosition = new Vector3(0f, -3.48f, 0f);
-				textMesh2.enabled = false;
+				nameOkTextTrans.localPosition = new Vector3(0f, -3.48f, 0f);
+				nameOkTextMesh.enabled = false;
 			};
 
 			bgTextTrans.localPosition = Vector3.up * 13f;
-			Transform inputHit = inputRoot.FindChild( "input" );
-			if ( inputHit != null ) 
+			Transform nameInputHit = inputRoot.FindChild( "input" );
+			if ( nameInputHit != null ) 
 			{
-				UILib.AddDefaultButton( inputHit, delegate() {
+				UILib.AddDefaultButton( nameInputHit, delegate() {
 					_ShowKeyboard( string.Empty );
 				} );
 			}
@@ -301,34 +301,34 @@ public class GenericScene : Scene
 			UtilityLib.ChangeText( okBtn.GetChild( 0 ).GetChild( 0 ), "下一步" );
 
 
-			Vector3 posYR = okBtn.localPosition;
-			posYR.x = 0.0f;
-			okBtn.localPosition = posYR;
+			Vector3 redeemOkPos = okBtn.localPosition;
+			redeemOkPos.x = 0.0f;
+			okBtn.localPosition = redeemOkPos;
 			m_okButton = UILib.AddDefaultButton( okBtn, _OnOkButtonPress );
 			m_okButton.SetAnimation( UIButton.HoverAnimTypes.SPRITE_SWAP, null, ResourceLoader.GetResource( SVGAssetID.BlueButtonPress ) );
 
-			Transform textTrans2R = okBtn.FindChild ("text");
-			Renderer textMesh2R = textTrans2R.gameObject.GetComponent<MeshRenderer> ();
+			Transform redeemOkTextTrans = okBtn.FindChild ("text");
+			Renderer redeemOkTextMesh = redeemOkTextTrans.gameObject.GetComponent<MeshRenderer> ();
 
 			// Changing Text Pos
 			m_okButton.HoverOffDeleg = delegate ()
 			{
-				textTrans2R.localPosition = new Vector3 (0f, 5f, 0f);
-				textMesh2R.enabled = true;
+				redeemOkTextTrans.localPosition = new Vector3 (0f, 5f, 0f);
+				redeemOkTextMesh.enabled = true;
 			};
 
 			// Changing Text Pos
 			m_okButton.HoverOverDeleg = delegate()
 			{
-				textTrans2R.localPosition = new Vector3(0f, -3.48f, 0f);
-				textMesh2R.enabled = false;
+				redeemOkTextTrans.localPosition = new Vector3(0f, -3.48f, 0f);
+				redeemOkTextMesh.enabled = false;
 			};
 
 			bgTextTrans.localPosition = Vector3.up * 13f;
-			Transform inputHitR = inputRoot.FindChild( "input" );
-			if ( inputHitR != null ) 
+			Transform redeemInputHit = inputRoot.FindChild( "input" );
+			if ( redeemInputHit != null ) 
 			{
-				UILib.AddDefaultButton( inputHitR, delegate() {
+				UILib.AddDefaultButton( redeemInputHit, delegate() {
 					_ShowKeyboard( string.Empty );
 				} );
 			}
@@ -371,28 +371,28 @@ public class GenericScene : Scene
 			m_okButton.SetAnimation( UIButton.HoverAnimTypes.SPRITE_SWAP, null, ResourceLoader.GetResource( SVGAssetID.BlueButtonPress ) );
 
 
-			Transform textTrans4 = okBtn.FindChild ("text");
-			Renderer textMesh4 = textTrans4.gameObject.GetComponent<MeshRenderer> ();
+			Transform twitterOkTextTrans = okBtn.FindChild ("text");
+			Renderer twitterOkTextMesh = twitterOkTextTrans.gameObject.GetComponent<MeshRenderer> ();
 
 			// Changing Text Pos
 			m_okButton.HoverOffDeleg = delegate ()
 			{
-				textTrans4.localPosition = new Vector3 (0f, 5f, 0f);
-				textMesh4.enabled = true;
+				twitterOkTextTrans.localPosition = new Vector3 (0f, 5f, 0f);
+				twitterOkTextMesh.enabled = true;
 			};
 
 			// Changing Text Pos
 			m_okButton.HoverOverDeleg = delegate()
 			{
-				textTrans4.localPosition = new Vector3(0f, -3.48f, 0f);
-				textMesh4.enabled = false;
+				twitterOkTextTrans.localPosition = new Vector3(0f, -3.48f, 0f);
+				twitterOkTextMesh.enabled = false;
 			};
 
 			bgTextTrans.localPosition = Vector3.up * 13f;
-			Transform inputHit2 = inputRoot.FindChild( "input" );
-			if ( inputHit2 != null ) 
+			Transform twitterInputHit = inputRoot.FindChild( "input" );
+			if ( twitterInputHit != null ) 
 			{
-				UILib.AddDefaultButton( inputHit2, delegate() {
+				UILib.AddDefaultButton( twitterInputHit, delegate() {
 					_ShowKeyboard( string.Empty );
 				} );
 			}
@@ -481,21 +481,21 @@ public class GenericScene : Scene
 
 			if ( m_currType == SetupType.CLOSET_POPUP ) 
 			{
-				( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/closet tutorial" ) ).gameObject.SetActive( true );
+				m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/closet tutorial" ).gameObject.SetActive( true );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ), "馬上使用！" );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ).GetChild( 0 ), "馬上使用！" );
-				m_starRoot = ( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/closet tutorial/star root" ) ).gameObject;
+				m_starRoot = m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/closet tutorial/star root" ).gameObject;
 				AnimationLib.LerpLocalScaleGameObject( m_starRoot, Vector3.one * 2.5f, 0.5f );
 			}
 			else if ( m_currType == SetupType.REFERRAL_POPUP )
 			{
-				( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/referral info" ) ).gameObject.SetActive( true );
+				m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/referral info" ).gameObject.SetActive( true );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ), "好" );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ).GetChild( 0 ), "好" );
 			}
 			else if ( m_currType == SetupType.REFERRAL_POPUP_ONE )
 			{
-				( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/referral info" ) ).gameObject.SetActive( true );
+				m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/referral info" ).gameObject.SetActive( true );
 				UtilityLib.ChangeText( m_rootObj.transform.FindChild("MIDDLE_CENTER/popup/referral info/0"), "發送朋友的編號給我們後，我們將發回附著好友獎勵代碼的確認郵件。" );
 				UtilityLib.ChangeText( m_rootObj.transform.FindChild("MIDDLE_CENTER/popup/referral info/1"), "你與好友都能收到好友獎勵以獲得寶石！" );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ), "下一步" );
@@ -503,7 +503,7 @@ public class GenericScene : Scene
 			}
 			else if ( m_currType == SetupType.REFERRAL_POPUP_TWO )
 			{
-				( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/referral info 2" ) ).gameObject.SetActive( true );
+				m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/referral info 2" ).gameObject.SetActive( true );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ), "好" );
 				UtilityLib.ChangeText( okBtn.GetChild( 0 ).GetChild( 0 ), "好" );
 			}
@@ -550,7 +550,7 @@ public class GenericScene : Scene
 						UtilityLib.SafeSetActive( checkMark, !checkMark.gameObject.activeSelf );
 						// The stored choice follows the visible check mark and is only written
 						// when ok is pressed.
-						m_valueToSet = checkMark.gameObject.activeSelf;
+						m_willHidePopup = checkMark.gameObject.activeSelf;
 					}
 				} );
 				if ( btn != null )
@@ -684,20 +684,20 @@ public class GenericScene : Scene
 
 		// Runs after every case and replaces the ok button hover handlers set inside the cases, so
 		// changes to ok hover behaviour belong here.
-		Transform textTrans3 = okBtn.FindChild ("text");
-		Renderer textMesh3 = textTrans3.gameObject.GetComponent<MeshRenderer> ();
+		Transform okTextTrans = okBtn.FindChild ("text");
+		Renderer okTextMesh = okTextTrans.gameObject.GetComponent<MeshRenderer> ();
 		// Cases that never assign m_okButton, such as FACEBOOK_LOGIN, keep no ok hover handlers.
 		if (m_okButton != null) {
 			// Changing Text Pos
 			m_okButton.HoverOffDeleg = delegate () {
-				textTrans3.localPosition = new Vector3 (0f, 5f, 0f);
-				textMesh3.enabled = true;
+				okTextTrans.localPosition = new Vector3 (0f, 5f, 0f);
+				okTextMesh.enabled = true;
 			};
 		
 			// Changing Text Pos		
 			m_okButton.HoverOverDeleg = delegate () {
-				textTrans3.localPosition = new Vector3 (0f, -3.48f, 0f);
-				textMesh3.enabled = false;
+				okTextTrans.localPosition = new Vector3 (0f, -3.48f, 0f);
+				okTextMesh.enabled = false;
 			};
 		}
 	}
@@ -773,7 +773,7 @@ public class GenericScene : Scene
 		switch ( m_currType )
 		{
 		case SetupType.NAME_CHANGE:
-			switch ( m_nameStateIndex )
+			switch ( m_stateIndex )
 			{
 			// Going back restores the saved player name, hides the back button and re-centres ok,
 			// undoing what state 0's ok press set.
@@ -783,7 +783,7 @@ public class GenericScene : Scene
 				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "角色名稱" );
 				m_labelTextTMP.text = "請輸入你的名字:";
 				m_labelText.SetText( "請輸入你的名字:" );
-				m_nameStateIndex = 0;
+				m_stateIndex = 0;
 				m_cancelButton.transform.gameObject.SetActive( false );
 				m_okButton.transform.localPosition = new Vector3( 0.0f, -337.8f, 0.0f );
 				break;
@@ -794,8 +794,8 @@ public class GenericScene : Scene
 				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "咖啡廳名稱" );
 				m_labelTextTMP.text = "請輸入你咖啡廳的名字:";
 				m_labelText.SetText( "請輸入你咖啡廳的名字:" );
-				m_nameStateIndex = 1;
-				( m_inputMesh.transform.parent ).gameObject.SetActive( true );
+				m_stateIndex = 1;
+				m_inputMesh.transform.parent.gameObject.SetActive( true );
 				UtilityLib.ChangeText( m_okButton.transform.GetChild( 0 ), "下一步" );
 				UtilityLib.ChangeText( m_okButton.transform.GetChild( 0 ).GetChild( 0 ), "下一步" );
 				break;
@@ -838,19 +838,18 @@ public class GenericScene : Scene
 			break;
 		case SetupType.REDEEM_CODE:
 			{
-				switch ( m_nameStateIndex )
+				switch ( m_stateIndex )
 				{
 				case 0:	// checking if code is okay and give results
 					if ( DataManager.Instance != null )
 					{
-						bool success = false;
 						string resultMsg = "\nRedeem code success! ";
 						// A non-negative result counts as success and selects the gem reward
 						// below; a negative result is shown as its absolute value, so -3 displays
 						// as error code 3.
 						int resultCode = DataManager.Instance.ReedemCode( m_inputMesh.text );
 						int rewardGems = 0;
-						success = resultCode >= 0;
+						bool success = resultCode >= 0;
 						switch ( resultCode )
 						{
 						case 0:
@@ -923,13 +922,13 @@ public class GenericScene : Scene
 							m_labelTextTMP.text = "\nRedeem code failed. Error code - " + Mathf.Abs( resultCode ).ToString();
 							m_labelText.SetText( "\nRedeem code failed. Error code - " + Mathf.Abs( resultCode ).ToString() );
 						}
-						( m_inputMesh.transform.parent ).gameObject.SetActive( false );
+						m_inputMesh.transform.parent.gameObject.SetActive( false );
 						UtilityLib.ChangeText( m_okButton.transform.GetChild( 0 ), "好" );
 						UtilityLib.ChangeText( m_okButton.transform.GetChild( 0 ).GetChild( 0 ), "好" );
 					}
 					// After one attempt the scene moves to the results state, so the next ok press
 					// leaves instead of redeeming again.
-					m_nameStateIndex = 1;
+					m_stateIndex = 1;
 					break;
 				default:	// results shown, leave the scene
 					_OnExitScene();
@@ -942,23 +941,23 @@ public class GenericScene : Scene
 					_OnExitScene();
 					// The scene is exited before the delegate runs, so the callback sees the input
 					// text but the popup is already on its way out.
-					if ( m_rDeleg != null && m_inputMesh != null )
+					if ( m_resultDeleg != null && m_inputMesh != null )
 					{
-						m_rDeleg( m_inputMesh.text );
+						m_resultDeleg( m_inputMesh.text );
 					}
 				}
 				break;
 		case SetupType.FACEBOOK_LOGIN:
 		{
 			_OnExitScene();
-			if ( m_rDeleg != null )
+			if ( m_resultDeleg != null )
 			{
-				m_rDeleg( string.Empty );
+				m_resultDeleg( string.Empty );
 			}
 			break;
 		}
 		case SetupType.NAME_CHANGE:
-			switch ( m_nameStateIndex )
+			switch ( m_stateIndex )
 			{
 			case 0:	// go to next state
 				m_nameIconOneObj.SetActive( true );
@@ -973,7 +972,7 @@ public class GenericScene : Scene
 				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "咖啡廳名稱" );
 				m_labelTextTMP.text = "請輸入你咖啡廳的名字:";
 				m_labelText.SetText( "請輸入你咖啡廳的名字:" );
-				m_nameStateIndex = 1;
+				m_stateIndex = 1;
 				m_cancelButton.transform.gameObject.SetActive( true );
 				m_okButton.transform.localPosition = new Vector3( 187.7f, -337.8f, 0.0f );
 				break;
@@ -984,8 +983,8 @@ public class GenericScene : Scene
 				UtilityLib.ChangeText( m_rootObj.transform.FindChild( "MIDDLE_CENTER/popup/titleTMP" ), "個人檔案概要" );
 				m_labelTextTMP.text = "\n\n角色名稱:\n" + m_playerName + "\n\n咖啡廳名稱:\n" + m_cafeName + " 咖啡廳";
 				m_labelText.SetText( "\n\n角色名稱:\n" + m_playerName + "\n\n咖啡廳名稱:\n" + m_cafeName + " 咖啡廳");
-				m_nameStateIndex = 2;
-				( m_inputMesh.transform.parent ).gameObject.SetActive( false );
+				m_stateIndex = 2;
+				m_inputMesh.transform.parent.gameObject.SetActive( false );
 				UtilityLib.ChangeText( m_okButton.transform.GetChild( 0 ), "完成" );
 				UtilityLib.ChangeText( m_okButton.transform.GetChild( 0 ).GetChild( 0 ), "完成" );
 				break;
@@ -994,15 +993,15 @@ public class GenericScene : Scene
 			case 2:	// save name to data and exit scene
 				if ( DataManager.Instance != null )
 				{
-					DataManager.Instance.Save ( DataManager.DataID.PlayerName, this.m_playerName );
-					DataManager.Instance.Save ( DataManager.DataID.CafeName, this.m_cafeName );
+					DataManager.Instance.Save ( DataManager.DataID.PlayerName, m_playerName );
+					DataManager.Instance.Save ( DataManager.DataID.CafeName, m_cafeName );
 				}
 				_OnExitScene();
 				break;
 			}
 			break;
 		case SetupType.GENERIC_WITHCHECKBOX:
-				DatabaseManager.Instance.SetIntegerValue( DatabaseManager.IntBoolID.WILL_HIDE_POPUP, m_valueToSet ); 
+				DatabaseManager.Instance.SetIntegerValue( DatabaseManager.IntBoolID.WILL_HIDE_POPUP, m_willHidePopup ); 
 				if ( SoundManager.Instance != null )
 				{
 					SoundManager.Instance.PlaySFX( SoundManager.SfxID.Confirm );
@@ -1026,7 +1025,7 @@ public class GenericScene : Scene
 		switch ( m_currType )
 		{
 		case SetupType.TWITTER_LOGIN:
-			// Opened with the secure flag set; the Twitter prompt uses a number pad and the name
+			// Opened with the alert flag set; the Twitter prompt uses a number pad and the name
 			// and code prompts a name/phone pad.
 			m_keyBoard = TouchScreenKeyboard.Open( text, TouchScreenKeyboardType.NumberPad, false, false, false, true );
 			break;

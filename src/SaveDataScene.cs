@@ -271,11 +271,11 @@ public class SaveDataScene : Scene
 	{
 		// A fresh GoogleDrive object is made just to revoke access. Afterwards the shared manager
 		// is reset so it drops its own state as well.
-		GoogleDrive m_googleDrive = new GoogleDrive();
-		m_googleDrive.ClientID = "YOUR_GOOGLE_CLIENT_ID.apps.googleusercontent.com";
-		m_googleDrive.ClientSecret = string.Empty;
+		GoogleDrive googleDrive = new GoogleDrive();
+		googleDrive.ClientID = "YOUR_GOOGLE_CLIENT_ID.apps.googleusercontent.com";
+		googleDrive.ClientSecret = string.Empty;
 
-		yield return Main.Instance.StartCoroutine(m_googleDrive.Unauthorize());
+		yield return Main.Instance.StartCoroutine(googleDrive.Unauthorize());
 
 		if (GoogleDriveManager.Instance != null)
 		{

@@ -320,21 +320,21 @@ public class ReferralScene : Scene {
 					};
 					
 				}
-				string playerName = DataManager.Instance.GetPlayerID();
-				if(!IsValidPlayerID(playerName)) {
-					string strTest = DataManager.Instance.CreateNewPlayerID();
-					if(playerName == strTest) {//if newly instantiated, show fix
+				string playerID = DataManager.Instance.GetPlayerID();
+				if(!IsValidPlayerID(playerID)) {
+					string newPlayerID = DataManager.Instance.CreateNewPlayerID();
+					if(playerID == newPlayerID) {//if newly instantiated, show fix
 						string strURI = _EscapeStringURL("support@studio.example");//When Escaping URL
 		    			string strSubject = _EscapeStringURL("Report Player ID invalid");//When Escaping URL
-		    			string strBody = "My Player ID: <" + strTest + ">" + "\n" +
+		    			string strBody = "My Player ID: <" + newPlayerID + ">" + "\n" +
 							"Device Unique Identifier: " + SystemInfo.deviceUniqueIdentifier;
 						strBody += "\n\nPlease do not alter the contents of this email.";
 		    			Application.OpenURL("mailto:" + strURI + "?subject=" + strSubject + "&body=" + _EscapeStringURL(strBody));
 					}else {
-						playerName = strTest;
+						playerID = newPlayerID;
 					}
 				}
-				UtilityLib.ChangeText(idFrameTrans.FindChild("playerid"), playerName);
+				UtilityLib.ChangeText(idFrameTrans.FindChild("playerid"), playerID);
 			}
 		}
 		
@@ -482,57 +482,57 @@ public class ReferralScene : Scene {
 			}
 		
 			int successId = DataManager.Instance.ReedemCode(m_promoInputMesh.text);
-			int coins = 0;
-			success = (successId >= 0)?true:false;
+			int gems = 0;
+			success = successId >= 0;
 			switch(successId) {
 			case 0:
-				coins = 1;
+				gems = 1;
 				DataManager.Instance.SetTimeStamp(true);
 				break;
 			case 1:
-				coins = 50;
+				gems = 50;
 				break;
 			case 2:
-				coins = 250;
+				gems = 250;
 				break;
 			case 3:
-				coins = 50;
+				gems = 50;
 				break;
 			case 4:
-				coins = 250;
+				gems = 250;
 				break;
 			case 5:
-				coins = 50;
+				gems = 50;
 				break;
 			case 6:
-				coins = 300;
+				gems = 300;
 				break;
 			case 7:
-				coins = 500;
+				gems = 500;
 				break;
 			case 8:
-				coins = 1000;
+				gems = 1000;
 				break;
 			case 9:
-				coins = 1000;
+				gems = 1000;
 				break;
 			case 10:
-				coins = 2000;
+				gems = 2000;
 				break;
 			case 11:
-				coins = 2000;
+				gems = 2000;
 				break;
 			case 12:
-				coins = 3000;
+				gems = 3000;
 				break;
 			case 13:
-				coins = 4000;
+				gems = 4000;
 				break;
 			case 14:
-				coins = 5000;
+				gems = 5000;
 				break;
 			case 15:
-				coins = 6000;
+				gems = 6000;
 				break;
 			default:
 				break;
@@ -550,8 +550,8 @@ public class ReferralScene : Scene {
 				}
 			}
 			
-			descstr += "您將收到 " + coins + " 寶石。";
-			DataManager.Instance.IncreaseGems(coins);
+			descstr += "您將收到 " + gems + " 寶石。";
+			DataManager.Instance.IncreaseGems(gems);
 			if(success) {
 				_UpdateCounts();
 				GameScene.Instance._UpdateCounts(true);
@@ -625,21 +625,21 @@ public class ReferralScene : Scene {
 			
 			string descstr = string.Empty;
 			
-			int coins = 0;
+			int gems = 0;
 			
 			descstr = "成功";
 			if(codeLength == 0) {
-				coins = 50;
+				gems = 50;
 			}else if(codeLength == 4) {
-				coins = 250;
+				gems = 250;
 			}else if(codeLength == 9) {
-				coins = 500;
+				gems = 500;
 			}else if(codeLength == 99) {
-				coins = 5000;
+				gems = 5000;
 			}
-			if(coins > 0) {
-				descstr += "您將收到 " + coins + " 寶石。";
-				DataManager.Instance.IncreaseGems(coins);
+			if(gems > 0) {
+				descstr += "您將收到 " + gems + " 寶石。";
+				DataManager.Instance.IncreaseGems(gems);
 				_UpdateCounts();
 				GameScene.Instance._UpdateCounts(true);
 				if(SoundManager.Instance != null) {
@@ -806,14 +806,14 @@ public class ReferralScene : Scene {
 		}
 		UtilityLib.ChangeText(m_rewardMesh, remainder.ToString() + " 下一獎勵");
 		
-		Vector3 v = m_barFillTrans.localScale;
-		v.x = Mathf.Clamp(fillAmount, 0f, 1f) * MAX_FILL_SCALE;
-		m_barFillTrans.localScale = v;
+		Vector3 fillScale = m_barFillTrans.localScale;
+		fillScale.x = Mathf.Clamp(fillAmount, 0f, 1f) * MAX_FILL_SCALE;
+		m_barFillTrans.localScale = fillScale;
 	}
 	
 	private void _UpdateCounts(bool isFirst = false) {
 		if(m_coinTextMesh != null) {
-			int newCoins = Mathf.Clamp((int)(SecureInt) DataManager.Instance.Get(DataManager.DataID.Coins, new object[]{}), 0, GameParam.MAX_COINS);
+			int newCoins = Mathf.Clamp((int)(SecureInt) DataManager.Instance.Get(DataManager.DataID.Coins), 0, GameParam.MAX_COINS);
 			if(newCoins != m_oldCoins && !isFirst) {
 				AnimationLib.CountAnimation(m_coinTextMesh, m_oldCoins, newCoins, 1f);
 			}else if(newCoins != m_oldCoins) {
@@ -824,7 +824,7 @@ public class ReferralScene : Scene {
 		}
 		
 		if(m_gemTextMesh != null) {
-			int newGems = Mathf.Clamp((int)(SecureInt) DataManager.Instance.Get(DataManager.DataID.Gems, new object[]{}), 0, GameParam.MAX_GEMS);
+			int newGems = Mathf.Clamp((int)(SecureInt) DataManager.Instance.Get(DataManager.DataID.Gems), 0, GameParam.MAX_GEMS);
 			if(newGems != m_oldGems && !isFirst) {
 				AnimationLib.CountAnimation(m_gemTextMesh, m_oldGems, newGems, 1f);
 			}else if(newGems != m_oldGems) {
@@ -940,7 +940,7 @@ public class ReferralScene : Scene {
 		{ 
 			int remainder = (int)(currentQuotient % radix); 
 			
-			charArray[index--] = BASE_STRING[(int)remainder]; 
+			charArray[index--] = BASE_STRING[remainder]; 
 			
 			currentQuotient = currentQuotient / radix; 
 		} 
@@ -1041,12 +1041,12 @@ public class ReferralScene : Scene {
 				tempButton.SetAnimation(UIButton.HoverAnimTypes.SPRITE_SWAP, null, ResourceLoader.GetResource(SVGAssetID.BackButtonPress));
 			}
 			
-			Transform sendButttonTrans = m_rootObj.transform.FindChild("MIDDLE_CENTER/send button");
-			if(sendButttonTrans != null) {
-				UIButton tempButton = UILib.AddDefaultButton(sendButttonTrans, _SendEmail);
+			Transform sendButtonTrans = m_rootObj.transform.FindChild("MIDDLE_CENTER/send button");
+			if(sendButtonTrans != null) {
+				UIButton tempButton = UILib.AddDefaultButton(sendButtonTrans, _SendEmail);
 				tempButton.SetAnimation(UIButton.HoverAnimTypes.SPRITE_SWAP, null, ResourceLoader.GetResource(SVGAssetID.RedLongButtonPress));
 				
-				Transform textTrans = sendButttonTrans.FindChild("text");
+				Transform textTrans = sendButtonTrans.FindChild("text");
 				MeshRenderer textMesh = textTrans.GetComponent<MeshRenderer>();
 				tempButton.HoverOffDeleg = delegate() {
 					textTrans.localPosition = new Vector3(2.16f, 6.91f, 0f);

@@ -104,7 +104,7 @@ public class CollectionScene : Scene
 
     protected override bool _HasInitializeScene()
     {
-        if(UtilityLib.CheckIfOneIsNull(new object[] { m_rootObj }))
+        if(UtilityLib.CheckIfOneIsNull(m_rootObj))
             return false;
 
         // The fade-out begins only once the root exists, so the screen is never revealed half
@@ -125,9 +125,9 @@ public class CollectionScene : Scene
         {
             // The clips are hidden while a child scene covers this one, since their sorting order
             // of 150 would draw them over it.
-            foreach(GameObject obj in m_clipObjs)
+            foreach(GameObject clipObj in m_clipObjs)
             {
-                obj.SetActive(false);
+                clipObj.SetActive(false);
             }
         }
     }
@@ -136,9 +136,9 @@ public class CollectionScene : Scene
     {
         if(m_clipObjs != null)
         {
-            foreach(GameObject obj in m_clipObjs)
+            foreach(GameObject clipObj in m_clipObjs)
             {
-                obj.SetActive(true);
+                clipObj.SetActive(true);
             }
         }
 
@@ -489,7 +489,7 @@ public class CollectionScene : Scene
         {
             // The upload sends UICamera's screenshot. Its reply comes back as UPLOAD_MEDIA, which
             // then posts the tweet.
-            TwitterManager.Instance.CallUploadMedia(PRIRORA.UI.UICamera.Instance.Screenshot.EncodeToPNG());
+            TwitterManager.Instance.CallUploadMedia(UICamera.Instance.Screenshot.EncodeToPNG());
         }
         else
         {
@@ -530,7 +530,7 @@ public class CollectionScene : Scene
                     DataManager.Instance.Save(DataManager.DataID.TwitTokenSecret, TwitterManager.Instance.TokenSecret);
                 }
 
-                TwitterManager.Instance.CallUploadMedia(PRIRORA.UI.UICamera.Instance.Screenshot.EncodeToPNG());
+                TwitterManager.Instance.CallUploadMedia(UICamera.Instance.Screenshot.EncodeToPNG());
                 TransitionAnimationManager.CreateLoadingScreen();
                 break;
 
@@ -598,7 +598,7 @@ public class CollectionScene : Scene
         {
             // A share that started with a login resumes here by publishing once login succeeds.
             case FBCallbackType.LOGIN:
-                FacebookManager.Instance.CallFBPublishWithScreenshot( PRIRORA.UI.UICamera.Instance.Screenshot );
+                FacebookManager.Instance.CallFBPublishWithScreenshot( UICamera.Instance.Screenshot );
                 break;
 
             case FBCallbackType.PUBLISH_POST:
@@ -640,7 +640,7 @@ public class CollectionScene : Scene
         // Check for login
         if(FB.IsInitialized && FB.IsLoggedIn)
         {
-            FacebookManager.Instance.CallFBPublishWithScreenshot(PRIRORA.UI.UICamera.Instance.Screenshot);
+            FacebookManager.Instance.CallFBPublishWithScreenshot(UICamera.Instance.Screenshot);
             _PauseScene();
             TransitionAnimationManager.CreateLoadingScreen();
         }

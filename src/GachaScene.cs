@@ -152,8 +152,7 @@ public class GachaScene : Scene
 				if (starsTrans != null) 
 				{
 					m_starsToMove = new List<Transform> ();
-					// Inactive stars are included because they are only switched on at reveal
-					// time, at 665.
+					// Inactive stars are included because they are only switched on at reveal time.
 					Transform[] transStars = starsTrans.GetComponentsInChildren<Transform> (true);
 					foreach (Transform eachStar in transStars) 
 					{
@@ -241,11 +240,11 @@ public class GachaScene : Scene
 			Transform bg2Trans = errorTrans.FindChild ("bg2");
 			// Keeps the original y scale. Only x and z are stretched to the screen, so bg2 spans
 			// the width without filling the full height.
-			var tempScale2 = bg2Trans.localScale;
+			var origScale = bg2Trans.localScale;
 			UtilityLib.SetLossyScale (bg2Trans, new Vector3 (Screen.width, Screen.height, 1));
-			var tempScale = bg2Trans.localScale;
-			tempScale.y = tempScale2.y;
-			bg2Trans.localScale = tempScale;
+			var stretchedScale = bg2Trans.localScale;
+			stretchedScale.y = origScale.y;
+			bg2Trans.localScale = stretchedScale;
 
 			UIButton cancelButton = UILib.AddDefaultButton (errorTrans.FindChild ("cancel button"), 
 				delegate() {
@@ -380,17 +379,17 @@ public class GachaScene : Scene
 	private void _GachaRoll()
 	{
 		List<Coffee> listOfCoffee=GameManager.Instance.GetCafe.CoffeeList;
-		// probB picks the tier. Above 0.9 is the top tier (about 10%), above 0.7 is valuable
+		// tierRoll picks the tier. Above 0.9 is the top tier (about 10%), above 0.7 is valuable
 		// (about 20%), and the rest is common (about 70%).
-		float probB = Random.Range (0f, 1f);
-		// The integer Range excludes its maximum, so rnd is 0 to 4.
-		int rnd = Random.Range (0, 5);
+		float tierRoll = Random.Range (0f, 1f);
+		// The integer Range excludes its maximum, so prizeIndex is 0 to 4.
+		int prizeIndex = Random.Range (0, 5);
 
 	
 		// If Item was MVB
-		if (probB > 0.9f)
+		if (tierRoll > 0.9f)
 		{
-			switch (rnd)
+			switch (prizeIndex)
 			{
 				case 0: // 1500 coins
 					m_prizeLabel.text = "1500";
@@ -428,9 +427,9 @@ public class GachaScene : Scene
 		}
 
 		// If Item was Valuable
-		else if (probB > 0.7f)
+		else if (tierRoll > 0.7f)
 		{
-			switch (rnd)
+			switch (prizeIndex)
 			{
 				case 0: // 800 coins
 					m_prizeLabel.text = "800";
@@ -468,7 +467,7 @@ public class GachaScene : Scene
 		// If Item was Common
 		else
 		{
-			switch (rnd)
+			switch (prizeIndex)
 			{
 				case 0: // 500 coins
 				default:
@@ -506,8 +505,7 @@ public class GachaScene : Scene
 		DatabaseManager.Instance.SetIntegerValue (DatabaseManager.IntBoolID.HAS_RECEIVED_DAILY,true);
 		if (DatabaseManager.Instance != null) 
 		{
-			System.DateTime dateTimeNow = System.DateTime.Now;
-			DatabaseManager.Instance.SetStringValue (DatabaseManager.StringID.DATE_TIME, dateTimeNow.ToString());
+			DatabaseManager.Instance.SetStringValue (DatabaseManager.StringID.DATE_TIME, System.DateTime.Now.ToString());
 		}
 		GameParam.IsNewDayRewards = false;
 		GameParam.WillReset = true;
@@ -592,16 +590,16 @@ public class GachaScene : Scene
 				for (int i = 0; i < m_ballsInMachine.Count; i++) {
 					if (m_ballsInMachine [i] != null) {
 						Vector3 origPos = m_ballsInMachine [i].localPosition;
-						Vector3 toXPos = origPos;
+						Vector3 shakePos = origPos;
 			
 						// Even-indexed balls shake 5 units sideways and odd ones 2 units up, so
 						// neighbours move differently.
 						if (i % 2 == 0) {
-							toXPos.x += 5;
+							shakePos.x += 5;
 						} else {
-							toXPos.y += 2;
+							shakePos.y += 2;
 						}
-						AnimationBehavior ballShake = AnimationLib.PingPongLocalPosGameObject (m_ballsInMachine [i].gameObject, origPos, toXPos, 50);
+						AnimationBehavior ballShake = AnimationLib.PingPongLocalPosGameObject (m_ballsInMachine [i].gameObject, origPos, shakePos, 50);
 						m_ballShake.Add (ballShake);
 						if (SoundManager.Instance != null) {
 							SoundManager.Instance.PlaySFX (SoundManager.SfxID.Shake);
@@ -619,7 +617,7 @@ public class GachaScene : Scene
 		if (m_coinTextMesh != null) 
 		{
 			// Clamped to 0..MAX so the label never shows a negative or oversized total.
-			int coins = Mathf.Clamp (((SecureInt)DataManager.Instance.Get(DataManager.DataID.Coins)), 0,GameParam.MAX_COINS);
+			int coins = Mathf.Clamp ((SecureInt)DataManager.Instance.Get(DataManager.DataID.Coins), 0, GameParam.MAX_COINS);
 			// The first call sets the text directly. Later calls count up from the previous value
 			// over 1 s.
 			if (coins != m_oldCoins && !isFirst) 
@@ -638,7 +636,7 @@ public class GachaScene : Scene
 
 		if (m_gemTextMesh != null) 
 		{
-			int gems = Mathf.Clamp (((SecureInt)DataManager.Instance.Get(DataManager.DataID.Gems)), 0,GameParam.MAX_GEMS);
+			int gems = Mathf.Clamp ((SecureInt)DataManager.Instance.Get(DataManager.DataID.Gems), 0, GameParam.MAX_GEMS);
 			if (gems != m_oldGems && !isFirst) 
 			{
 				AnimationLib.CountAnimation (m_gemTextMesh, m_oldGems, gems, 1.0f);
@@ -701,13 +699,13 @@ public class GachaScene : Scene
 			// Glow fade in
 			AnimationBehavior fadeInGlow = AnimationLib.LerpAlphaColorChange(m_ballPrizeGlowRend, 0f, 1f, 0.75f);
 
-			Vector3 inverseTargetPosTop = m_ballPrizeTop.localPosition;
+			Vector3 openPosTop = m_ballPrizeTop.localPosition;
 			// The top half moves 80 up and the bottom half 80 down, splitting the ball open.
-			inverseTargetPosTop.y += 80;
-			AnimationBehavior moveUptop = AnimationLib.LerpLocalPosGameObject(m_ballPrizeTop.gameObject, inverseTargetPosTop, 0.75f);
-			Vector3 inverseTargetPosBot = m_ballPrizeBot.localPosition;
-			inverseTargetPosBot.y -= 80;
-			AnimationBehavior moveDownBot = AnimationLib.LerpLocalPosGameObject (m_ballPrizeBot.gameObject, inverseTargetPosBot, 0.75f);
+			openPosTop.y += 80;
+			AnimationBehavior moveUptop = AnimationLib.LerpLocalPosGameObject(m_ballPrizeTop.gameObject, openPosTop, 0.75f);
+			Vector3 openPosBot = m_ballPrizeBot.localPosition;
+			openPosBot.y -= 80;
+			AnimationBehavior moveDownBot = AnimationLib.LerpLocalPosGameObject (m_ballPrizeBot.gameObject, openPosBot, 0.75f);
 
 			if (m_starsToMove != null) 
 			{
@@ -721,7 +719,7 @@ public class GachaScene : Scene
 			}
 				
 			// The roll runs while the halves are opening. It fills the prize label and icon before
-			// they fade in at 683, and it credits the reward before _UpdateCounts(false) animates
+			// they fade in below, and it credits the reward before _UpdateCounts(false) animates
 			// the totals.
 			_GachaRoll();
 
@@ -750,7 +748,7 @@ public class GachaScene : Scene
 							SVGRenderer rendStar = m_starsToMove[i].GetComponent<SVGRenderer>();
 							if (rendStar != null) 
 							{
-								AnimationBehavior fadeint = AnimationLib.LerpAlphaColorChange(rendStar, 1f, 0f, 0.25f);
+								AnimationBehavior fadeOutStar = AnimationLib.LerpAlphaColorChange(rendStar, 1f, 0f, 0.25f);
 							}
 						}
 					}

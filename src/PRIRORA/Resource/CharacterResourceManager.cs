@@ -510,8 +510,7 @@ namespace PRIRORA.Resource
             };
 
         /// <summary>
-        /// Identifies this manager as the Character pack. Callers presumably use this value to
-        /// route ID lookups to this instance.
+        /// Identifies this manager as the Character pack. ResourceLoader keys its pack table by this value.
         /// </summary>
         public override ResourcePack GetResourcePack()
         {
@@ -610,9 +609,8 @@ namespace PRIRORA.Resource
             if (this.m_prefabDictionary != null)
             {
                 this.m_prefabDictionary.Clear();
-                // Setting the field to null, and not only clearing it, makes any later use through
-                // the getter fail immediately. Without this, a later use could quietly refill a
-                // cache that is meant to be dead.
+                // Setting the field to null, not only clearing it, keeps a later lookup from refilling
+                // the cache: _Load treats a null cache as "keep nothing".
                 this.m_prefabDictionary = null;
             }
             if (this.m_spriteDictionary != null)

@@ -6,8 +6,8 @@ public class BirthdayScene : Scene
     private GameObject m_rootObj;
     private bool m_isCountdown = false;
     private int m_charIndex = -1;
-    private int bDaysL = - 1;
-    private Transform rText, okText,okText2;
+    private int m_daysBeforeBday = -1;
+    private Transform m_ribbonTextTrans, m_okTextTrans, m_okTextTrans2;
 
     protected override void _InitializeScene(params object [] param)
     {
@@ -100,7 +100,6 @@ public class BirthdayScene : Scene
 
         if(character != null)
         {
-            string name = character.CharacterName;
 
             if(m_isCountdown)
             {
@@ -162,28 +161,28 @@ public class BirthdayScene : Scene
     {
         if(m_rootObj != null)
         {
-            // bDaysL starts at -1 as a "not read yet" marker, so the day count is fetched once and
+            // m_daysBeforeBday starts at -1 as a "not read yet" marker, so the day count is fetched once and
             // then reused every frame.
-            if(bDaysL < 0)
+            if(m_daysBeforeBday < 0)
             {
                 Character character = CharacterManager.Instance.GetCharacterFromIndex(m_charIndex);
-                bDaysL = character.DaysBeforeBday;
+                m_daysBeforeBday = character.DaysBeforeBday;
             }
 
             // On the first update only the text transforms are looked up. From the next frame on,
             // the texts are rewritten every frame with the cached day count and "Ok".
-            if(rText == null || okText == null || okText2 == null )
+            if(m_ribbonTextTrans == null || m_okTextTrans == null || m_okTextTrans2 == null )
             {
                 Transform middleCenterTrans = m_rootObj.transform.FindChild("MIDDLE_CENTER");
-                okText = middleCenterTrans.FindChild("ok button/text");
-                okText2 = middleCenterTrans.FindChild("ok button/text/text");
-                rText = middleCenterTrans.FindChild("ribbon/text");
+                m_okTextTrans = middleCenterTrans.FindChild("ok button/text");
+                m_okTextTrans2 = middleCenterTrans.FindChild("ok button/text/text");
+                m_ribbonTextTrans = middleCenterTrans.FindChild("ribbon/text");
             }
             else
             {
-                UtilityLib.ChangeText( rText , bDaysL.ToString());
-                UtilityLib.ChangeText(okText, "Ok");
-                UtilityLib.ChangeText(okText2, "Ok");
+                UtilityLib.ChangeText( m_ribbonTextTrans , m_daysBeforeBday.ToString());
+                UtilityLib.ChangeText(m_okTextTrans, "Ok");
+                UtilityLib.ChangeText(m_okTextTrans2, "Ok");
             }
         }
     }

@@ -259,13 +259,13 @@ public class CharacterManager : Manager
                     
                      // Every later character is read as its own one-digit ID, so "3120" yields [1,
                      // 2, 0]. Characters that are not digits are skipped. Since a single digit can
-                     // never parse to -1, the temp check never rejects anything.
+                     // never parse to -1, the headGearId check never rejects anything.
                      for(int headGearIndex = 1; headGearIndex < _prefabIDHeadGear.Length; headGearIndex++)
                      {
-                         int temp = -1;
-                         if(Int32.TryParse(_prefabIDHeadGear[headGearIndex].ToString(), out temp) && temp != -1)
+                         int headGearId = -1;
+                         if(Int32.TryParse(_prefabIDHeadGear[headGearIndex].ToString(), out headGearId) && headGearId != -1)
                          {
-                             _newHeadGearList.Add(temp);
+                             _newHeadGearList.Add(headGearId);
                          }
                      }
 
@@ -276,7 +276,7 @@ public class CharacterManager : Manager
                      int _DomeSeparationDist = Int32.Parse(_GetStringInRow(10, _characterDataArray[i]));
                      // Column 11 is cast to the enum without a range check, so an undefined number
                      // becomes an unnamed Rarity value.
-                     Character.Rarity _DomeRarity = (Character.Rarity)(Int32.Parse(_GetStringInRow(11, _characterDataArray[i])));
+                     Character.Rarity _DomeRarity = (Character.Rarity)Int32.Parse(_GetStringInRow(11, _characterDataArray[i]));
                      string _DomeRareNomination =_GetStringInRow(12, _characterDataArray[i]);
                      
 
@@ -365,7 +365,7 @@ public class CharacterManager : Manager
     /// <summary>
     /// Works the same as _GetStringInRow but splits on ',' instead of '|'.
     /// </summary>
-    private string _GetStringInRowOTHER(int colNum, string row)
+    private string _GetStringInCommaRow(int colNum, string row)
     {
         for (int i = 1; i < colNum; ++i)
         {

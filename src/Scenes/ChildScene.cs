@@ -3,8 +3,8 @@ using PRIRORA.UI;
 
 /// <summary>
 /// A screen opened over another one: builds its root from its own prefab, and the back button or the
-/// device back button fades to black and closes it. The screens that the first commit opens but does
-/// not hold derive from it.
+/// device back button fades to black and closes it. The shop, inventory, daily, notes and the other
+/// smaller screens derive from it.
 /// </summary>
 public abstract class ChildScene : Scene
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using PRIRORA.Security;
 
 /// The save backup screen (SaveDataScene, opened by the menu's save button) with the Drive stand-in,
 /// whose drive is a folder of each test's own.
@@ -24,11 +23,6 @@ public class BackupTests
 		GameRun.Tap( "save button" );
 	}
 
-	private static int _Coins()
-	{
-		return ( int )( SecureInt )DataManager.Instance.Get( DataManager.DataID.Coins );
-	}
-
 	/// Device back while the request runs does not leave the scene (it would leave a restore half done).
 	private static void _Confirm( string button )
 	{
@@ -43,7 +37,7 @@ public class BackupTests
 	{
 		_StartWithDrive();
 		GameManager.Instance.GetCafe.ItemList[6].AddCount( 1 );
-		int coins = _Coins();
+		int coins = GameRun.Coins();
 
 		_Confirm( "0/back up/buy button" );
 		Assert.Contains( "保存資料備份成功!", Player.Screen() );
@@ -64,7 +58,7 @@ public class BackupTests
 		Player.Wait( 2f );
 
 		Assert.Equal( "Tester", DataManager.Instance.Get( DataManager.DataID.PlayerName ).ToString() );
-		Assert.Equal( coins, _Coins() );
+		Assert.Equal( coins, GameRun.Coins() );
 		Assert.Equal( 1, GameManager.Instance.GetCafe.ItemList[6].Count );
 		Assert.Contains( "\"" + coins + "\"", Player.Screen() );
 		Assert.Empty( Player.Errors );

@@ -7,19 +7,6 @@ using Xunit;
 [Collection( "Player" )]
 public class CafeTests
 {
-	private static List<int> _Seated( Cafe cafe )
-	{
-		List<int> areas = new List<int>();
-		foreach( Area area in cafe.CurrentAreaArray )
-		{
-			if( area.CharacterIndexInArea != ( int )CharacterManager.CharacterID.NONE )
-			{
-				areas.Add( area.AreaIndex );
-			}
-		}
-		return areas;
-	}
-
 	[Fact]
 	public void CharacterManagerBuildsTwentyEightCharactersWithCostumes()
 	{
@@ -52,7 +39,7 @@ public class CafeTests
 			GameManager.Instance.GetCafe.SetItemInArea( 1, GameManager.Instance.GetCafe.ItemList[43] );
 		} );
 		Cafe cafe = GameManager.Instance.GetCafe;
-		Assert.Empty( _Seated( cafe ) );
+		Assert.Empty( GameRun.Seated( cafe ) );
 		Assert.Empty( cafe.SalesListArea );
 
 		cafe.SetCoffee( cafe.CoffeeList[0], 0 );
@@ -61,7 +48,7 @@ public class CafeTests
 		GameRun.Start( dir );
 
 		cafe = GameManager.Instance.GetCafe;
-		Assert.Equal( new List<int> { 0, 1 }, _Seated( cafe ) );
+		Assert.Equal( new List<int> { 0, 1 }, GameRun.Seated( cafe ) );
 		// The Basketball Captain's favourite item is the basketball: he sits there first.
 		Assert.Equal( ( int )CharacterManager.CharacterID.BASKETBALL, cafe.CurrentAreaArray[1].CharacterIndexInArea );
 		Assert.Equal( full - 2f, cafe.CoffeeSet[0].GetVolume( 0 ) );

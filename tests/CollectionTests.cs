@@ -35,16 +35,9 @@ public class CollectionTests
 		return dir;
 	}
 
-	private static string _Text( string path )
-	{
-		GameObject obj = GameObject.Find( path );
-		Assert.True( obj != null, "no object " + path );
-		return obj.GetComponent<TMPro.TextMeshPro>().text;
-	}
-
 	private static string _Popup()
 	{
-		return _Text( GENERIC + "popup/textTMP" );
+		return GameRun.Text( GENERIC + "popup/textTMP" );
 	}
 
 	[Fact]
@@ -63,14 +56,14 @@ public class CollectionTests
 			}
 		} );
 
-		Assert.Equal( "13/26", _Text( COLLECTION + "MIDDLE_CENTER/senpai/count" ) );
-		Assert.Equal( "5/26", _Text( COLLECTION + "MIDDLE_CENTER/notes/count" ) );
-		Assert.Equal( "39/39", _Text( COLLECTION + "MIDDLE_CENTER/cg/count" ) );
+		Assert.Equal( "13/26", GameRun.Text( COLLECTION + "MIDDLE_CENTER/senpai/count" ) );
+		Assert.Equal( "5/26", GameRun.Text( COLLECTION + "MIDDLE_CENTER/notes/count" ) );
+		Assert.Equal( "39/39", GameRun.Text( COLLECTION + "MIDDLE_CENTER/cg/count" ) );
 		Assert.Equal( 324f, GameObject.Find( COLLECTION + "MIDDLE_CENTER/cg/clip" ).transform.localPosition.x, 3 );
 		// (6 at level 2 + 22 at level 0) -> 40 / 26 -> 2 stars.
 		Assert.NotNull( GameObject.Find( COLLECTION + "MIDDLE_CENTER/star root/1" ) );
 		Assert.Null( GameObject.Find( COLLECTION + "MIDDLE_CENTER/star root/2" ) );
-		Assert.Equal( "Corner 咖啡廳", _Text( COLLECTION + "MIDDLE_CENTER/cafe name textMesh" ) );
+		Assert.Equal( "Corner 咖啡廳", GameRun.Text( COLLECTION + "MIDDLE_CENTER/cafe name textMesh" ) );
 		Assert.Empty( Player.Errors );
 	}
 
@@ -87,12 +80,12 @@ public class CollectionTests
 		_OpenCollection();
 		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/change button" );
 		_TypeName( "Alice Margaretta" );
-		Assert.Equal( "咖啡廳名稱", _Text( GENERIC + "popup/titleTMP" ) );
+		Assert.Equal( "咖啡廳名稱", GameRun.Text( GENERIC + "popup/titleTMP" ) );
 		_TypeName( "Lotus Garden Cafe" );
 		GameRun.Tap( GENERIC + "ok button" );
 
 		Assert.IsType<CollectionScene>( SceneManager.Instance.CurrentScene );
-		Assert.Equal( "Lotus Garden 咖啡廳", _Text( COLLECTION + "MIDDLE_CENTER/cafe name textMesh" ) );
+		Assert.Equal( "Lotus Garden 咖啡廳", GameRun.Text( COLLECTION + "MIDDLE_CENTER/cafe name textMesh" ) );
 		DataManager.Instance.Load();
 		Assert.Equal( "Alice Margar", DataManager.Instance.Get( DataManager.DataID.PlayerName ) );
 		Assert.Equal( "Lotus Garden", DataManager.Instance.Get( DataManager.DataID.CafeName ) );
@@ -130,7 +123,7 @@ public class CollectionTests
 	{
 		string dir = _OpenCollection();
 		_ShareToTwitter( pin => pin == "1234567" ? "7654321" : "1234567" );
-		Assert.Equal( "錯誤", _Text( GENERIC + "popup/titleTMP" ) );
+		Assert.Equal( "錯誤", GameRun.Text( GENERIC + "popup/titleTMP" ) );
 		Assert.False( File.Exists( Path.Combine( dir, "twitter", "tweet_1.txt" ) ) );
 		GameRun.Tap( GENERIC + "ok button" );
 
@@ -174,7 +167,7 @@ public class CollectionTests
 		} );
 		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/cg/info button" );
 		string list = "CGScene/CG Root(Clone)/MIDDLE_CENTER/list/";
-		Assert.Equal( CharacterManager.Instance.GetCharacterFromIndex( 0 ).CharacterName, _Text( list + "0/name" ) );
+		Assert.Equal( CharacterManager.Instance.GetCharacterFromIndex( 0 ).CharacterName, GameRun.Text( list + "0/name" ) );
 		Assert.Null( GameObject.Find( list + "1/name" ) );
 		GameRun.Tap( list + "0" );
 		Assert.IsType<CGEventScene>( SceneManager.Instance.CurrentScene );
@@ -189,7 +182,7 @@ public class CollectionTests
 
 		GameRun.Tap( "progress button" );
 		GameRun.Tap( COLLECTION + "MIDDLE_CENTER/notes/info button" );
-		Assert.Contains( "謝謝你濃鬱的咖啡。", _Text( "NotesScene/Notes Root(Clone)/MIDDLE_CENTER/list/0/text" ) );
+		Assert.Contains( "謝謝你濃鬱的咖啡。", GameRun.Text( "NotesScene/Notes Root(Clone)/MIDDLE_CENTER/list/0/text" ) );
 		Assert.Empty( Player.Errors );
 	}
 }

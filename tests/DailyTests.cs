@@ -89,11 +89,6 @@ public class DailyTests
 		return wealth;
 	}
 
-	private static string _Text( string path )
-	{
-		return GameObject.Find( path ).GetComponent<TMPro.TextMeshPro>().text;
-	}
-
 	[Fact]
 	public void DueGachaRollWithASeedAddsItsRewardAndSavesTheDailyFlag()
 	{
@@ -107,7 +102,7 @@ public class DailyTests
 			List<int> before = _Wealth();
 			GameRun.Tap( "knob" );
 			Player.Wait( 4f );
-			string prize = _Text( GACHA + "MIDDLE_CENTER/resultPopup/prizeLabel" );
+			string prize = GameRun.Text( GACHA + "MIDDLE_CENTER/resultPopup/prizeLabel" );
 			GameRun.Tap( "hiddenLabels/ok button" );
 			Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
 
@@ -158,7 +153,7 @@ public class DailyTests
 			server.Listen();
 			_StartInCafe( server, () => PlayerPrefs.SetInt( "dailyGiftDays", 14 ) );
 			_OpenDaily();
-			Assert.Equal( "15 / 15", _Text( DAILY + "MIDDLE_CENTER/days" ) );
+			Assert.Equal( "15 / 15", GameRun.Text( DAILY + "MIDDLE_CENTER/days" ) );
 			Assert.True( ( bool )DataManager.Instance.Get( DataManager.DataID.HasUpgradedCafe ) );
 			Assert.True( DataManager.Instance.HasCompletedDailyRewards );
 			Assert.Equal( 1, _HasReceivedDaily() );
@@ -181,7 +176,7 @@ public class DailyTests
 			GameParam.IsNewDayRewards = false;
 			_OpenDaily();
 			Assert.IsType<DailyMenuScene>( SceneManager.Instance.CurrentScene );
-			Assert.Equal( LocalizationText.s_main["DAILY8"][1], _Text( "DailyMenuScene/Daily Menu Root(Clone)/MIDDLE_CENTER/text" ) );
+			Assert.Equal( LocalizationText.s_main["DAILY8"][1], GameRun.Text( "DailyMenuScene/Daily Menu Root(Clone)/MIDDLE_CENTER/text" ) );
 		}
 		Assert.Empty( Player.Errors );
 	}

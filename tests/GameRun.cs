@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using PRIRORA.Security;
 using UnityEngine;
 using Xunit;
 
@@ -76,5 +77,36 @@ public static class GameRun
 	{
 		Assert.True( Player.Tap( path ), "no object " + path );
 		Player.Wait( 1f );
+	}
+
+	/// <summary>
+	/// The areas where a character sits.
+	/// </summary>
+	public static List<int> Seated( Cafe cafe )
+	{
+		List<int> areas = new List<int>();
+		foreach( Area area in cafe.CurrentAreaArray )
+		{
+			if( area.CharacterIndexInArea != ( int )CharacterManager.CharacterID.NONE )
+			{
+				areas.Add( area.AreaIndex );
+			}
+		}
+		return areas;
+	}
+
+	public static int Coins()
+	{
+		return ( SecureInt )DataManager.Instance.Get( DataManager.DataID.Coins );
+	}
+
+	/// <summary>
+	/// The text of the TextMeshPro at the path.
+	/// </summary>
+	public static string Text( string path )
+	{
+		GameObject obj = GameObject.Find( path );
+		Assert.True( obj != null, "no object " + path );
+		return obj.GetComponent<TMPro.TextMeshPro>().text;
 	}
 }

@@ -22,19 +22,6 @@ public class RuleTests
 		return ( SecureInt )DataManager.Instance.Get( id );
 	}
 
-	private static List<int> _Seated()
-	{
-		List<int> areas = new List<int>();
-		foreach( Area area in _Cafe.CurrentAreaArray )
-		{
-			if( area.CharacterIndexInArea != ( int )CharacterManager.CharacterID.NONE )
-			{
-				areas.Add( area.AreaIndex );
-			}
-		}
-		return areas;
-	}
-
 	// ---- Save ----
 
 	[Fact]
@@ -83,16 +70,16 @@ public class RuleTests
 			_Cafe.SetCoffee( _Cafe.CoffeeList[0], 0 );
 			_Cafe.SetCoffee( _Cafe.CoffeeList[1], 1 );
 		} );
-		Assert.Equal( 7, _Seated().Count );
+		Assert.Equal( 7, GameRun.Seated( _Cafe ).Count );
 		Assert.Equal( new float[] { 3f, 10f }, new float[] { _Cafe.CoffeeSet[0].GetVolume( 0 ), _Cafe.CoffeeSet[1].GetVolume( 1 ) } );
 
 		GameRun.Start( dir );
-		Assert.Equal( 7, _Seated().Count );
+		Assert.Equal( 7, GameRun.Seated( _Cafe ).Count );
 		Assert.Equal( new float[] { 0f, 6f }, new float[] { _Cafe.CoffeeSet[0].GetVolume( 0 ), _Cafe.CoffeeSet[1].GetVolume( 1 ) } );
 
 		// Six cups left for seven seats.
 		GameRun.Start( dir );
-		Assert.Equal( 6, _Seated().Count );
+		Assert.Equal( 6, GameRun.Seated( _Cafe ).Count );
 		Assert.Equal( 0f, _Cafe.CoffeeSet[1].GetVolume( 1 ) );
 		int sales = 0;
 		_Cafe.SalesListArea.ForEach( coins => sales += coins );
@@ -111,14 +98,14 @@ public class RuleTests
 			_Cafe.SetItemInArea( 10, _Cafe.ItemList[14] );
 			_Cafe.SetCoffee( _Cafe.CoffeeList[0], 0 );
 		} );
-		Assert.Equal( new List<int> { 10, 12 }, _Seated() );
+		Assert.Equal( new List<int> { 10, 12 }, GameRun.Seated( _Cafe ) );
 		Assert.Null( _Cafe.CurrentAreaArray[3].ItemInArea );
 
 		// As GameScene's equip does: a small item in area 3 takes the sofa's place, and its visitors go.
 		_Cafe.SetItemInArea( 3, _Cafe.ItemList[0] );
 		Assert.Null( _Cafe.CurrentAreaArray[10].ItemInArea );
 		Assert.Null( _Cafe.CurrentAreaArray[12].ItemInArea );
-		Assert.Empty( _Seated() );
+		Assert.Empty( GameRun.Seated( _Cafe ) );
 		Assert.Empty( Player.Errors );
 	}
 

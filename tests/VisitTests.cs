@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Xunit;
-using PRIRORA.Security;
 
 /// What the visits leave, through the host API from Main: the senpai page, the
 /// start-up popups (clock, CG, note), the sales and the themes.
@@ -13,11 +12,6 @@ public class VisitTests
 	private static Cafe _Cafe
 	{
 		get { return GameManager.Instance.GetCafe; }
-	}
-
-	private static int _Coins
-	{
-		get { return ( SecureInt )DataManager.Instance.Get( DataManager.DataID.Coins ); }
 	}
 
 	private static Character _Char( int index )
@@ -39,17 +33,17 @@ public class VisitTests
 	public void CollectingSalesAddsTheirCoinsOnce()
 	{
 		string dir = GameRun.StartInCafe( () => _Cafe.SalesListArea.AddRange( new int[] { 30, 40 } ) );
-		int coins = _Coins;
+		int coins = GameRun.Coins();
 		GameRun.Tap( "GameScene/Game Root(Clone)/LOWER_RIGHT/exclamation/sales button" );
 		Assert.Contains( "70 金幣", Player.Screen() );
 
 		GameRun.Tap( "SalesScene/Sales Root(Clone)/MIDDLE_CENTER/collect button" );
 		Assert.Null( GameObject.Find( "SalesScene" ) );
-		Assert.Equal( coins + 70, _Coins );
+		Assert.Equal( coins + 70, GameRun.Coins() );
 		Assert.Empty( _Cafe.SalesListArea );
 
 		GameRun.Start( dir );
-		Assert.Equal( coins + 70, _Coins );
+		Assert.Equal( coins + 70, GameRun.Coins() );
 		Assert.Empty( _Cafe.SalesListArea );
 	}
 
@@ -115,14 +109,14 @@ public class VisitTests
 			DataManager.Instance.Save( DataManager.DataID.HasUpgradedCafe, true );
 			DataManager.Instance.IncreaseCoins( 10000 );
 		} );
-		int coins = _Coins;
+		int coins = GameRun.Coins();
 		GameRun.Tap( "menu button" );
 		GameRun.Tap( "theme button" );
 		GameRun.Tap( "ThemeScene/Theme Root(Clone)/MIDDLE_CENTER/list/5" );
 		GameRun.Tap( "ThemeScene/Theme Root(Clone)/MIDDLE_CENTER/confirm/ok button" );
 
 		Assert.IsType<GameScene>( SceneManager.Instance.CurrentScene );
-		Assert.Equal( coins - GameDatabase.THEME_PRICES[5], _Coins );
+		Assert.Equal( coins - GameDatabase.THEME_PRICES[5], GameRun.Coins() );
 		Assert.NotNull( GameObject.Find( "BGRoot" ).transform.FindChild( "Elegant White Day(Clone)" ) );
 		GameRun.Start( dir );
 		Assert.Equal( 5, _Cafe.CafeTheme );

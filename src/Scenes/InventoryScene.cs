@@ -71,7 +71,7 @@ public class InventoryScene : ChildScene
 	}
 
 	/// <summary>
-	/// An entry for one owned.
+	/// The entry of an owned item or coffee; one not owned gets none.
 	/// </summary>
 	private void _AddEntry( Transform rootTrans, string path, bool isCoffee, int index )
 	{
